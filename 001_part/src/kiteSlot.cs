@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class kiteSlot  {
+	public bool hasKite;
+	public int quant;
+}

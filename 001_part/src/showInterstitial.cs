@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class showInterstitial : MonoBehaviour
+{
+	public GameObject gameOverButton;
+
+	public GameObject mainMenuButton;
+}

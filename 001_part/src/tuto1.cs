@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class tuto1 : MonoBehaviour
+{
+	private int count;
+
+	public GameObject part1;
+
+	public GameObject part2;
+
+	public virtual void OnEnable()
+	{
+		part1.SetActive(value: true);
+		part2.SetActive(value: false);
+		InvokeRepeating("Change", 3.3f, 3.3f);
+	}
+
+	public virtual void Change()
+	{
+		if (count == 0)
+		{
+			count = 1;
+			part1.SetActive(value: false);
+			part2.SetActive(value: true);
+		}
+		else
+		{
+			count = 0;
+			part1.SetActive(value: true);
+			part2.SetActive(value: false);
+		}
+	}
+
+	public virtual void OnDisable()
+	{
+		CancelInvoke("Change");
+	}
+}
