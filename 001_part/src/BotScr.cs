@@ -159,7 +159,7 @@ public class BotScr : MonoBehaviour {
 		linePosition = kiteObj.transform.FindChild("LinePosition").transform;
 
 		if(mainScr.gameMode == "TimeMode"){
-            int levelPlayed = PlayerPrefs.GetInt("LastLevel");
+            int levelPlayed = PlayerPrefs.GetInt("lastLevel");
             switch(levelPlayed){
 				case 0:
                     speed *= 1f;

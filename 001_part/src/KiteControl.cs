@@ -1547,7 +1547,7 @@ public class KiteControl : MonoBehaviour
                 ASEffects.PlayOneShot(audioCut);
         }
         else
-        if (playerEngaged.name == "_playerKite" || transform.name == "_playerKite")
+        if ((playerEngaged != null && playerEngaged.name == "_playerKite") || transform.name == "_playerKite")
             ASEffects.PlayOneShot(audioCut);
 
         crosshair.gameObject.SetActive(false);

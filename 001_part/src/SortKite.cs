@@ -84,7 +84,7 @@ public class SortKite : MonoBehaviour{
 
 	}
 
-	void SortRoll(){
+	public void SortRoll(){
 	
 
 		int total = 0;
@@ -219,7 +219,7 @@ public class SortKite : MonoBehaviour{
 		
 	}
 
-	void GetKite(){
+	public void GetKite(){
 		int lastCount;
 		if (countLoop == 0) {
 			lastCount = sortArray.Length - 1;
@@ -234,7 +234,7 @@ public class SortKite : MonoBehaviour{
 	}
 
 	
-	void StopRoll(){
+	public void StopRoll(){
 		CancelInvoke ("StartRoll");
 	}
 	

@@ -614,7 +614,7 @@ public class UnityAdsManager : MonoBehaviour
 		{
 			slot = countLoop - 1;
 		}
-		saveLoad.GetKite(keyToSave[slot], buyColor: false);
+		saveLoad.GetKite(keyToSave[slot], false);
 		saveLoad.SaveKite();
 		saveLoad.NewLoadKite();
 	}
@@ -798,7 +798,7 @@ public class UnityAdsManager : MonoBehaviour
 
 	public virtual void getKite(int index)
 	{
-		saveLoad.GetKite(index, buyColor: false);
+		saveLoad.GetKite(index, false);
 		saveLoad.SaveKite();
 		saveLoad.NewLoadKite();
 	}
