@@ -617,7 +617,7 @@ public class SaveLoad : MonoBehaviour {
 			optionsValue = PlayerPrefs.GetString("optionsValues");
 			String[] optionsArray = optionsValue.Split(new string[]{"£"}, System.StringSplitOptions.None);
 			playerName.text = optionsArray[0];
-			if(optionsArray[1] == "false"){
+			if(optionsArray[1].ToLower() == "false"){
 				audioFundo = gameObject.GetComponent("AudioSource")as UnityEngine.AudioSource;
 				audioFundo.mute = false;
 				scrMen = transform.GetComponent("ScrMenu") as ScrMenu;
@@ -627,6 +627,7 @@ public class SaveLoad : MonoBehaviour {
 				muteGUI.sprite = scrMen.muteTexture[0];
 			}
 			else {	
+				(gameObject.GetComponent("AudioSource")as UnityEngine.AudioSource).mute = true;
 				scrMen = transform.GetComponent("ScrMenu") as ScrMenu;
 				muteGUI = (GameObject.Find("/Canvas").transform.Find("Pause/bt_Mute")).GetComponent("Image") as UnityEngine.UI.Image;
 				muteOptionsGUI = (GameObject.Find("/Canvas").transform.Find("Options/bt_Mute")).GetComponent("Image") as UnityEngine.UI.Image;

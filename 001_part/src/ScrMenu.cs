@@ -2079,7 +2079,7 @@ public class ScrMenu : MonoBehaviour
         }
         else
         {
-            int nextTip = PlayerPrefs.GetInt("nextTip");
+            int nextTip = PlayerPrefs.GetInt("nextTip", 1);
             String start = TipArray[0];
             tipText.text = start + TipArray[nextTip];
             nextTip++;

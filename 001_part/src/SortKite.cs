@@ -226,7 +226,7 @@ public class SortKite : MonoBehaviour{
 		} else {
 			lastCount = countLoop - 1;
 		}
-		saveLoad.GetKite (keyToSave [lastCount],false);
+		saveLoad.GetKite (sortArray [lastCount],false);
 		saveLoad.SaveKite ();
 		saveLoad.NewLoadKite ();
 		isClicked = false;

@@ -746,6 +746,7 @@ public class UnityAdsManager : MonoBehaviour
 
 	public virtual void ClickOnPrize()
 	{
+		if (sortKite.isClicked) { ClickPrize(); return; }
 		if (!winFx.activeInHierarchy)
 		{
 			Prize prize = rollArray[actualSlot] as Prize;
