@@ -285,6 +285,7 @@ public class BuildGame : MonoBehaviour
 		obj.tag = "BootKite";
 		obj.name = "Bot" + Random.Range (10, 100);
 		setKite (obj, kiteIndex, slot);
+		addKiteGui (obj, obj.name);
 	}
 
 	Vector3 spawnPosition (int lineSlot)

@@ -1,4 +1,4 @@
-// Stands in for the Google Mobile Ads plug-in: the interstitial ad shows at once, or fails to load when offline (ADS_OFFLINE=1).
+// Stands in for the Google Mobile Ads plug-in: the interstitial ad shows at once (taking the focus while it shows), or fails to load when offline (ADS_OFFLINE=1).
 using System;
 
 namespace GoogleMobileAds.Api
@@ -37,6 +37,9 @@ namespace GoogleMobileAds.Api
             if (!loaded) return;
             loaded = false;
             UnityEngine.Debug.Log("Interstitial ad shown (" + adUnitId + ")");
+            // The ad covers the game: the app loses the focus while it shows and gets it back when it is closed.
+            UnityEngine.Engine.ApplicationFocus(false);
+            UnityEngine.Engine.ApplicationFocus(true);
         }
     }
 }

@@ -239,7 +239,12 @@ public static class PhotonNetwork
         if (prefab == null) { Debug.LogError("PhotonNetwork error: Could not Instantiate the prefab [" + prefabName + "]. Please verify you have this gameobject in a Resources folder."); return null; }
         PhotonView[] views = prefab.GetComponentsInChildren<PhotonView>(true);
         if (views.Length == 0) views = new[] { prefab.GetComponent<PhotonView>() }; // the prefab carries its engine parts, as in the scene
-        foreach (var v in views) { v.viewID = idOffset + ++lastSub; v.instantiationData = data; }
+        foreach (var v in views)
+        {
+            do lastSub++; while (PhotonView.Find(idOffset + lastSub) != null); // as PUN: an ID in use (e.g. a scene's view) is skipped
+            v.viewID = idOffset + lastSub;
+            v.instantiationData = data;
+        }
         var go = (GameObject)Object.Instantiate(prefab, position, rotation);
         foreach (var v in views) { v.viewID = 0; v.instantiationData = null; }
         instantiated.Add(go);

@@ -1,0 +1,219 @@
+// Scene "Online" (jobs 21-25), reached from the menu's online button and played over the Photon stand-in.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class OnlineTests : IDisposable
+{
+    const string NM = OnlineScene.NM, GP = OnlineScene.GP, PCM = OnlineScene.PCM;
+    readonly string lang = Environment.GetEnvironmentVariable("LC_ALL");
+    readonly TranslatedTexts en = new TranslatedTexts("English");
+
+    public OnlineTests() { Environment.SetEnvironmentVariable("LC_ALL", "en_US.UTF-8"); }
+
+    public void Dispose()
+    {
+        Environment.SetEnvironmentVariable("LC_ALL", lang);
+        Environment.SetEnvironmentVariable("PHOTON_OFFLINE", null);
+    }
+
+    // From scene "Game": a player named Ana owning `quant` of kite 1 (and stages 1 and 2) clicks the online button.
+    static void GoOnline(string lastServer = "4", int quant = 2)
+    {
+        TestGame.Start("Game", () =>
+        {
+            PlayerPrefs.SetString("optionsValues", "Ana£false");
+            PlayerPrefs.SetString("KiteInventory", "True-999/True-" + quant);
+            PlayerPrefs.SetInt("lastKite", 1);
+            PlayerPrefs.SetInt("showTutorial", 0);
+            PlayerPrefs.SetString("LevelData", "True,0000000,00|True,0000000,00|False,0000000,00");
+            if (lastServer != null) PlayerPrefs.SetString("lastServer", lastServer);
+        });
+        Assert.True(TestGame.Click(GameScene.MB + "/bt_Online"));
+        Engine.Run(0.2f);
+    }
+
+    // Online, stage 1, quick match: in a new room with the own kite and three bots.
+    static void InRoom(int quant = 2)
+    {
+        GoOnline(quant: quant);
+        TestGame.Click(NM + "/LevelSelect/buttonsBackground/1");
+        TestGame.Click(NM + "/GameMode/bt_QuickMatch");
+        Engine.Run(0.3f);
+    }
+
+    static GameObject[] Kites(string tag) => GameObject.FindGameObjectsWithTag(tag);
+    static GameObject OwnKite() => Kites("Player").First(k => k.GetComponent<PhotonView>().isMine);
+
+    // A kite's rope engaged with another's (as its radar would), then its life run out.
+    static void Cut(GameObject kite, GameObject by, bool byBot)
+    {
+        kite.GetComponent<PhotonView>().RPC("cutEngage", PhotonTargets.All, by.GetComponent<PhotonView>().viewID, true, byBot);
+        kite.GetComponent<KiteControl>().life = 0;
+        Engine.Run(0.1f);
+    }
+
+    [Fact]
+    public void Job21_SavedServerReconnectsAtStartAndTheServerCanBeChanged()
+    {
+        GoOnline(lastServer: "4");
+        Assert.Equal("Online", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.True(TestGame.Shown(NM + "/LevelSelect"));
+        Assert.False(TestGame.Shown(NM + "/TestConnection"));
+        Assert.Equal(4, TestGame.Get<Dropdown>(NM + "/TestConnection/ChooseHostServer/Dropdown").value);
+
+        Assert.True(TestGame.Click(NM + "/LevelSelect/bt_Server"));
+        Assert.Equal(en.txtChooseServer, TestGame.Text(NM + "/TestConnection/ChooseHostServer/Text"));
+        TestGame.Get<Dropdown>(NM + "/TestConnection/ChooseHostServer/Dropdown").value = 2;
+        Assert.True(TestGame.Click(NM + "/TestConnection/ChooseHostServer/bt_Connect"));
+        Assert.True(TestGame.Shown(NM + "/LevelSelect"));
+        Assert.Equal("2", PlayerPrefs.GetString("lastServer"));
+        Assert.False(TestGame.Shown(NM + "/TestConnection/Disconnected")); // a chosen switch is no lost connection
+    }
+
+    [Fact]
+    public void Job22_StageLobbyShowsItsImageAndSceneryAndCloses()
+    {
+        GoOnline();
+        Assert.False(TestGame.Get<Button>(NM + "/LevelSelect/buttonsBackground/3").interactable); // locked offline
+        Assert.True(TestGame.Click(NM + "/LevelSelect/buttonsBackground/2"));
+
+        Assert.True(TestGame.Shown(NM + "/GameMode"));
+        Assert.Equal("levelImage1", TestGame.Get<Image>(NM + "/GameMode/BkgBig").sprite.name);
+        Assert.True(TestGame.Shown("/LevelObjects/Level_2"));
+        Assert.False(TestGame.Shown("/LevelObjects/Level_1"));
+        Assert.Equal(TestGame.Get<BuildGame>(NM).levelAmbient[1], RenderSettings.ambientLight);
+        Assert.True(PhotonNetwork.insideLobby);
+
+        Assert.True(TestGame.Click(NM + "/GameMode/bt_Close"));
+        Assert.True(TestGame.Shown(NM + "/LevelSelect"));
+        Assert.False(TestGame.Shown(NM + "/GameMode"));
+        Assert.False(PhotonNetwork.insideLobby);
+    }
+
+    [Fact]
+    public void Job23_QuickMatchWithNoRoomCreatesAPublicRoomWithTheStageTheme()
+    {
+        InRoom();
+        Assert.Equal("publicRoomFavela0", PhotonNetwork.room.name);
+        Assert.True(PhotonNetwork.room.visible);
+        Assert.True(TestGame.Shown(GP));
+        Assert.False(TestGame.Shown(NM + "/GameMode"));
+        Assert.Equal("levelTheme0", TestGame.Get<AudioSource>(OnlineScene.MS).clip.name);
+    }
+
+    [Theory]
+    [InlineData("", 0, "bt_Join", "unnamed")]
+    [InlineData("kites", 0, "bt_Join", "missing")]
+    [InlineData("kites", 6, "bt_Join", "full")]
+    [InlineData("kites", 1, "bt_Create", "exists")]
+    public void CustomRoomErrorsShowTheirText(string name, int playersInRoom, string button, string error)
+    {
+        GoOnline();
+        TestGame.Click(NM + "/LevelSelect/buttonsBackground/1");
+        if (playersInRoom > 0) PhotonNetwork.AddRemoteRoom("Favela" + name, new TypedLobby("Favela", LobbyType.Default), playersInRoom, 6, false);
+        TestGame.Click(NM + "/GameMode/bt_CustomMatch");
+        Commands.Type(PCM + "/nRoomName/InputField", name);
+        Assert.True(TestGame.Click(PCM + "/" + button));
+
+        string expected = error == "unnamed" ? en.roomUnnamed : en.txtTheRoom + name +
+            (error == "missing" ? en.roomDoesntExist : error == "full" ? en.roomIsFull : en.roomAlreadyExist);
+        Assert.Equal(expected, TestGame.Text(PCM + "/textError"));
+        Assert.False(PhotonNetwork.inRoom);
+    }
+
+    [Fact]
+    public void Job24_InARoomKitesSpawnACutScoresAndALeaversSlotIsFreed()
+    {
+        InRoom();
+        var net = TestGame.Get<NetworkManager>(NM);
+        GameObject own = OwnKite();
+        Assert.Equal(1, net.checkLineSlot[own.GetComponent<KiteControl>().lineSlotIndex]); // its rope slot taken
+        Assert.Equal(3, Kites("BootKite").Length);
+        Assert.Equal("Ana", TestGame.Text(GP + "/Scoreboard/0/name"));
+        PhotonView pv = own.GetComponent<PhotonView>();
+        Assert.Equal("Ana", TestGame.Text(GP + "/guiNames/" + pv.ownerId + "-" + pv.viewID));
+
+        GameObject bot = Kites("BootKite")[0];
+        Cut(bot, own, false);
+        Assert.Equal("1", TestGame.Text(GP + "/Scoreboard/0/points"));
+        Assert.Equal("KiteCut", bot.tag);
+        Assert.Equal(3, Kites("BootKite").Length); // the master sends a new bot
+
+        PhotonNetwork.AddRemotePlayer(2, "Bob");
+        Engine.Run(0.1f);
+        Assert.Contains(2, net.checkLineSlot);
+        PhotonNetwork.RemoveRemotePlayer(2);
+        Engine.Run(0.1f);
+        Assert.DoesNotContain(2, net.checkLineSlot);
+        Assert.Equal("0", TestGame.Text(GP + "/Scoreboard/0/points"));
+        Assert.Equal("Ana", TestGame.Text(GP + "/Scoreboard/0/name"));
+    }
+
+    [Fact]
+    public void TheMatchGoalEndsTheMatchAndTheNextMatchResetsPoints()
+    {
+        InRoom();
+        var build = TestGame.Get<BuildGame>(NM);
+        for (int i = 0; i < build.pointsToWin; i++) build.getPoint(PhotonNetwork.player.ID);
+
+        Assert.True(build.waitingNewMatch);
+        Assert.True(TestGame.Shown(GP + "/txt_Match"));
+        Assert.Equal(en.txtWinner + "\nAna " + en.txtChamp + "\n" + en.txtWaitingNewMatch, TestGame.Text(GP + "/txt_Match"));
+
+        Engine.Run(build.nextMatchDelay + 0.1f);
+        Assert.False(build.waitingNewMatch);
+        Assert.Equal("0", TestGame.Text(GP + "/Scoreboard/0/points"));
+        Assert.Equal(en.txtNextMatch, TestGame.Text(GP + "/txt_Match"));
+    }
+
+    [Theory]
+    [InlineData(2, true)]
+    [InlineData(1, false)]
+    public void OwnKiteCutContinuesWithAKiteLeftElseOnlineGameOver(int quant, bool continues)
+    {
+        InRoom(quant);
+        GameObject own = OwnKite();
+        Cut(own, Kites("BootKite")[0], true);
+
+        Assert.Equal("KiteCut", own.tag);
+        Assert.StartsWith("True-999/True-" + (quant - 1) + "/", PlayerPrefs.GetString("KiteInventory"));
+        Assert.Equal(continues, TestGame.Shown(NM + "/KiteSelect"));
+        Assert.Equal(!continues, TestGame.Shown(NM + "/OnlineGameOver"));
+        if (!continues)
+        {
+            Assert.Equal(en.onlineGameOver, TestGame.Text(NM + "/OnlineGameOver/Text"));
+            return;
+        }
+        Assert.Equal(en.txtContinueAnotherKite, TestGame.Text(NM + "/KiteSelect/txt_Continue"));
+        Assert.True(TestGame.Click(NM + "/KiteSelect/bt_Start"));
+        Assert.False(TestGame.Shown(NM + "/KiteSelect"));
+        Assert.Single(Kites("Player"), k => k.GetComponent<PhotonView>().isMine);
+    }
+
+    [Fact]
+    public void Job25_InterstitialOnlineSkyboxAndLostConnection()
+    {
+        using (new WebServer())
+        {
+            GoOnline();
+            Assert.Contains(TestGame.Printed, p => p.Contains("Interstitial ad shown"));
+            TestGame.Click(NM + "/LevelSelect/buttonsBackground/1");
+            Engine.Run(0.3f);
+            Assert.Equal("lvl1_FavelaRoff", RenderSettings.skybox.name);
+        }
+        TestGame.Click(NM + "/GameMode/bt_QuickMatch");
+        Engine.Run(0.3f);
+
+        Application.platform = RuntimePlatform.Android;
+        Engine.ApplicationFocus(false); // the app goes to the background: the connection drops
+        Engine.Run(0.1f);
+        Assert.True(TestGame.Shown(NM + "/TestConnection/Disconnected"));
+        Assert.Equal(en.txtDisconnect, TestGame.Text(NM + "/TestConnection/Disconnected/Text"));
+        Assert.True(TestGame.Shown(NM + "/TestConnection/ChooseHostServer"));
+        Assert.False(TestGame.Shown(GP));
+        Assert.False(PhotonNetwork.inRoom);
+    }
+}
