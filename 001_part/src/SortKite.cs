@@ -205,6 +205,7 @@ public class SortKite : MonoBehaviour{
 				unityAdsManager.kiteTexture.texture = pattern;
 				unityAdsManager.kiteObj.SetActive(true);
 				unityAdsManager.coinObj.SetActive(false);
+				unityAdsManager.ticketObj.SetActive(false);
 				countLoop ++;
 				if(  countLoop == sortArray.Length){
 					countLoop= 0;

@@ -1,0 +1,167 @@
+// Jobs 14, 15 and 16: the rewarded video prize roll, the daily login bonus and the promotion window.
+using System;
+using System.Linq;
+using System.Net.Http;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class RewardsTests
+{
+    const int LastYearsEnd = -1;
+    const string PRIZE = "/Canvas/PrizeScreen", BKG = PRIZE + "/bkg", CONGRATS = "/Canvas/Congratulation", PROMO = "/Canvas/PromoUI";
+
+    // A fresh start of the app: the ads' statics as a new process has them, then the saved data.
+    static void Start(Action prefs = null) => TestGame.Start(prefs: () =>
+    {
+        UnityAdsManager.firstConnCheck = false;
+        UnityAdsManager.buttonVisible = false;
+        UnityAdsManager.timePassed = false;
+        UnityAdsManager.countTime = 0;
+        UnityAdsManager.btPromoEnabled = false;
+        prefs?.Invoke();
+    });
+
+    static UnityAdsManager Ads => TestGame.Get<UnityAdsManager>("/UnityAds");
+
+    static int DaysAgo(int n) => DateTime.Now.AddDays(-n).DayOfYear;
+
+    // Frames until the roll shows the wanted slot (kite, coin or ticket) alone.
+    static void WaitFor(string kind)
+    {
+        var kinds = new[] { "kite", "coin", "ticket" };
+        for (int i = 0; i < 500 && !(TestGame.Shown(BKG + "/" + kind) && kinds.Where(k => k != kind).All(k => !TestGame.Shown(BKG + "/" + k))); i++)
+            Engine.Frame();
+        Assert.True(TestGame.Shown(BKG + "/" + kind), "the roll never showed " + kind);
+    }
+
+    static int[] OwnedKites() => PlayerPrefs.GetString("KiteInventory").Split('/')
+        .Select((slot, i) => (slot, i)).Where(s => s.i > 0 && s.slot.StartsWith("True")).Select(s => s.i).ToArray();
+
+    // The pattern the catalogue gives the kite, as the roll paints it.
+    static Texture PatternOf(int kite) =>
+        TestGame.Get<mainScript>("/Canvas/_MainScript").allKitePatterns[((Kite)TestGame.Get<Atributes>("/Canvas/_MainScript").kiteArray[kite]).textureIndex];
+
+    [Theory]
+    [InlineData("coin")]
+    [InlineData("ticket")]
+    [InlineData("kite")]
+    public void TheVideoPrizeShownWhenClickedLandsInTheSavedData(string kind)
+    {
+        using var server = new WebServer();
+        Start();
+        TestGame.Click("/Canvas/MainMenu/MainButtons/bt_VideoPrize");
+        Engine.Run(1.1f);
+        WaitFor(kind);
+        var shownKite = TestGame.Get<RawImage>(BKG + "/kite/imgKite").texture;
+        TestGame.Click(BKG + "/bkgButton");
+
+        Assert.True(TestGame.Shown(PRIZE + "/bt_Back"));
+        Assert.Equal(kind == "coin" ? TestGame.Text(BKG + "/coin/txt_Coins") : "x0", "x" + PlayerPrefs.GetInt("PlayerMoney"));
+        Assert.Equal(kind == "ticket" ? 1 : 0, PlayerPrefs.GetInt("Tickets"));
+        if (kind == "kite") Assert.Same(shownKite, PatternOf(Assert.Single(OwnedKites())));
+        else Assert.Empty(OwnedKites());
+        TestGame.Click(PRIZE + "/bt_Back");
+        Assert.False(TestGame.Shown(PRIZE));
+        Assert.False(TestGame.Shown("/Canvas/MainMenu/MainButtons/bt_VideoPrize"));
+    }
+
+    [Fact]
+    public void OnASecondConsecutiveDayTheBonusGivesTheKiteTheRollShowed()
+    {
+        using var server = new WebServer();
+        Start(() => { PlayerPrefs.SetInt("Day", DaysAgo(1)); PlayerPrefs.SetInt("Days", 1); });
+        Engine.Run(1.5f);
+        Assert.True(TestGame.Shown(CONGRATS));
+        Assert.Contains("2 dias consecutivos", TestGame.Text(CONGRATS + "/txt_Msg2"));
+
+        TestGame.Click(CONGRATS + "/bt_Video");
+        Engine.Run(1.1f);
+        WaitFor("kite");
+        var shownKite = TestGame.Get<RawImage>(BKG + "/kite/imgKite").texture;
+        TestGame.Click(BKG + "/bkgButton");
+
+        int given = Assert.Single(OwnedKites());
+        Assert.Contains(given, TestGame.Get<mainScript>("/Canvas/_MainScript").bonusKites);
+        Assert.Same(shownKite, PatternOf(given));
+        Assert.False(TestGame.Get<SortKite>("/UnityAds").isClicked);
+    }
+
+    // The saved "Day" is the day of the year of the last start: yesterday counts on (on 1 January that is
+    // last year's 31 December), the same day keeps the count, a missed day or a day of another year starts over.
+    [Theory]
+    [InlineData(1, 4)]
+    [InlineData(0, 3)]
+    [InlineData(2, 1)]
+    [InlineData(200, 1)]
+    [InlineData(LastYearsEnd, 0)]
+    public void TheDayCountGoesOnOnlyOverConsecutiveDays(int daysAgo, int expected)
+    {
+        int lastDay = daysAgo == LastYearsEnd ? new DateTime(DateTime.Now.Year - 1, 12, 31).DayOfYear : DaysAgo(daysAgo);
+        if (daysAgo == LastYearsEnd) expected = DateTime.Now.DayOfYear == 1 ? 4 : 1;
+        using var server = new WebServer();
+        Start(() => { PlayerPrefs.SetInt("Day", lastDay); PlayerPrefs.SetInt("Days", 3); });
+        Engine.Run(1.5f);
+
+        Assert.Equal(expected, PlayerPrefs.GetInt("Days"));
+        Assert.Equal(DateTime.Now.DayOfYear, PlayerPrefs.GetInt("Day"));
+        Assert.Equal(daysAgo != 0 && expected > 1, TestGame.Shown(CONGRATS));
+    }
+
+    // Each roll shows a coin slot and a ticket slot, never both at once.
+    [Theory]
+    [InlineData("video")]
+    [InlineData("bonus")]
+    public void TheRollNeverShowsCoinAndTicketInOneSlot(string roll)
+    {
+        using var server = new WebServer();
+        Start();
+        var sortKite = TestGame.Get<SortKite>("/UnityAds");
+        for (int n = 0; n < 10; n++)
+        {
+            if (roll == "video") Ads.CreateArrayToSort(); else sortKite.SortRoll();
+            for (int f = 0; f < 150; f++)
+            {
+                Engine.Frame();
+                Assert.False(TestGame.Shown(BKG + "/coin") && TestGame.Shown(BKG + "/ticket"));
+            }
+            if (roll == "video") Ads.CancelInvoke("Sorting"); else sortKite.StopRoll();
+        }
+    }
+
+    [Fact]
+    public void ThePromotionWindowsButtons()
+    {
+        using var server = new WebServer();
+        var http = new HttpClient();
+        int Posts() => http.GetStringAsync(server.Base + "/www.games-portal.example/projects/general/interGamesStats.php").Result
+            .Split('\n', StringSplitOptions.RemoveEmptyEntries).Sum(l => int.Parse(l.Split(',')[2]));
+        Start();
+
+        Ads.ShowPromoWindow();
+        TestGame.Click(PROMO + "/bt_Later");
+        Assert.False(TestGame.Shown(PROMO));
+        Assert.Equal(1, PlayerPrefs.GetInt("askPromotion"));
+
+        Ads.ShowPromoWindow();
+        TestGame.Click(PROMO + "/bt_Never");
+        Assert.False(TestGame.Shown(PROMO));
+        Assert.Equal(3, PlayerPrefs.GetInt("askPromotion"));
+
+        int before = Posts();
+        Ads.ShowPromoWindow();
+        TestGame.Click(PROMO + "/bt_Open");
+        Assert.False(TestGame.Shown(PROMO));
+        Assert.DoesNotContain(TestGame.Printed, p => p.StartsWith("OpenURL"));
+        Engine.Run(1.1f);
+        Ads.ShowPromoWindow();
+        TestGame.Click(PROMO + "/bt_Open");
+        Engine.Run(1.1f);
+        Assert.Equal(before + 1, Posts());
+        Assert.Single(TestGame.Printed, p => p.StartsWith("OpenURL: https://play.google.com/store/apps/details?id="));
+
+        TestGame.Find("/Canvas/WinPromo").SetActive(true);
+        TestGame.Click("/Canvas/WinPromo/bt_Close");
+        Assert.False(TestGame.Shown("/Canvas/WinPromo"));
+    }
+}
