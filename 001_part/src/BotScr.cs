@@ -319,8 +319,8 @@ public class BotScr : MonoBehaviour {
 				if(!twistLines){
 					
 					twistLines = true;
-					Vector3 kitePos = arrayParts[tParts - 1].position + -arrayParts[tParts - 1].up * 0.1f;
-	   				transform.position = kitePos;
+					if(hasTail){ Vector3 kitePos = arrayParts[tParts - 1].position + -arrayParts[tParts - 1].up * 0.1f;
+	   				transform.position = kitePos; }
 					
 					Invoke("DestroyKite", 27);
 				}

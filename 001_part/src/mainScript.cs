@@ -429,5 +429,6 @@ public class mainScript : MonoBehaviour {
 		matchOver = true;
 		CancelInvoke("RivalsScore");
 		scrMenu.EnableEventOver(BoardPlace(0) + 1);
+		scrSaveLoad.SaveKite(); //the prize kites
 	}
 }
