@@ -116,9 +116,10 @@ public class RewardsTests
     {
         using var server = new WebServer();
         Start();
-        var sortKite = TestGame.Get<SortKite>("/UnityAds");
         for (int n = 0; n < 10; n++)
         {
+            if (roll == "bonus") Start(); // the daily bonus rolls once a start
+            var sortKite = TestGame.Get<SortKite>("/UnityAds");
             if (roll == "video") Ads.CreateArrayToSort(); else sortKite.SortRoll();
             for (int f = 0; f < 150; f++)
             {

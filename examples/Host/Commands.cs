@@ -78,19 +78,9 @@ public static class Commands
         if (go == null) return;
         var input = go.GetComponent<InputField>();
         input.text = text;
-        var label = go.transform.Find("Text");
-        if (label != null) label.GetComponent<Text>().text = text;
-        InvokeEvent(input, "onValueChanged", text);
-        InvokeEvent(input, "onEndEdit", text);
         Print("type " + path + ": " + text);
     }
 
-    static void InvokeEvent(object owner, string field, string value)
-    {
-        var f = owner.GetType().GetField(field);
-        var ev = f?.GetValue(owner);
-        ev?.GetType().GetMethod("Invoke", new[] { typeof(string) })?.Invoke(ev, new object[] { value });
-    }
 
     public static void Select(string path, int value)
     {

@@ -97,7 +97,8 @@ public static class GameScene
         caching.wp8URL = caching.RootURL;
         caching.txtPercent = Txt(LS + "/txt_Percent");
         caching.imgLoadingBarDefaultSkybox = Get<Image>(C + "/FirstLoadingScreen/firstSkyboxLoader/loadingBar");
-        caching.txtPercentDefaultSkybox = Txt(C + "/FirstLoadingScreen/firstSkyboxLoader/txt_Percent");
+        // Beside the loader, not in it: DefaultSkybox writes "No Connection" here and then hides the loader.
+        caching.txtPercentDefaultSkybox = Txt(C + "/FirstLoadingScreen/txt_Percent");
 
         // mainScript's inspector.
         MainScriptFields(main, patterns, atributes);
@@ -202,7 +203,7 @@ public static class GameScene
                 "GUI/Text", "GUI/txt_Score", "GUI/bt_Battle", "block");
 
         MakeAll(MM + "/EnterName", "playerName/Placeholder", "playerName/Text", "bt_Ok");
-        Get<InputField>(MM + "/EnterName/playerName");
+        Get<InputField>(MM + "/EnterName/playerName").textComponent = Txt(MM + "/EnterName/playerName/Text");
         MakeAll(MM + "/Tutorial", "Title", "bt_Back");
         for (int i = 1; i <= 6; i++) MakeAll(MM + "/Tutorial/Screens/" + i, "Text", "part1", "part2");
         Make(MM + "/Confetti");
@@ -225,13 +226,13 @@ public static class GameScene
         // Options, pause, tips, tutorial hand, windows.
         MakeAll(OPT, "txt_Name", "InputName/Placeholder", "InputName/Text", "bt_Mute", "bt_Info", "bt_Back",
             "Info/bt_faceReal", "Info/bt_faceAnim", "Info/bt_welnoTra", "Info/bt_credit1", "Info/bt_credit2");
-        Get<InputField>(OPT + "/InputName");
-        MakeAll(PAUSE, "bt_Mute", "bt_Resume", "bt_Home", "bt_Options");
+        Get<InputField>(OPT + "/InputName").textComponent = Txt(OPT + "/InputName/Text");
+        MakeAll(PAUSE, "bt_Mute", "bt_Resume", "bt_Home"); // no options here: bt_Options has no way back to the pause
         MakeAll(C + "/QuitGame", "Text", "Quit/Text", "Cancel/Text");
         Make(C + "/Tips/Text");
         MakeAll(C + "/HandTutorial", "touching", "slideUp", "slideDown");
         Make(C + "/noKiteForOnline/doNotHaveKites/descr");
-        MakeAll(C + "/FirstLoadingScreen", "firstSkyboxLoader/loadingBar", "firstSkyboxLoader/txt_Percent", "txt_Loading",
+        MakeAll(C + "/FirstLoadingScreen", "firstSkyboxLoader/loadingBar", "txt_Percent", "txt_Loading",
             "btTryAgain/Text");
         MakeAll(C + "/PromoVersion", "Panel/Txt", "bt_Close");
         MakeAll(C + "/PromoUI", "bt_Open", "bt_Later", "bt_Never");
@@ -368,7 +369,7 @@ public static class GameScene
         Get<Animator>(p);
         Get<Renderer>(p + "/kiteNew/Render");
         Make(p + "/kiteNew/LinePosition");
-        if (Art.ModelHasTail[model]) Make(p + "/kiteNew/tailCenter");
+        Make(p + "/kiteNew/tailCenter"); // every model carries it (OnStartGame, BotScr.MoveTail turn it)
         Make(p + "/cutArea/area");
         Get<Renderer>(p + "/cutArea/crosshair");
         Make(p + "/cutPos");
@@ -529,7 +530,6 @@ public static class GameScene
         Wire(GP + "/bt_Home", menu.bt_BackHome);
         Wire(PAUSE + "/bt_Resume", menu.bt_Back);
         Wire(PAUSE + "/bt_Home", menu.bt_BackHome);
-        Wire(PAUSE + "/bt_Options", menu.bt_Options);
         Wire(PAUSE + "/bt_Mute", menu.bt_Mute);
         Wire(GO + "/bt_TryAgain", menu.bt_TryAgain);
         Wire(GO + "/bt_Home", menu.bt_BackHome);

@@ -118,9 +118,8 @@ public static class OnlineScene
         foreach (var t in new[] { "bt_QuickMatch/txt", "bt_QuickMatch/description", "bt_CustomMatch/txt", "bt_CustomMatch/description" })
             Txt(GM + "/" + t);
         Make(GM + "/bt_Close");
-        Get<InputField>(PCM + "/nRoomName/InputField");
+        Get<InputField>(PCM + "/nRoomName/InputField").textComponent = Txt(PCM + "/nRoomName/InputField/Text");
         Txt(PCM + "/nRoomName/InputField/Placeholder");
-        Txt(PCM + "/nRoomName/InputField/Text");
         foreach (var t in new[] { "bt_Create/Text", "bt_Join/Text", "textError" }) Txt(PCM + "/" + t);
         Make(PCM + "/bt_Close");
 

@@ -80,6 +80,8 @@ namespace UnityEngine
         {
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : v;
+            // listeners added at run time are not serialized: a clone's events start empty, as in Unity
+            if (v is UnityEngine.Events.UnityEventBase) return Activator.CreateInstance(v.GetType(), true);
             if (v is Array a)
             {
                 var na = (Array)a.Clone();

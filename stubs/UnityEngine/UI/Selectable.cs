@@ -59,7 +59,15 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public string text = "";
+        public Text textComponent;
+        string current = "";
+
+        // As in Unity, the field shows its text in its text component.
+        public string text
+        {
+            get { return current; }
+            set { current = value ?? ""; if (textComponent != null) textComponent.text = current; }
+        }
     }
 
     public class Dropdown : Selectable
