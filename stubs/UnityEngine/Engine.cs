@@ -28,9 +28,11 @@ namespace UnityEngine
         class InvokeEntry { public MonoBehaviour Owner; public string Name; public float Time; public float Repeat; }
 
         // ---- registry ----
-        internal static void Register(GameObject go) { if (!objects.Contains(go)) objects.Add(go); }
+        static readonly HashSet<GameObject> registered = new HashSet<GameObject>();
+        internal static void Register(GameObject go) { if (registered.Add(go)) objects.Add(go); }
         static bool IsPrefab(GameObject go) => go.transform.root.gameObject.isPrefab;
-        internal static IEnumerable<GameObject> SceneObjects() => objects.Where(g => !g.destroyed && !IsPrefab(g)).ToList();
+        static bool InScene(GameObject g) => !g.destroyed && !IsPrefab(g);
+        internal static IEnumerable<GameObject> SceneObjects() => objects.Where(InScene).ToList();
         static bool Alive(MonoBehaviour mb) => !mb.destroyed && mb.attached && !IsPrefab(mb.gameObject);
 
         public static void MarkHolder(GameObject go) => holders.Add(go);
@@ -90,15 +92,16 @@ namespace UnityEngine
             else if (mb.awoken) Call(mb, "OnDisable");
         }
 
-        internal static MethodInfo FindMethod(Type t, string name, int args)
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+
+        internal static MethodInfo FindMethod(Type type, string name, int args)
         {
-            for (; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-            {
-                var m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                         .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args);
-                if (m != null) return m;
-            }
-            return null;
+            if (methods.TryGetValue((type, name, args), out var found)) return found;
+            MethodInfo m = null;
+            for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                     .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args);
+            return methods[(type, name, args)] = m;
         }
 
         /// Calls a message method by name (any visibility); an IEnumerator result starts as a coroutine. Exceptions are logged, as Unity does.
@@ -264,6 +267,7 @@ namespace UnityEngine
                     foreach (var c in g.components) Dead(c);
                     g.destroyed = true;
                     objects.Remove(g);
+                    registered.Remove(g);
                 }
             }
             else if (obj is Component c && !(c is Transform))
@@ -312,7 +316,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var g in objects.ToList()) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
-            objects.Clear(); behaviours.Clear(); deferred.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); holders.Clear();
+            objects.Clear(); registered.Clear(); behaviours.Clear(); deferred.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); holders.Clear();
             activeScene = ""; Loading = false; QuitRequested = false;
             PlayerPrefs.Reload();
             Time.ResetClock();
@@ -334,13 +338,13 @@ namespace UnityEngine
         {
             if (string.IsNullOrEmpty(name)) return null;
             if (!name.Contains('/'))
-                return SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+                return objects.FirstOrDefault(g => g.name == name && InScene(g) && g.activeInHierarchy);
             bool fromRoot = name.StartsWith("/");
             var parts = name.Trim('/').Split('/');
             var rest = string.Join("/", parts.Skip(1));
-            foreach (var g in SceneObjects())
+            foreach (var g in objects) // a lookup below a holder creates objects, then returns at once
             {
-                if (g.name != parts[0] || !g.activeInHierarchy || (fromRoot && g.transform.parent != null)) continue;
+                if (g.name != parts[0] || (fromRoot && g.transform.parent != null) || !InScene(g) || !g.activeInHierarchy) continue;
                 var t = rest.Length == 0 ? g.transform : FindBelow(g.transform, rest);
                 if (t != null) return t.gameObject;
             }
