@@ -376,7 +376,7 @@ public static class GameScene
         return kite;
     }
 
-    static void SetKiteParts(KiteControl k, int model, Dictionary<string, Object> shared)
+    public static void SetKiteParts(KiteControl k, int model, Dictionary<string, Object> shared)
     {
         Transform t = k.transform;
         k.kiteObj = t.Find("kiteNew");

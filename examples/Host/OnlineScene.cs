@@ -148,27 +148,8 @@ public static class OnlineScene
         {
             string name = "kiteOnline" + m;
             var kite = GameScene.KitePrefab(name, m, "Player");
-            Make("/_Prefabs/" + name + "/kiteNew/tailCenter");
             Get<PhotonView>("/_Prefabs/" + name);
-            var k = kite.AddComponent<KiteControl>();
-            Transform t = k.transform;
-            k.kiteObj = t.Find("kiteNew");
-            k.kiteRender = t.Find("kiteNew/Render").GetComponent<Renderer>();
-            k.kiteR = k.GetComponent<Rigidbody>();
-            k.anim = k.GetComponent<Animator>();
-            k.hasTail = Art.ModelHasTail[m];
-            k.tailCenter = t.Find("kiteNew/tailCenter");
-            k.tailPart = ((GameObject)shared["tailPart"]).transform;
-            k.cutArea = t.Find("cutArea");
-            k.crosshair = t.Find("cutArea/crosshair");
-            k.cutPos = t.Find("cutPos");
-            k.cutFX = ((GameObject)shared["cutFX"]).transform;
-            k.gotFX = ((GameObject)shared["gotFX"]).transform;
-            k.textureCrossGreen = (Texture2D)shared["crossGreen"];
-            k.textureCrossRed = (Texture2D)shared["crossRed"];
-            k.audioCut = (AudioClip)shared["audioCut"];
-            k.audioGotcha = (AudioClip)shared["audioGotcha"];
-            k.prefCatchButton = (GameObject)shared["catchButton"];
+            GameScene.SetKiteParts(kite.AddComponent<KiteControl>(), m, shared);
             kite.AddComponent<KiteSync>().prefabKiteName = label;
             Resources.Register(name, kite);
             prefabs[m] = kite;
