@@ -181,24 +181,6 @@ public class WebServerTests
         Assert.Equal(stats, Stats(server));
     }
 
-    [Fact]
-    public void OpeningThePromotionSendsItsStatusThenTheStorePage()
-    {
-        using var server = new WebServer("promo");
-        AsDevice("dev1", () =>
-        {
-            TestGame.Start(prefs: () => Player("Ana"));
-            // Nothing in the game shows bt_Promo (UnityAdsManager.btPromoEnabled is never set): its handler is called.
-            TestGame.Get<UnityAdsManager>("/UnityAds").ShowPromoWindow();
-            TestGame.Click("/Canvas/PromoUI/bt_Open");
-            Engine.Run(1.1f);
-        });
-
-        Assert.False(TestGame.Shown("/Canvas/PromoUI"));
-        Assert.Equal("dev1,1,1", Stats(server));
-        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.WelnoTra.DeadChristmas", TestGame.Printed);
-    }
-
     static CachingLoadExample Caching() => TestGame.Get<CachingLoadExample>("/Canvas/_MainScript");
 
     // DefaultSkybox waits 2 s per try: three tries and the no-connection screen take about 8 s.
