@@ -71,7 +71,7 @@ public static class Commands
         Input.SetKey(code, false);
     }
 
-    // Text typed into an input field: its text and its shown label, then the end of the edit.
+    // Text typed into an input field (the field shows it in its text component).
     public static void Type(string path, string text)
     {
         var go = Find(path);

@@ -77,9 +77,6 @@ public static class Layout
         f.SetValue(target, value);
     }
 
-    public static bool HasField(object target, string field) =>
-        target.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) != null;
-
     // Full path of an object, "/A/B/C".
     public static string PathOf(Transform t)
     {
