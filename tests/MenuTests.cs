@@ -78,6 +78,7 @@ public class MenuTests
         Assert.Equal(Levels("False,0000000,0", "False,0000000,0", "True,0000000,0"), PlayerPrefs.GetString("LevelData"));
         Assert.False(TestGame.Shown(LS + "/ConfirmFirstLevel"));
         Assert.True(TestGame.Shown(LS + "/GameMode"));
+        Assert.False(TestGame.Find(NLS + "/ScrollMap/txt_LevelChose").activeSelf);
         Assert.False(Enabled(MAP + "/3/lockImage"));
         Assert.True(Enabled(MAP + "/5/lockImage"));
 

@@ -100,7 +100,7 @@ public class mainScript : MonoBehaviour {
 		KiteControl kc = NewKite(kiteModels[model], "_playerKite", "Player", kiteIndex, 0, 0, playerStart);
 
 		SmoothLook sm = gameCamera.GetComponent<SmoothLook>() as SmoothLook;
-		if (sm != null) sm.target = kc.transform.Find("cutArea/crosshair");
+		sm.target = kc.transform.Find("cutArea/crosshair");
 
 		existPlayer = true;
 	}

@@ -103,7 +103,7 @@ public static class Commands
     {
         if (!t.gameObject.activeSelf && !hiddenRoot) return;
         foreach (var text in t.gameObject.GetComponents<Text>())
-            if (text.enabled) Print(Layout.PathOf(t) + ": " + text.text.Replace("\n", "\\n"));
+            if (text.enabled) Print(Layout.PathOf(t) + ": " + (text.text ?? "").Replace("\n", "\\n"));
         foreach (var b in t.gameObject.GetComponents<Button>())
             Print(Layout.PathOf(t) + " [button" + (b.interactable ? "" : ", not interactable") + "]");
         for (int i = 0; i < t.childCount; i++) Walk(t.GetChild(i), false);

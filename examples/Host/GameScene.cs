@@ -158,6 +158,7 @@ public static class GameScene
         var cam = Get<UnityEngine.Camera>("/_MainCamera");
         cam.tag = "MainCamera";
         cam.transform.position = new Vector3(0, 1, -10);
+        Add<SmoothLook>("/_MainCamera");
         // The rope reels, one slot a kite (KiteControl takes its reel by lineSlotIndex, BotScr Carretel2/3).
         for (int i = 1; i <= 4; i++) Make("/_MainCamera/Carretel" + i).transform.localPosition = new Vector3(-3 + 2 * (i - 1), -2, 3);
     }

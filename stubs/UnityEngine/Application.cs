@@ -18,10 +18,13 @@ namespace UnityEngine
         static RuntimePlatform? platformSet;
         public static RuntimePlatform platform
         {
-            get { return platformSet ?? (OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer); }
+            get { return platformSet ?? PlatformSetting() ?? (OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer); }
             set { platformSet = value; }
         }
         internal static void ResetPlatform() => platformSet = null;
+        /// The setting PLATFORM (e.g. Android) runs the game as that device.
+        static RuntimePlatform? PlatformSetting() =>
+            Enum.TryParse(Environment.GetEnvironmentVariable("PLATFORM"), true, out RuntimePlatform p) ? p : (RuntimePlatform?)null;
         public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
         public static bool isEditor => false;
         public static bool isPlaying => true;
