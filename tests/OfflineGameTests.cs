@@ -274,16 +274,22 @@ public class OfflineGameTests
     static void SavedEvent() =>
         PlayerPrefs.SetString("dayEvent", DateTime.Now.AddMinutes(30).Ticks + "|" + DateTime.Now.AddMinutes(10).Ticks + "|1|20");
 
-    [Fact]
-    public void TheSpecialEventIsPaidPlayedOnABoardContinuedWithAnotherKiteAndEndsWithPrizes()
+    // With the event on and 100 coins in `inventory`: pays the event and starts it with the chosen kite.
+    static void PayEvent(string inventory)
     {
-        StartGame(() => { SavedEvent(); PlayerPrefs.SetInt("PlayerMoney", 100); PlayerPrefs.SetString("KiteInventory", "True-999/True-1/True-1"); });
+        StartGame(() => { SavedEvent(); PlayerPrefs.SetInt("PlayerMoney", 100); PlayerPrefs.SetString("KiteInventory", inventory); });
         TestGame.Click(C + "/MainMenu/MainButtons/bt_Play");
         TestGame.Click(C + "/MainMenu/newLevelSelect/ScrollMap/LevelButtons/1");
         TestGame.Click(LS + "/GameMode/bt_Event");
         TestGame.Click(LS + "/EventPopup/payment/bt_Cash");
         Assert.Equal(60, PlayerPrefs.GetInt("PlayerMoney"));
         Assert.True(TestGame.Click(C + "/MainMenu/KiteSelect/bt_SelectConfirm"));
+    }
+
+    [Fact]
+    public void TheSpecialEventIsPaidPlayedOnABoardContinuedWithAnotherKiteAndEndsWithPrizes()
+    {
+        PayEvent("True-999/True-1/True-1");
 
         Assert.Equal("EventMode", Main.gameMode);
         Transform board = GameObject.Find(GP + "/EventScoreboard").transform;
@@ -312,6 +318,17 @@ public class OfflineGameTests
         TestGame.Click(C + "/EventOver/PopupPrizes/bt_Home");
         int prizeKites = new[] { 0, 2, 1, 1, 1, 1, 0 }[int.Parse(place.Substring(1))];
         Assert.Equal(1 + prizeKites, Saved.totalKites); // kite 2 and the prizes, saved across the reload
+    }
+
+    [Fact]
+    public void LosingTheLastKiteInTheEventShowsTheLostAllKitesPanel()
+    {
+        PayEvent("True-999/True-1");
+        Assert.Equal(1, TestGame.Get<KiteControl>("/_playerKite").kiteIndex);
+        Fight(Bots[0], hunting: true);
+        Engine.Run(2.1f);
+        Assert.True(TestGame.Shown(C + "/EventContinue/GameOver"));
+        Assert.False(TestGame.Shown(C + "/EventContinue/Continue"));
     }
 
     [Theory]

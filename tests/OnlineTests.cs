@@ -176,6 +176,7 @@ public class OnlineTests : IDisposable
     {
         InRoom(quant);
         GameObject own = OwnKite();
+        int slot = own.GetComponent<KiteControl>().lineSlotIndex;
         Cut(own, Kites("BootKite")[0], true);
 
         Assert.Equal("KiteCut", own.tag);
@@ -190,7 +191,8 @@ public class OnlineTests : IDisposable
         Assert.Equal(en.txtContinueAnotherKite, TestGame.Text(NM + "/KiteSelect/txt_Continue"));
         Assert.True(TestGame.Click(NM + "/KiteSelect/bt_Start"));
         Assert.False(TestGame.Shown(NM + "/KiteSelect"));
-        Assert.Single(Kites("Player"), k => k.GetComponent<PhotonView>().isMine);
+        GameObject next = Assert.Single(Kites("Player"), k => k.GetComponent<PhotonView>().isMine);
+        Assert.Equal(slot, next.GetComponent<KiteControl>().lineSlotIndex); // the continued kite keeps its rope slot
     }
 
     [Fact]

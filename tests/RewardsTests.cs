@@ -9,7 +9,7 @@ using Xunit;
 public class RewardsTests
 {
     const int LastYearsEnd = -1;
-    const string PRIZE = "/Canvas/PrizeScreen", BKG = PRIZE + "/bkg", CONGRATS = "/Canvas/Congratulation", PROMO = "/Canvas/PromoUI";
+    const string MB = "/Canvas/MainMenu/MainButtons", PRIZE = "/Canvas/PrizeScreen", BKG = PRIZE + "/bkg", CONGRATS = "/Canvas/Congratulation", PROMO = "/Canvas/PromoUI";
 
     // A fresh start of the app: the ads' statics as a new process has them, then the saved data.
     static void Start(Action prefs = null) => TestGame.Start(prefs: () =>
@@ -26,14 +26,16 @@ public class RewardsTests
 
     static int DaysAgo(int n) => DateTime.Now.AddDays(-n).DayOfYear;
 
-    // Frames until the roll shows the wanted slot (kite, coin or ticket) alone.
-    static void WaitFor(string kind)
+    // Frames until the roll shows the wanted slot (kite, coin or ticket) alone; false when it never does.
+    static bool Rolls(string kind)
     {
         var kinds = new[] { "kite", "coin", "ticket" };
         for (int i = 0; i < 500 && !(TestGame.Shown(BKG + "/" + kind) && kinds.Where(k => k != kind).All(k => !TestGame.Shown(BKG + "/" + k))); i++)
             Engine.Frame();
-        Assert.True(TestGame.Shown(BKG + "/" + kind), "the roll never showed " + kind);
+        return TestGame.Shown(BKG + "/" + kind);
     }
+
+    static void WaitFor(string kind) => Assert.True(Rolls(kind), "the roll never showed " + kind);
 
     static int[] OwnedKites() => PlayerPrefs.GetString("KiteInventory").Split('/')
         .Select((slot, i) => (slot, i)).Where(s => s.i > 0 && s.slot.StartsWith("True")).Select(s => s.i).ToArray();
@@ -50,7 +52,7 @@ public class RewardsTests
     {
         using var server = new WebServer();
         Start();
-        TestGame.Click("/Canvas/MainMenu/MainButtons/bt_VideoPrize");
+        TestGame.Click(MB + "/bt_VideoPrize");
         Engine.Run(1.1f);
         WaitFor(kind);
         var shownKite = TestGame.Get<RawImage>(BKG + "/kite/imgKite").texture;
@@ -63,28 +65,52 @@ public class RewardsTests
         else Assert.Empty(OwnedKites());
         TestGame.Click(PRIZE + "/bt_Back");
         Assert.False(TestGame.Shown(PRIZE));
-        Assert.False(TestGame.Shown("/Canvas/MainMenu/MainButtons/bt_VideoPrize"));
+        Assert.False(TestGame.Shown(MB + "/bt_VideoPrize"));
     }
 
-    [Fact]
-    public void OnASecondConsecutiveDayTheBonusGivesTheKiteTheRollShowed()
+    // The daily bonus of a second consecutive day, rolled from its video. Its roll shows a ticket in the
+    // first pass only, and in some rolls not at all: a new start rolls again.
+    static void BonusRollShows(string kind)
+    {
+        bool shown = false;
+        for (int n = 0; n < 20 && !shown; n++)
+        {
+            Start(() => { PlayerPrefs.SetInt("Day", DaysAgo(1)); PlayerPrefs.SetInt("Days", 1); });
+            Engine.Run(1.5f);
+            Assert.True(TestGame.Shown(CONGRATS));
+            Assert.Contains("2 dias consecutivos", TestGame.Text(CONGRATS + "/txt_Msg2"));
+            TestGame.Click(CONGRATS + "/bt_Video");
+            Engine.Run(0.1f);
+            shown = Rolls(kind);
+        }
+        Assert.True(shown, "the bonus roll never showed " + kind);
+    }
+
+    [Theory]
+    [InlineData("kite")]
+    [InlineData("ticket")]
+    public void OnASecondConsecutiveDayTheBonusGivesWhatTheRollShowedAndTheNextVideoRollsAsUsual(string kind)
     {
         using var server = new WebServer();
-        Start(() => { PlayerPrefs.SetInt("Day", DaysAgo(1)); PlayerPrefs.SetInt("Days", 1); });
-        Engine.Run(1.5f);
-        Assert.True(TestGame.Shown(CONGRATS));
-        Assert.Contains("2 dias consecutivos", TestGame.Text(CONGRATS + "/txt_Msg2"));
-
-        TestGame.Click(CONGRATS + "/bt_Video");
-        Engine.Run(1.1f);
-        WaitFor("kite");
+        BonusRollShows(kind);
         var shownKite = TestGame.Get<RawImage>(BKG + "/kite/imgKite").texture;
         TestGame.Click(BKG + "/bkgButton");
 
-        int given = Assert.Single(OwnedKites());
-        Assert.Contains(given, TestGame.Get<mainScript>("/Canvas/_MainScript").bonusKites);
-        Assert.Same(shownKite, PatternOf(given));
-        Assert.False(TestGame.Get<SortKite>("/UnityAds").isClicked);
+        if (kind == "kite")
+        {
+            int given = Assert.Single(OwnedKites());
+            Assert.Contains(given, TestGame.Get<mainScript>("/Canvas/_MainScript").bonusKites);
+            Assert.Same(shownKite, PatternOf(given));
+        }
+        else Assert.Equal(1, PlayerPrefs.GetInt("Tickets"));
+
+        // The video button comes back after its interval; its roll is the video's, not the bonus.
+        TestGame.Click(PRIZE + "/bt_Back");
+        Engine.Run(125f);
+        TestGame.Click(MB + "/bt_VideoPrize");
+        Engine.Run(1.1f);
+        Assert.True(Ads.IsInvoking("Sorting"));
+        Assert.False(TestGame.Get<SortKite>("/UnityAds").IsInvoking("StartRoll"));
     }
 
     // The saved "Day" is the day of the year of the last start: yesterday counts on (on 1 January that is
@@ -130,36 +156,49 @@ public class RewardsTests
         }
     }
 
+    // The button comes back at each scene load (going home) while the promotion is on.
+    static void PromoWindowAfterALoad()
+    {
+        Engine.LoadScene("Game");
+        Engine.Run(1f);
+        TestGame.Click(MB + "/bt_Promo");
+        Assert.True(TestGame.Shown(PROMO));
+    }
+
     [Fact]
-    public void ThePromotionWindowsButtons()
+    public void ThePromotionTheServerTurnsOnShowsItsButtonAndItsWindowsButtons()
     {
         using var server = new WebServer();
         var http = new HttpClient();
         int Posts() => http.GetStringAsync(server.Base + "/www.games-portal.example/projects/general/interGamesStats.php").Result
             .Split('\n', StringSplitOptions.RemoveEmptyEntries).Sum(l => int.Parse(l.Split(',')[2]));
         Start();
-
-        Ads.ShowPromoWindow();
-        TestGame.Click(PROMO + "/bt_Later");
-        Assert.False(TestGame.Shown(PROMO));
+        Engine.Run(1f);
         Assert.Equal(1, PlayerPrefs.GetInt("askPromotion"));
-
-        Ads.ShowPromoWindow();
-        TestGame.Click(PROMO + "/bt_Never");
-        Assert.False(TestGame.Shown(PROMO));
-        Assert.Equal(3, PlayerPrefs.GetInt("askPromotion"));
+        Assert.True(TestGame.Shown(MB + "/bt_Promo"));
 
         int before = Posts();
-        Ads.ShowPromoWindow();
+        TestGame.Click(MB + "/bt_Promo");
+        Assert.False(TestGame.Shown(MB + "/bt_Promo"));
         TestGame.Click(PROMO + "/bt_Open");
         Assert.False(TestGame.Shown(PROMO));
         Assert.DoesNotContain(TestGame.Printed, p => p.StartsWith("OpenURL"));
         Engine.Run(1.1f);
-        Ads.ShowPromoWindow();
-        TestGame.Click(PROMO + "/bt_Open");
-        Engine.Run(1.1f);
         Assert.Equal(before + 1, Posts());
         Assert.Single(TestGame.Printed, p => p.StartsWith("OpenURL: https://play.google.com/store/apps/details?id="));
+
+        PromoWindowAfterALoad();
+        TestGame.Click(PROMO + "/bt_Later");
+        Assert.False(TestGame.Shown(PROMO));
+        Assert.Equal(1, PlayerPrefs.GetInt("askPromotion"));
+
+        PromoWindowAfterALoad();
+        TestGame.Click(PROMO + "/bt_Never");
+        Assert.False(TestGame.Shown(PROMO));
+        Assert.Equal(3, PlayerPrefs.GetInt("askPromotion"));
+        Engine.LoadScene("Game");
+        Engine.Run(1f);
+        Assert.False(TestGame.Shown(MB + "/bt_Promo"));
 
         TestGame.Find("/Canvas/WinPromo").SetActive(true);
         TestGame.Click("/Canvas/WinPromo/bt_Close");

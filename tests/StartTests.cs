@@ -40,6 +40,20 @@ public class StartTests
         Assert.True(TestGame.Shown("/Canvas/GamePlay"));
     }
 
+    [Fact]
+    public void APlayerUpdatedFrom10SeesTheUpdatePanelOnce()
+    {
+        TestGame.Start(prefs: () => PlayerPrefs.SetString("firstTime", "True"));
+        Assert.True(TestGame.Shown("/Canvas/PromoVersion"));
+        Assert.StartsWith("Thank you for updating", TestGame.Text("/Canvas/PromoVersion/Panel/Txt"));
+        TestGame.Click("/Canvas/PromoVersion/bt_Close");
+        Assert.False(TestGame.Shown("/Canvas/PromoVersion"));
+
+        Engine.LoadScene("Game");
+        Engine.Run(0.5f);
+        Assert.False(TestGame.Shown("/Canvas/PromoVersion"));
+    }
+
     [Theory]
     [InlineData(21, true)]
     [InlineData(20, false)]

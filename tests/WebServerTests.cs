@@ -175,6 +175,7 @@ public class WebServerTests
     public void ThePromotionCheckRecordsTheInstallWhenThePromotionIsOn(string down, int asked, string stats)
     {
         using var server = new WebServer(down);
+        UnityAdsManager.btPromoEnabled = false; // as a new process has it
         AsDevice("dev1", () => TestGame.Start(prefs: () => Player("Ana")));
 
         Assert.Equal(asked, PlayerPrefs.GetInt("askPromotion"));

@@ -423,8 +423,10 @@ public class SaveLoad : MonoBehaviour {
 	public void LoseKite(int index){
 		UnityEngine.UI.Text QuantKite ;
 		kiteSlot k = kiteInventory[index] as kiteSlot;
-		if(k.hasKite && k.quant > 0)
+		if(k.hasKite && k.quant > 0){
 			k.quant = k.quant - 1;
+			if(index != 0) totalKites--;//counted as NewLoadKite counts it, the 999 kite not
+		}
 		if(k.quant == 0) PlayerPrefs.SetInt("lastKite",0);
 		if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name=="Game"){
 			QuantKite = GameObject.Find("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll/"+index+"/Panel/Text").GetComponent<UnityEngine.UI.Text>();

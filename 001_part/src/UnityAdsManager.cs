@@ -233,6 +233,11 @@ public class UnityAdsManager : MonoBehaviour
 		{
 			StartCoroutine_Auto(CheckGameInstall());
 		}
+		if (PlayerPrefs.GetInt("askPromotion") == 1)
+		{
+			btPromoEnabled = true;
+			btPromo.SetActive(value: true);
+		}
 	}
 
 	public virtual IEnumerator SendPromoStatus()
@@ -266,6 +271,7 @@ public class UnityAdsManager : MonoBehaviour
 	public virtual void DisablePromo()
 	{
 		PlayerPrefs.SetInt("askPromotion", 3);
+		btPromoEnabled = false;
 		promoUI.SetActive(value: false);
 	}
 
@@ -596,6 +602,7 @@ public class UnityAdsManager : MonoBehaviour
 			else
 			{
 				bkgAnim.Play("bkgPrize");
+				sortKite.isClicked = false;
 				saveLoad.SaveTickets(1);
 			}
 			winFx.SetActive(value: true);

@@ -21,7 +21,7 @@ public class mainScript : MonoBehaviour {
 	public int[] bonusKites;
 	public int[] exclusiveKites;
 	public int[] newRareKites;
-	//Host: the promotion panel (child Panel/Txt with a Text)
+	//Host: the update panel (child Panel/Txt with a Text), shown once after the update from 1.0
 	public GameObject promoVersion;
 	//Host: the 6 kite models by Kite.modelIndex, each with KiteControl (player and tutorial bot)
 	public GameObject[] kiteModels;
@@ -72,6 +72,12 @@ public class mainScript : MonoBehaviour {
 		CachingLoadExample connection = GetComponent<CachingLoadExample>() as CachingLoadExample;
 		StartCoroutine(connection.ConnTest(0));
 		StartCoroutine(connection.DefaultSkybox());
+
+		//a 1.0 player whose data CachingLoadExample wiped sees the update panel once
+		if (PlayerPrefs.GetString("firstTimeV2") == "callPrize") {
+			promoVersion.SetActive(true);
+			PlayerPrefs.SetString("firstTimeV2", "prizeCalled");
+		}
 
 		scrSaveLoad.FillTrophyText();
 		scrSaveLoad.LoadBestTimes();

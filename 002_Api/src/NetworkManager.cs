@@ -695,11 +695,11 @@ public class NetworkManager : MonoBehaviour
 				}
 			}
 			
-			// Bots get a random slot from 0–3 that is not checked against checkLineSlot. This also
-			// overwrites the shared lineSlot field.
-			lineSlot = Random.Range (0, 4);
+			// Bots get a random slot from 0–3 that is not checked against checkLineSlot. It stays
+			// local, so the player's own lineSlot is kept.
+			int botLineSlot = Random.Range (0, 4);
 			
-			photonView.RPC ("ActualizeMasterClient", PhotonTargets.MasterClient, kiteIndex, viewId, lineSlot, objName, isBot);
+			photonView.RPC ("ActualizeMasterClient", PhotonTargets.MasterClient, kiteIndex, viewId, botLineSlot, objName, isBot);
 		}
 
 		// Every kite and bot is asked on all clients to rebuild its kite array, so the new kite is
