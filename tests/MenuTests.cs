@@ -163,12 +163,12 @@ public class MenuTests
         Assert.Equal("3", TestGame.Text(KS + "/totalTicketsIcon/txt_QuantTickets"));
         Assert.Equal("∞", TestGame.Text(SLOTS + "/0/Panel/Text"));
 
-        // Kite 1: "Star", model 0 (with a tail), pattern 1, stats 5+4+4 = price 13, sold for 13 - 50% = 7.
+        // Kite 1: "Star", model 0 (with a tail), pattern 1, stats 5+4+4 = price 13, sold for 13 - 50% rounded up = 6.
         TestGame.Click(SLOTS + "/1/clickBt");
         Engine.Run(0.3f);
         Assert.Equal("Star", TestGame.Text(KS + "/txt_KiteName"));
         Assert.Equal("$13", TestGame.Text(KS + "/kitePrice/bkg/money"));
-        Assert.Equal("$7", TestGame.Text(KS + "/kitePrice/bkgSell/moneySell"));
+        Assert.Equal("$6", TestGame.Text(KS + "/kitePrice/bkgSell/moneySell"));
         Assert.False(TestGame.Shown(KS + "/isRare"));
         Assert.True(Interactable(KS + "/bt_Buy") && Interactable(KS + "/bt_Sell") && Interactable(KS + "/bt_SelectConfirm"));
         Assert.True(TestGame.Shown("/KiteMenu3D/Kite0"));
@@ -181,7 +181,7 @@ public class MenuTests
         Assert.False(Interactable(KS + "/bt_Buy"));
 
         TestGame.Click(KS + "/bt_Sell");
-        Assert.Equal(14, PlayerPrefs.GetInt("PlayerMoney"));
+        Assert.Equal(13, PlayerPrefs.GetInt("PlayerMoney"));
         Assert.Equal("01", TestGame.Text(SLOTS + "/1/Panel/Text"));
 
         // The rare kite 4 has no buying price.
@@ -212,7 +212,7 @@ public class MenuTests
         TestGame.Click(KS + "/bt_Sell");
 
         Assert.Equal(0, PlayerPrefs.GetInt("lastKite"));
-        Assert.Equal(7, PlayerPrefs.GetInt("PlayerMoney"));
+        Assert.Equal(6, PlayerPrefs.GetInt("PlayerMoney"));
         Assert.Equal("00", TestGame.Text(SLOTS + "/1/Panel/Text"));
         Assert.False(Interactable(KS + "/bt_Sell"));
         Assert.False(Interactable(KS + "/bt_SelectConfirm"));

@@ -56,14 +56,14 @@ public class DayEvent{
 
 		DateTime now = DateTime.Now;
 		TimeSpan span = eventEnd.Subtract( now );
-		return span.Minutes.ToString("00") + ":" + span.Seconds.ToString("00");
+		return ((int)span.TotalMinutes).ToString("00") + ":" + span.Seconds.ToString("00");
 	}
 
 	public string timeToNextEvent(){
 		DateTime now = DateTime.Now;
 		TimeSpan span = nextEvent.Subtract( now );
 		
-		return span.Minutes.ToString("00") + ":" + span.Seconds.ToString("00");
+		return ((int)span.TotalMinutes).ToString("00") + ":" + span.Seconds.ToString("00");
 
 	}
 

@@ -427,7 +427,7 @@ public class SaveLoad : MonoBehaviour {
 			k.quant = k.quant - 1;
 			if(index != 0) totalKites--;//counted as NewLoadKite counts it, the 999 kite not
 		}
-		if(k.quant == 0) PlayerPrefs.SetInt("lastKite",0);
+		if(k.quant == 0 && PlayerPrefs.GetInt("lastKite") == index) PlayerPrefs.SetInt("lastKite",0);
 		if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name=="Game"){
 			QuantKite = GameObject.Find("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll/"+index+"/Panel/Text").GetComponent<UnityEngine.UI.Text>();
 			QuantKite.text = k.quant.ToString("00");

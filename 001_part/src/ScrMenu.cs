@@ -858,7 +858,7 @@ public class ScrMenu : MonoBehaviour
         scrSaveLoad.unlockedLevelCount += 1;
         scrSaveLoad.SaveLevel();
         btFirstLevel.SetActive(false);
-        Transform txtLevelChose = newLevelSelect.transform.Find("/Canvas/MainMenu/newLevelSelect/ScrollMap/txt_LevelChose");
+        Transform txtLevelChose = newLevelSelect.transform.Find("ScrollMap/txt_LevelChose");
         txtLevelChose.gameObject.SetActive(false);
         RenderSettings.skybox = skyboxLevel[indexLevelSelected - 1];
         GameObject gameMode = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/GameMode");
@@ -1111,7 +1111,7 @@ public class ScrMenu : MonoBehaviour
         tempKitePrice = (int) kiteSel.price;
         Text txtPrice = (GameObject.Find("/Canvas/MainMenu/KiteSelect/kitePrice/bkg/money").GetComponent<Text>()) as Text;
         Text sellPrice = (GameObject.Find("/Canvas/MainMenu/KiteSelect/kitePrice/bkgSell/moneySell").GetComponent<Text>()) as Text;
-        float sellQuant = Mathf.Ceil(tempKitePrice * lostOnSell / 100);
+        float sellQuant = Mathf.Ceil(tempKitePrice * lostOnSell / 100f);
         float actualPrice = tempKitePrice - sellQuant;
         if (kiteSel.rarity == 9 || kiteSel.rarity == 0)
         {
@@ -1184,7 +1184,7 @@ public class ScrMenu : MonoBehaviour
         if (!hasTwoKitesOrMore)
         {
             myAudioSource.PlayOneShot(acCoin, 1);
-            int sellQuant = (int) Mathf.Ceil(tempKitePrice * lostOnSell / 100);
+            int sellQuant = (int) Mathf.Ceil(tempKitePrice * lostOnSell / 100f);
             scrSaveLoad.SavePlayerMoney(tempKitePrice - sellQuant);
             scrSaveLoad.LoadMoney();
             scrSaveLoad.LoseKite(tempKiteIndex);
@@ -1201,7 +1201,7 @@ public class ScrMenu : MonoBehaviour
                 sellPrice.interactable = false;
                 selectKiteBt.interactable = false;
                 tempKitePattern = null;
-                PlayerPrefs.SetInt("lastKite", 0);
+                if (PlayerPrefs.GetInt("lastKite") == tempKiteIndex) PlayerPrefs.SetInt("lastKite", 0);
             }
             StartCoroutine(MoneyInAnimation());
             CheckBtDisable();

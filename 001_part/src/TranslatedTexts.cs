@@ -382,6 +382,7 @@ public class TranslatedTexts
 				roomIsFull = "' está cheia.";
 				roomUnnamed = "A sala não tem um nome.";
 			
+			mode = "Recorde no modo Batalha:";
 			play = "JOGAR";
 		}
 		
@@ -505,6 +506,7 @@ public class TranslatedTexts
 				roomIsFull = "' está lotada.";
 				roomUnnamed = "La sala no tiene nombre.";
 
+			mode = "Record en el modo batalla:";
 			play = "JUGAR";
 		}
 	}

@@ -24,6 +24,7 @@ public class cutFX : MonoBehaviour
 
 		if (rend.material.color.a < 0.1f)
 		{
+			Destroy(rend.material);
 			Destroy(gameObject);
 		}
 	}

@@ -10,6 +10,7 @@ public class tuto1 : MonoBehaviour
 
 	public virtual void OnEnable()
 	{
+		count = 0;
 		part1.SetActive(value: true);
 		part2.SetActive(value: false);
 		InvokeRepeating("Change", 3.3f, 3.3f);

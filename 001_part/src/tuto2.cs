@@ -10,6 +10,7 @@ public class tuto2 : MonoBehaviour
 
 	public virtual void OnEnable()
 	{
+		count = 0;
 		part1.SetActive(value: true);
 		part2.SetActive(value: false);
 		InvokeRepeating("Change", 2.8f, 2.8f);

@@ -339,21 +339,14 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(name)) return null;
             if (!name.Contains('/'))
                 return objects.FirstOrDefault(g => g.name == name && InScene(g) && g.activeInHierarchy);
-            return FindPath(name, name.StartsWith("/"), true)?.gameObject;
-        }
-
-        /// "/Root/A/B" from the scene's root object named Root, inactive objects too (Transform.Find).
-        internal static Transform FindFromRoot(string path) => FindPath(path, true, false);
-
-        static Transform FindPath(string name, bool fromRoot, bool activeFirst)
-        {
+            bool fromRoot = name.StartsWith("/");
             var parts = name.Trim('/').Split('/');
             var rest = string.Join("/", parts.Skip(1));
             foreach (var g in objects) // a lookup below a holder creates objects, then returns at once
             {
-                if (g.name != parts[0] || (fromRoot && g.transform.parent != null) || !InScene(g) || (activeFirst && !g.activeInHierarchy)) continue;
+                if (g.name != parts[0] || (fromRoot && g.transform.parent != null) || !InScene(g) || !g.activeInHierarchy) continue;
                 var t = rest.Length == 0 ? g.transform : FindBelow(g.transform, rest);
-                if (t != null) return t;
+                if (t != null) return t.gameObject;
             }
             return null;
         }

@@ -56,8 +56,7 @@ namespace UnityEngine
         public void DetachChildren() { foreach (var c in children.ToList()) c.SetParent(null); }
 
         /// Finds a child by name or path (inactive ones too); below a holder the missing ones are created.
-        /// A path that begins with "/" is taken from the scene's root object, as GameObject.Find takes it.
-        public Transform Find(string path) => path.StartsWith("/") ? Engine.FindFromRoot(path) : Engine.FindBelow(this, path);
+        public Transform Find(string path) => Engine.FindBelow(this, path);
         public Transform FindChild(string path) => Find(path);
 
         // ---- local ----
