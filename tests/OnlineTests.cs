@@ -104,6 +104,19 @@ public class OnlineTests : IDisposable
         Assert.Equal("levelTheme0", TestGame.Get<AudioSource>(OnlineScene.MS).clip.name);
     }
 
+    [Fact]
+    public void QuickMatchSkipsARoomNameThatTheRoomCountGivesWhenItIsTaken()
+    {
+        GoOnline();
+        TestGame.Click(NM + "/LevelSelect/buttonsBackground/1");
+        // Room 0 has closed; room 1 is still there, full, so the random join fails and one room is listed.
+        PhotonNetwork.AddRemoteRoom("publicRoomFavela1", new TypedLobby("Favela", LobbyType.Default), 6, 6);
+        TestGame.Click(NM + "/GameMode/bt_QuickMatch");
+        Engine.Run(0.3f);
+        Assert.Equal("publicRoomFavela2", PhotonNetwork.room?.name);
+        Assert.True(TestGame.Shown(GP));
+    }
+
     [Theory]
     [InlineData("", 0, "bt_Join", "unnamed")]
     [InlineData("kites", 0, "bt_Join", "missing")]
@@ -217,5 +230,68 @@ public class OnlineTests : IDisposable
         Assert.True(TestGame.Shown(NM + "/TestConnection/ChooseHostServer"));
         Assert.False(TestGame.Shown(GP));
         Assert.False(PhotonNetwork.inRoom);
+    }
+
+    [Fact]
+    public void AfterEverySourceFailedAnotherStageLoadsNoStaleBundle()
+    {
+        const string LS = NM + "/LevelSelect/buttonsBackground/", Close = NM + "/GameMode/bt_Close";
+        using (new WebServer())
+        {
+            GoOnline();
+            TestGame.Click(LS + "1");
+            TestGame.Click(Close);
+        }
+        using (new WebServer("root,mirror1,mirror2"))
+        {
+            TestGame.Click(LS + "2"); // stage 2 fails on the root and both mirrors
+            TestGame.Click(Close);
+        }
+        using (new WebServer())
+        {
+            TestGame.Click(LS + "1");
+            Engine.Run(0.3f);
+        }
+        Assert.Equal("lvl1_FavelaRoff", RenderSettings.skybox?.name);
+    }
+
+    // Scene "Game": the first skybox and a pending stage download (CachingLoadExample), the same sources.
+    static CachingLoadExample Caching() => TestGame.Get<CachingLoadExample>(GameScene.MS);
+    static void Player() => PlayerPrefs.SetString("optionsValues", "Ana£False");
+
+    [Fact]
+    public void WhenEveryFirstSkyboxSourceFailsTheLoadingScreenStaysWithTryAgain()
+    {
+        using var server = new WebServer("root,mirror1,mirror2");
+        TestGame.Start(prefs: Player);
+        Engine.Run(9f); // three tries, 2 s apart
+        Assert.True(TestGame.Shown("/Canvas/FirstLoadingScreen"));
+        Assert.Equal("No Connection", TestGame.Text("/Canvas/FirstLoadingScreen/txt_Percent"));
+        Assert.True(TestGame.Shown("/Canvas/FirstLoadingScreen/btTryAgain"));
+        Assert.False(Caching().defaultSkyboxLoaded);
+    }
+
+    [Fact]
+    public void AFailedStageDownloadStaysPendingAndLaterLoadsNoStaleBundle()
+    {
+        using (new WebServer())
+        {
+            TestGame.Start(prefs: Player);
+            Engine.Run(2.5f);
+        }
+        using (new WebServer("root,mirror1,mirror2"))
+        {
+            PlayerPrefs.SetInt("2fase", 2);
+            Caching().LocateStageDownload(true); // stage 3 fails on the root and both mirrors
+            Engine.Run(0.5f);
+        }
+        Assert.Equal(2, PlayerPrefs.GetInt("2fase"));
+
+        using (new WebServer("net"))
+        {
+            Caching().StartCoroutine(Caching().ConnTest(0)); // offline check: stage 1 from what is at hand
+            Engine.Run(0.5f);
+        }
+        Assert.Equal("lvl1_FavelaRoff", RenderSettings.skybox?.name);
     }
 }

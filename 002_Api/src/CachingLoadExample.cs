@@ -170,6 +170,9 @@ public class CachingLoadExample : MonoBehaviour {
 				}
 				clicked = false;
 			}
+			// No source is left, so BundleURL still names the last one tried, possibly another
+			// level's bundle: nothing is downloaded.
+			yield break;
 		}
 
 		 // LoadFromCacheOrDownload needs the cache system ready, so the coroutine waits a frame at
@@ -279,9 +282,14 @@ public class CachingLoadExample : MonoBehaviour {
 
 				loadingDefaultSkybox = false;		
 				
-				GameObject loadingScreen =  GameObject.Find ("Canvas/FirstLoadingScreen");
-				loadingScreen.SetActive(false);
-				defaultSkyboxLoaded = true;
+				// A failed download is done too; DefaultSkybox then retries from the next source or
+				// shows the no-connection screen, so only a successful one hides the loading screen.
+				if (www.error == null)
+				{
+					GameObject loadingScreen =  GameObject.Find ("Canvas/FirstLoadingScreen");
+					loadingScreen.SetActive(false);
+					defaultSkyboxLoaded = true;
+				}
 			}
 		}
 		if (clicked && !isCached)
@@ -317,8 +325,9 @@ public class CachingLoadExample : MonoBehaviour {
 			}
 
 			if (www.isDone){ //after download finishes
-				// Only a download that reached a rounded 100% marks its level as finished.
-				if(percent == 100){
+				// Only a download that succeeded and reached a rounded 100% marks its level as
+				// finished; a failed one is done too and leaves the level pending.
+				if(percent == 100 && www.error == null){
 					PlayerPrefs.SetInt(indexDownloading + "fase",1);
 				}
 				txtPercent.text = string.Empty;
@@ -423,6 +432,7 @@ public class CachingLoadExample : MonoBehaviour {
 			//no internet 
 			hasInternet = false;
 		}
+		www.Dispose();
 
 		if(!hasInternet){
 			StartCoroutine(ButtonClicked(number));
@@ -451,7 +461,11 @@ public class CachingLoadExample : MonoBehaviour {
 			screenFirstLoad.transform.Find("firstSkyboxLoader").gameObject.SetActive(false);
 			screenFirstLoad.transform.Find("btTryAgain").gameObject.SetActive(true);
 			failDownloadFL = true;
+			// Also reached with a count of 0 when the server test is unfinished: the count is set
+			// as if every source had failed, so no download follows and Update stops polling.
+			initialDownloadError = 3;
 		}
+		serverTest.Dispose();
 		loadingDefaultSkybox = true;
 		
 		while (!Caching.ready)

@@ -85,8 +85,11 @@ public class CachingLoadOnline : MonoBehaviour
 			BundleURL = dropboxDownload2[indexLevel]; 
 			clicked = true;
 		}
-		else if(!isCached){ //nenhum servidor com versão online!
-			clicked = false;
+		else{ //nenhum servidor com versão online!
+			if(!isCached)
+				clicked = false;
+			// BundleURL still names the last source tried, possibly another level's bundle.
+			yield break;
 		}
 		// Wait for the Caching system to be ready
 		while (!Caching.ready)

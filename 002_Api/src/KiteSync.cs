@@ -43,6 +43,8 @@ public class KiteSync : Photon.MonoBehaviour {
 	float usefulPart;
 	
 	void Awake(){
+		// The first update's delay counts from the kite's creation, not from the game's start.
+		lastSyncTime = Time.time;
 		checkOnline = GameObject.Find("/Canvas/NetworkMenu");
 		
 		if(checkOnline == null){

@@ -355,13 +355,13 @@ public class NetworkManager : MonoBehaviour
 			RoomInfo[] rooms = PhotonNetwork.GetRoomList ();
 			// The name is built from the lobby name plus the current room count. With two rooms
 			// listed in lobby "Praia" it becomes "publicRoomPraia2". If a room with that name
-			// already exists, nothing is created.
-			string roomName = "publicRoom" + PhotonNetwork.lobby.Name + rooms.Length;
-			if (!existRoom (roomName)) {
-				roomName = "publicRoom" + PhotonNetwork.lobby.Name + rooms.Length;
-				RoomOptions options = new RoomOptions () { isVisible = true, maxPlayers = numberMaxPlayers };
-				PhotonNetwork.CreateRoom (roomName, options, PhotonNetwork.lobby);
-			}
+			// already exists (another room closed meanwhile), the number goes up until it is free.
+			int roomNumber = rooms.Length;
+			string roomName = "publicRoom" + PhotonNetwork.lobby.Name + roomNumber;
+			while (existRoom (roomName))
+				roomName = "publicRoom" + PhotonNetwork.lobby.Name + ++roomNumber;
+			RoomOptions options = new RoomOptions () { isVisible = true, maxPlayers = numberMaxPlayers };
+			PhotonNetwork.CreateRoom (roomName, options, PhotonNetwork.lobby);
 		} else {
 			// On failure Photon calls OnPhotonRandomJoinFailed, which falls back to
 			// connectRoom(true) and creates a public room.
@@ -741,6 +741,8 @@ public class NetworkManager : MonoBehaviour
 	bool existRoom (string roomName)
 	{
 		RoomInfo[] rooms = PhotonNetwork.GetRoomList ();
+		// The server lists rooms in no set order, so they are sorted by name for the search.
+		System.Array.Sort (rooms, (a, b) => a.name.CompareTo (b.name));
 
 		bool exists = false;
 
