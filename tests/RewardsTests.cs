@@ -68,22 +68,16 @@ public class RewardsTests
         Assert.False(TestGame.Shown(MB + "/bt_VideoPrize"));
     }
 
-    // The daily bonus of a second consecutive day, rolled from its video. Its roll shows a ticket in the
-    // first pass only, and in some rolls not at all: a new start rolls again.
+    // The daily bonus of a second consecutive day, rolled from its video.
     static void BonusRollShows(string kind)
     {
-        bool shown = false;
-        for (int n = 0; n < 20 && !shown; n++)
-        {
-            Start(() => { PlayerPrefs.SetInt("Day", DaysAgo(1)); PlayerPrefs.SetInt("Days", 1); });
-            Engine.Run(1.5f);
-            Assert.True(TestGame.Shown(CONGRATS));
-            Assert.Contains("2 dias consecutivos", TestGame.Text(CONGRATS + "/txt_Msg2"));
-            TestGame.Click(CONGRATS + "/bt_Video");
-            Engine.Run(0.1f);
-            shown = Rolls(kind);
-        }
-        Assert.True(shown, "the bonus roll never showed " + kind);
+        Start(() => { PlayerPrefs.SetInt("Day", DaysAgo(1)); PlayerPrefs.SetInt("Days", 1); });
+        Engine.Run(1.5f);
+        Assert.True(TestGame.Shown(CONGRATS));
+        Assert.Contains("2 dias consecutivos", TestGame.Text(CONGRATS + "/txt_Msg2"));
+        TestGame.Click(CONGRATS + "/bt_Video");
+        Engine.Run(0.1f);
+        WaitFor(kind);
     }
 
     [Theory]
@@ -154,6 +148,75 @@ public class RewardsTests
             }
             if (roll == "video") Ads.CancelInvoke("Sorting"); else sortKite.StopRoll();
         }
+    }
+
+    // Two passes of a kite roll, a step a roll sound: k, c or t for the kite, coin or ticket it shows; a pass ends at its fifth kite.
+    static string[] Passes()
+    {
+        var passes = new[] { "", "" };
+        int Heard() => Ads.myAudioSource.played.Count(c => c == Ads.rollSound);
+        int heard = Heard(), pass = 0;
+        for (int f = 0; f < 100 && pass < 2; f++)
+        {
+            Engine.Frame(0.1f);
+            if (Heard() == heard) continue;
+            heard = Heard();
+            passes[pass] += TestGame.Shown(BKG + "/coin") ? 'c' : TestGame.Shown(BKG + "/ticket") ? 't' : 'k';
+            if (passes[pass].Count(s => s == 'k') == 5) pass++;
+        }
+        return passes;
+    }
+
+    // The bonus roll and the manager's own kite roll (SortRoll) go over their five kites again and again, with the
+    // coin and the ticket once in every pass.
+    [Theory]
+    [InlineData("bonus")]
+    [InlineData("kites")]
+    public void EveryPassOfTheKiteRollShowsTheCoinAndTheTicket(string roll)
+    {
+        using var server = new WebServer();
+        for (int seed = 0; seed < 12; seed++)
+        {
+            Start();
+            UnityEngine.Random.InitState(seed);
+            if (roll == "bonus") TestGame.Get<SortKite>("/UnityAds").SortRoll(); else Ads.SortRoll();
+            Assert.All(Passes(), p => Assert.Equal("ckkkkkt", string.Concat(p.OrderBy(s => s))));
+        }
+    }
+
+    // The manager's own kite roll gives the kite it shows when clicked.
+    [Fact]
+    public void TheKiteRollGivesTheKiteItShows()
+    {
+        using var server = new WebServer();
+        for (int seed = 0; seed < 3; seed++)
+        {
+            Start();
+            UnityEngine.Random.InitState(seed);
+            Ads.SortRoll();
+            WaitFor("kite");
+            var shownKite = TestGame.Get<RawImage>(BKG + "/kite/imgKite").texture;
+            Ads.ClickPrize();
+            Assert.Same(shownKite, PatternOf(Assert.Single(OwnedKites())));
+        }
+    }
+
+    // The video's roll holds rare (bonus) kites among the common ones: a few rolls give one.
+    [Fact]
+    public void TheVideoRollGivesRareKitesToo()
+    {
+        using var server = new WebServer();
+        var won = new System.Collections.Generic.List<int>();
+        for (int seed = 0; seed < 8; seed++)
+        {
+            Start();
+            UnityEngine.Random.InitState(seed);
+            Ads.CreateArrayToSort();
+            WaitFor("kite");
+            TestGame.Click(BKG + "/bkgButton");
+            won.Add(Assert.Single(OwnedKites()));
+        }
+        Assert.Contains(won, k => TestGame.Get<mainScript>("/Canvas/_MainScript").bonusKites.Contains(k));
     }
 
     // The button comes back at each scene load (going home) while the promotion is on.

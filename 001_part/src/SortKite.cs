@@ -144,10 +144,10 @@ public class SortKite : MonoBehaviour{
 			}
 		}
 
-		coinKey = UnityEngine.Random.Range(0, totalKeys + 1);
+		coinKey = UnityEngine.Random.Range(0, totalKeys);
 		int tempRd = coinKey;
 		while(tempRd == coinKey){
-			tempRd = UnityEngine.Random.Range(0, totalKeys + 1);
+			tempRd = UnityEngine.Random.Range(0, totalKeys);
 		}
 		ticketKey =tempRd;
 
@@ -210,6 +210,7 @@ public class SortKite : MonoBehaviour{
 				if(  countLoop == sortArray.Length){
 					countLoop= 0;
 					coinKey = tmpCoinKey;
+					ticketKey = tmpTicketKey;
 				}
 
 			}

@@ -445,7 +445,7 @@ public class UnityAdsManager : MonoBehaviour
 				pick = UnityEngine.Random.Range(1, commonPool.length);
 				key = (int)commonPool[pick];
 				keyToSave[i] = key;
-				sortArray[i] = normalKites[key];
+				sortArray[i] = key;
 				commonPool.RemoveAt(pick);
 				continue;
 			}
@@ -456,7 +456,7 @@ public class UnityAdsManager : MonoBehaviour
 				key = (int)rarePool[pick];
 				keyToSave[i] = key;
 				rareKey = i;
-				int rareKite = kitesSort[key];
+				int rareKite = key;
 				sortArray[i] = rareKite;
 				rarePool.RemoveAt(pick);
 				raresPicked++;
@@ -467,7 +467,7 @@ public class UnityAdsManager : MonoBehaviour
 				pick = UnityEngine.Random.Range(1, commonPool.length);
 				key = (int)commonPool[pick];
 				keyToSave[i] = key;
-				sortArray[i] = normalKites[key];
+				sortArray[i] = key;
 				commonPool.RemoveAt(pick);
 				continue;
 			}
@@ -475,14 +475,14 @@ public class UnityAdsManager : MonoBehaviour
 			key = (int)rarePool[pick];
 			keyToSave[i] = key;
 			rareKey = i;
-			sortArray[i] = kitesSort[key];
+			sortArray[i] = key;
 			rarePool.RemoveAt(pick);
 		}
-		coinKey = UnityEngine.Random.Range(0, slotCount + 1);
+		coinKey = UnityEngine.Random.Range(0, slotCount);
 		int ticketSlot = coinKey;
 		while (ticketSlot == coinKey)
 		{
-			ticketSlot = UnityEngine.Random.Range(0, slotCount + 1);
+			ticketSlot = UnityEngine.Random.Range(0, slotCount);
 		}
 		ticketKey = ticketSlot;
 		bkgAnim.Play("bkgPrizeInverse");
@@ -669,7 +669,7 @@ public class UnityAdsManager : MonoBehaviour
 			}
 			int kiteValue = default(int);
 			int rareRoll = 0;
-			if (nRare < 1)
+			if (nRare >= 1)
 			{
 				rareRoll = UnityEngine.Random.Range(1, 3);
 			}
