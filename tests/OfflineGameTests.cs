@@ -129,6 +129,22 @@ public class OfflineGameTests
         Assert.Equal("01", TestGame.Text(C + "/MainMenu/KiteSelect/SelectMask/KiteScroll/" + kite + "/Panel/Text"));
     }
 
+    // A wandering bot's next move (each fourth call, or any call out of its height band) is left, right or none.
+    [Fact]
+    public void AWanderingBotGoesLeftOrRightOrHolds()
+    {
+        StartGame();
+        Play("bt_Battle");
+        BotScr bot = Bots[0];
+        var moves = new System.Collections.Generic.HashSet<string>();
+        for (int i = 0; i < 300; i++)
+        {
+            bot.SortMove();
+            moves.Add(bot.IsInvoking("GoLeft") ? "left" : bot.IsInvoking("GoRight") ? "right" : "none");
+        }
+        Assert.Equal(new[] { "left", "none", "right" }, moves.OrderBy(m => m));
+    }
+
     [Fact]
     public void GameOverShowsATipAndTriesAgainOrGoesHomeOrToTheKites()
     {

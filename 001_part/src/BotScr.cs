@@ -728,7 +728,7 @@ public class BotScr : MonoBehaviour {
 		if (timesCalledSortMove == 2 || transform.position.y < 80 || transform.position.y > 100){
 			CancelInvoke("GoLeft");
 			CancelInvoke("GoRight");
-			int rnd = Random.Range(1, 2);
+			int rnd = Random.Range(1, 4);
 			switch (rnd){
 				case 1: DoCommand("goLeft"); break;
 				case 2: DoCommand("goRight"); break;
