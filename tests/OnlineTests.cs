@@ -218,4 +218,46 @@ public class OnlineTests : IDisposable
         Assert.False(TestGame.Shown(GP));
         Assert.False(PhotonNetwork.inRoom);
     }
+
+    // Keeps the capture message a cut kite sends to the other clients (a [PunRPC] twin on the same object).
+    class SentCapture : MonoBehaviour
+    {
+        public int[] sent;
+        [PunRPC] void captureEngage(int captor, int part) { sent = new[] { captor, part }; }
+    }
+
+    [Fact]
+    public void ACutKiteIsHeldByTheSameKiteOnAClientWhoseKiteListRunsTheOtherWay()
+    {
+        InRoom();
+        GameObject own = OwnKite();
+        KiteControl kite = own.GetComponent<KiteControl>();
+
+        // Two other players' kites come (their clients ask every client to renew its kite lists).
+        PhotonNetwork.AddRemotePlayer(2, "Bob");
+        PhotonNetwork.AddRemotePlayer(3, "Cid");
+        Engine.Run(0.1f);
+        GameObject[] others = new GameObject[2];
+        for (int n = 0; n < 2; n++)
+        {
+            others[n] = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("kiteOnline0"), new Vector3(20 * n - 10, 5, 40), Quaternion.identity);
+            others[n].GetComponent<PhotonView>().viewID = (2 + n) * 1000 + 1;
+        }
+        Engine.Run(0.1f);
+        TestGame.Get<NetworkManager>(NM).resetCutRelationship();
+
+        // The own kite is cut and drifts until its tail (or centre) is under the second one's crosshair.
+        var wire = own.AddComponent<SentCapture>();
+        Cut(own, Kites("BootKite")[0], true);
+        Transform cross = others[1].transform.Find("cutArea/crosshair");
+        Transform held = kite.hasTail ? GameObject.Find("/PlayerTail 1-" + own.GetComponent<PhotonView>().viewID + "/p5").transform : own.transform;
+        for (int i = 0; i < 20 && wire.sent == null; i++) { own.transform.position += cross.position - held.position; Engine.Run(1); }
+        Assert.Same(cross, TestGame.Get<SmoothLook>("/_MainCamera").target);
+
+        // The same message where the list of player kites runs the other way names the same kite.
+        var list = typeof(KiteControl).GetField("players", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        list.SetValue(kite, ((GameObject[])list.GetValue(kite)).Reverse().ToArray());
+        kite.captureEngage(wire.sent[0], wire.sent[1]);
+        Assert.Same(cross, TestGame.Get<SmoothLook>("/_MainCamera").target);
+    }
 }

@@ -1828,7 +1828,7 @@ public class KiteControl : MonoBehaviour
                                         distance = Vector2.Distance(kiteTailCross, evil);
                                         if (distance < 0.06f)
                                         {
-                                            thisPhotonView.RPC("captureEngage", PhotonTargets.All, i, p);
+                                            thisPhotonView.RPC("captureEngage", PhotonTargets.All, pw.viewID, p);
                                             break;
                                         }
                                     }
@@ -1843,7 +1843,7 @@ public class KiteControl : MonoBehaviour
                         Vector3 evil2 = cam.WorldToViewportPoint(enemyCross.position);
                         distance = Vector2.Distance(me2, evil2);
                         if (distance < 0.1f)
-                            thisPhotonView.RPC("captureEngage", PhotonTargets.All, i, 0);
+                            thisPhotonView.RPC("captureEngage", PhotonTargets.All, pw.viewID, 0);
                     }
                 }
 
@@ -1851,8 +1851,13 @@ public class KiteControl : MonoBehaviour
     }
 
     [PunRPC]
-    public virtual void captureEngage(int indexPlayer, int i)
+    public virtual void captureEngage(int playerViewId, int i)
     {
+        int indexPlayer = -1;
+        if (players != null)
+            for (int n = 0; n < players.Length; n++)
+                if (players[n] != null && players[n].GetComponent<PhotonView>().viewID == playerViewId)
+                    indexPlayer = n;
         if (players == null || indexPlayer < 0 || indexPlayer >= players.Length || players[indexPlayer] == null)
             return;
         if (hasTail && (i < 0 || i >= tParts))
