@@ -379,7 +379,10 @@ public class KiteControl : MonoBehaviour
                 playerGrabbedId = -1;
                 playerGrabbedScr = null;
                 captured = false;
-                InvokeRepeating("checkCapture", 0.5f, 0.25f);
+                if (online)
+                    InvokeRepeating("checkCapture", 0.5f, 0.25f);
+                else
+                    InvokeRepeating("offlineCheckCapture", 0.5f, 0.25f);
                 anim.Play("cutted");
             }
         }
