@@ -58,7 +58,7 @@ public class TouchCommands : MonoBehaviour
     			if (playerScr == null)
     				FindPlayer();
 
-    			if (enableTouch)
+    			if (enableTouch && playerScr != null)
     				TouchInput();
     		}
     		else
@@ -110,7 +110,7 @@ public class TouchCommands : MonoBehaviour
 
     public void TouchButton(string side)
     {
-		if (!disableButton)
+		if (!disableButton && playerScr != null)
         {
         	if (side == "left")
         	{
