@@ -438,7 +438,7 @@ public class BotScr : MonoBehaviour {
 							arrayParts[partNumber].position = Vector3.Lerp(arrayParts[partNumber].position, posTail, Time.deltaTime * 13);
 							arrayParts[partNumber].rotation = Quaternion.Slerp(arrayParts[partNumber].rotation, tailCenter.rotation, 3 * Time.deltaTime);
 						}else{
-							posTail = arrayParts[partNumber + 1].position + arrayParts[partNumber + 1].up * 0.8f;
+							posTail = arrayParts[partNumber + 1].position + -arrayParts[partNumber + 1].up * 0.8f;
 							arrayParts[partNumber].position = Vector3.Lerp(arrayParts[partNumber].position, posTail, Time.deltaTime * 13);
 							arrayParts[partNumber].rotation = Quaternion.Slerp(arrayParts[partNumber].rotation, arrayParts[partNumber + 1].rotation, Time.deltaTime * 5);
 						}
@@ -579,7 +579,7 @@ public class BotScr : MonoBehaviour {
 			}else{
 				float zeroToOne = Random.value;
 				
-				if (zeroToOne > 0.2f){
+				if (zeroToOne < 0.2f){
 					goDown = true;
 					goUp = false;
 				}else if (zeroToOne < 0.6f){
@@ -834,7 +834,7 @@ public class BotScr : MonoBehaviour {
 				}
 			}else{
 				DoCommand("runRight");
-				if(vpBotPos.x < vpPlayerPos.x){
+				if(vpBotPos.x > vpPlayerPos.x){
 					rightSide = true;
 					zeroToOne = 0;
 				}
@@ -942,7 +942,7 @@ public class BotScr : MonoBehaviour {
 					countCutProg = 2;
 				}else if(percCutting > 0.75f && countCutProg < 3){
 					crossMat.SetTextureOffset ("_MainTex", new Vector2(0.75f, 0));
-					mainAudio.PlayOneShot(cutProg2);
+					mainAudio.PlayOneShot(cutProg3);
 					countCutProg = 3;
 				}else if(percCutting > 0.99f){
 					crossMat.SetTextureOffset ("_MainTex", new Vector2(0, 0));

@@ -309,7 +309,7 @@ public class KiteControl : MonoBehaviour
     public virtual void findMainPlayer()
     {
         GameObject[] allPlayer = GameObject.FindGameObjectsWithTag("Player");
-        if (allPlayer != null)
+        if (allPlayer.Length > 0)
         {
             if (online)
             {
@@ -964,7 +964,7 @@ public class KiteControl : MonoBehaviour
                         else
                         if (scrMenu.tutorialStep == 5)
                         {
-                            if (gesture == "holdDOWN")
+                            if (gesture == "holdDOWN" || gesture == "release")
                             {
                                 if (scrMenu.timerTouchHold < 3)
                                 {
@@ -1543,7 +1543,7 @@ public class KiteControl : MonoBehaviour
 
 
 
-        Instantiate(cutFX, crosshair.position, transform.rotation);
+        Instantiate(cutFX, crosshairPos, transform.rotation);
         if (online)
         {
             if (playerEngaged.GetComponent<PhotonView>().ownerId == PhotonNetwork.player.ID || thisPhotonView.ownerId == PhotonNetwork.player.ID)
@@ -2148,7 +2148,7 @@ public class KiteControl : MonoBehaviour
             else
             {
                 float random = Random.value;
-                if (random > 0.2f)
+                if (random < 0.2f)
                 {
                     goDown = true; goUp = false;
                 }
