@@ -309,7 +309,7 @@ public class KiteControl : MonoBehaviour
     public virtual void findMainPlayer()
     {
         GameObject[] allPlayer = GameObject.FindGameObjectsWithTag("Player");
-        if (allPlayer != null)
+        if (allPlayer.Length > 0)
         {
             if (online)
             {
@@ -379,7 +379,10 @@ public class KiteControl : MonoBehaviour
                 playerGrabbedId = -1;
                 playerGrabbedScr = null;
                 captured = false;
-                InvokeRepeating("checkCapture", 0.5f, 0.25f);
+                if (online)
+                    InvokeRepeating("checkCapture", 0.5f, 0.25f);
+                else
+                    InvokeRepeating("offlineCheckCapture", 0.5f, 0.25f);
                 anim.Play("cutted");
             }
         }
@@ -961,7 +964,7 @@ public class KiteControl : MonoBehaviour
                         else
                         if (scrMenu.tutorialStep == 5)
                         {
-                            if (gesture == "holdDOWN")
+                            if (gesture == "holdDOWN" || gesture == "release")
                             {
                                 if (scrMenu.timerTouchHold < 3)
                                 {
@@ -1540,7 +1543,7 @@ public class KiteControl : MonoBehaviour
 
 
 
-        Instantiate(cutFX, crosshair.position, transform.rotation);
+        Instantiate(cutFX, crosshairPos, transform.rotation);
         if (online)
         {
             if (playerEngaged.GetComponent<PhotonView>().ownerId == PhotonNetwork.player.ID || thisPhotonView.ownerId == PhotonNetwork.player.ID)
@@ -1828,7 +1831,7 @@ public class KiteControl : MonoBehaviour
                                         distance = Vector2.Distance(kiteTailCross, evil);
                                         if (distance < 0.06f)
                                         {
-                                            thisPhotonView.RPC("captureEngage", PhotonTargets.All, i, p);
+                                            thisPhotonView.RPC("captureEngage", PhotonTargets.All, pw.viewID, p);
                                             break;
                                         }
                                     }
@@ -1843,7 +1846,7 @@ public class KiteControl : MonoBehaviour
                         Vector3 evil2 = cam.WorldToViewportPoint(enemyCross.position);
                         distance = Vector2.Distance(me2, evil2);
                         if (distance < 0.1f)
-                            thisPhotonView.RPC("captureEngage", PhotonTargets.All, i, 0);
+                            thisPhotonView.RPC("captureEngage", PhotonTargets.All, pw.viewID, 0);
                     }
                 }
 
@@ -1851,8 +1854,13 @@ public class KiteControl : MonoBehaviour
     }
 
     [PunRPC]
-    public virtual void captureEngage(int indexPlayer, int i)
+    public virtual void captureEngage(int playerViewId, int i)
     {
+        int indexPlayer = -1;
+        if (players != null)
+            for (int n = 0; n < players.Length; n++)
+                if (players[n] != null && players[n].GetComponent<PhotonView>().viewID == playerViewId)
+                    indexPlayer = n;
         if (players == null || indexPlayer < 0 || indexPlayer >= players.Length || players[indexPlayer] == null)
             return;
         if (hasTail && (i < 0 || i >= tParts))
@@ -2140,7 +2148,7 @@ public class KiteControl : MonoBehaviour
             else
             {
                 float random = Random.value;
-                if (random > 0.2f)
+                if (random < 0.2f)
                 {
                     goDown = true; goUp = false;
                 }
