@@ -106,7 +106,7 @@ public class BotScr : MonoBehaviour {
 
 	// Use this for initialization
 	void Start (){
-		scrMenu = GameObject.Find("Canvas/_MainScript").GetComponent<ScrMenu>() as ScrMenu;
+		scrMenu = GameObject.Find("Canvas/_MainScript").GetComponent<ScrMenu>();
 		saveLoad = GameObject.Find("/Canvas/_MainScript").GetComponent("SaveLoad") as SaveLoad;
 		scrStats = GameObject.Find("/Canvas/_MainScript").GetComponent(typeof(Stats)) as Stats;
 		mainScr = GameObject.Find("/Canvas/_MainScript").GetComponent(typeof(mainScript)) as mainScript;

@@ -39,7 +39,7 @@ public class  EventScoreSlot {
 
 	public void increaseScore() {
 		score++;
-		Text t = gui.transform.Find("points").GetComponent<Text>() as Text;
+		Text t = gui.transform.Find("points").GetComponent<Text>();
 		t.text = "" + score;
 	}
 	
@@ -82,11 +82,11 @@ public class  EventScoreSlot {
 	
 	public void setName() {
 
-		Text t = gui.transform.Find("name").GetComponent<Text>() as Text;
+		Text t = gui.transform.Find("name").GetComponent<Text>();
 		int rand = UnityEngine.Random.Range(0,name.Length);
 		t.text = name[rand];
 		
-		Text t2 = gui.transform.Find("points").GetComponent<Text>() as Text;
+		Text t2 = gui.transform.Find("points").GetComponent<Text>();
 		t2.text = "0";
 	}		
 }

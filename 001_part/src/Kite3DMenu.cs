@@ -39,7 +39,7 @@ public class Kite3DMenu : MonoBehaviour {
 	
 	public void Start () {
 		if (SceneManager.GetActiveScene().name == "Game") mainScr = GameObject.Find("/Canvas/_MainScript").GetComponent(typeof(mainScript)) as mainScript;
-		else mainOnline = GameObject.Find("/Canvas/MainScript").GetComponent<MainOnline>() as MainOnline;
+		else mainOnline = GameObject.Find("/Canvas/MainScript").GetComponent<MainOnline>();
 
 		kiteModelSelected = kiteModels[0];
 		selectedModel = 0;

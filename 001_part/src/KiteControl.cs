@@ -152,7 +152,7 @@ public class KiteControl : MonoBehaviour
         if (GameObject.Find("/Canvas/NetworkMenu") != null)
         { //If client is connected to server
             online = true;
-            scrBuildGame = GameObject.Find("/Canvas/NetworkMenu").GetComponent<BuildGame>() as BuildGame;
+            scrBuildGame = GameObject.Find("/Canvas/NetworkMenu").GetComponent<BuildGame>();
         }
         else //If client is offline
             online = false;
@@ -173,8 +173,8 @@ public class KiteControl : MonoBehaviour
 
         if (!online)
         { //If it is an offline player
-            scrMenu = GameObject.Find("/Canvas/_MainScript").GetComponent<ScrMenu>() as ScrMenu;
-            cam = GameObject.Find("_MainCamera").GetComponent<Camera>() as Camera;
+            scrMenu = GameObject.Find("/Canvas/_MainScript").GetComponent<ScrMenu>();
+            cam = GameObject.Find("_MainCamera").GetComponent<Camera>();
             gameCamera = cam.transform;
             carretelObjects = new Transform[gameCamera.childCount];
             for (int i = 0; i < gameCamera.childCount; i++)
@@ -183,7 +183,7 @@ public class KiteControl : MonoBehaviour
             linePosition = kiteObj.transform.FindChild("LinePosition").transform;
             carretelPosition = carretelObjects[lineSlotIndex];
 
-            line = transform.GetComponent<LineRenderer>() as LineRenderer;
+            line = transform.GetComponent<LineRenderer>();
             line.SetPosition(0, new Vector3(-167.5f, 71f, 240.3f));
 
 
@@ -200,7 +200,7 @@ public class KiteControl : MonoBehaviour
             //Setup tail
             GetComponent<KiteSync>().hasTail = hasTail;
 
-            cam = GameObject.Find("/_MainCamera").GetComponent<Camera>() as Camera;
+            cam = GameObject.Find("/_MainCamera").GetComponent<Camera>();
             gameCamera = cam.transform;
             carretelObjects = new Transform[gameCamera.childCount];
             for (int i = 0; i < gameCamera.childCount; i++)
@@ -209,12 +209,12 @@ public class KiteControl : MonoBehaviour
             linePosition = kiteObj.transform.FindChild("LinePosition").transform;
             carretelPosition = carretelObjects[lineSlotIndex];
 
-            line = transform.GetComponent<LineRenderer>() as LineRenderer;
+            line = transform.GetComponent<LineRenderer>();
             line.SetPosition(0, new Vector3(-167.5f, 71f, 240.3f));
 
             if (transform.CompareTag("Player"))
             {
-                SmoothLook sm = cam.GetComponent<SmoothLook>() as SmoothLook;
+                SmoothLook sm = cam.GetComponent<SmoothLook>();
                 if (thisPhotonView.isMine)
                     sm.target = transform.Find("cutArea/crosshair");
             }
@@ -255,8 +255,8 @@ public class KiteControl : MonoBehaviour
 
         if (!online)
         { //If it is an offline player
-            scrMenu = GameObject.Find("/Canvas/_MainScript").GetComponent<ScrMenu>() as ScrMenu;
-            cam = GameObject.Find("_MainCamera").GetComponent<Camera>() as Camera;
+            scrMenu = GameObject.Find("/Canvas/_MainScript").GetComponent<ScrMenu>();
+            cam = GameObject.Find("_MainCamera").GetComponent<Camera>();
 
             linePosition = kiteObj.transform.FindChild("LinePosition").transform;
             ASEffects = GameObject.Find("/Canvas/_MainScript").transform.GetComponent(typeof(AudioSource)) as AudioSource;
@@ -269,10 +269,10 @@ public class KiteControl : MonoBehaviour
             //Setup tail
             GetComponent<KiteSync>().hasTail = hasTail;
 
-            cam = GameObject.Find("/_MainCamera").GetComponent<Camera>() as Camera;
+            cam = GameObject.Find("/_MainCamera").GetComponent<Camera>();
             if (transform.CompareTag("Player"))
             {
-                SmoothLook sm = cam.GetComponent<SmoothLook>() as SmoothLook;
+                SmoothLook sm = cam.GetComponent<SmoothLook>();
                 if (thisPhotonView.isMine)
                     sm.target = transform.Find("cutArea/crosshair");
             }
@@ -290,7 +290,7 @@ public class KiteControl : MonoBehaviour
         linePosition = kiteObj.transform.FindChild("LinePosition").transform;
         carretelPosition = carretelObjects[lineSlotIndex];
 
-        line = transform.GetComponent<LineRenderer>() as LineRenderer;
+        line = transform.GetComponent<LineRenderer>();
         line.SetPosition(0, new Vector3(-167.5f, 71f, 240.3f));
 
         cutArea = transform.Find("cutArea");
@@ -583,7 +583,7 @@ public class KiteControl : MonoBehaviour
                 line.SetPosition(1, midPos);
                 line.SetPosition(2, linePosition.position);
 
-                rdFix = crosshair.gameObject.transform.GetComponent<Renderer>() as Renderer;
+                rdFix = crosshair.gameObject.transform.GetComponent<Renderer>();
                 if (rdFix.enabled)//Disable the renderer
                     rdFix.enabled = false;
 
@@ -602,7 +602,7 @@ public class KiteControl : MonoBehaviour
                 line.SetPosition(0, carretelObjects[lineSlotIndex].position);
                 line.SetPosition(1, linePosition.position);
 
-                rdFix = crosshair.gameObject.transform.GetComponent<Renderer>() as Renderer;
+                rdFix = crosshair.gameObject.transform.GetComponent<Renderer>();
                 if (!rdFix.enabled)//Enable the renderer
                 {
                     rdFix.enabled = true;
@@ -1174,7 +1174,7 @@ public class KiteControl : MonoBehaviour
                 if (player != null)
                 {
 
-                    scrPlayer = player.GetComponent<KiteControl>() as KiteControl;
+                    scrPlayer = player.GetComponent<KiteControl>();
 
 
                     if ((scrPlayer.kiteID != kiteID) && !scrPlayer.cutted)
@@ -1241,7 +1241,7 @@ public class KiteControl : MonoBehaviour
                 if (player != null)
                 {
 
-                    scrPlayer = player.GetComponent<KiteControl>() as KiteControl;
+                    scrPlayer = player.GetComponent<KiteControl>();
 
                     if ((scrPlayer.kiteID != kiteID) && !scrPlayer.cutted)
                     {
@@ -1308,7 +1308,7 @@ public class KiteControl : MonoBehaviour
 
         foreach (GameObject p in playersArray)
         {
-            KiteControl kScr = p.transform.GetComponent<KiteControl>() as KiteControl;
+            KiteControl kScr = p.transform.GetComponent<KiteControl>();
             if (kScr.kiteID == playerNumber)
             {
                 player = p;
@@ -1320,11 +1320,11 @@ public class KiteControl : MonoBehaviour
         if (enable && player != null)
         {//Adiciono o jogador como inimigo
             playerHunter = player.transform;
-            KiteControl scrpH = playerHunter.GetComponent<KiteControl>() as KiteControl;
+            KiteControl scrpH = playerHunter.GetComponent<KiteControl>();
             hunterCross = player.transform.Find("cutArea/crosshair");
             playerEngaged = playerHunter;//Adiciona este objeto para fins de calculo de vida do inimigo no localplayer
             scrpH.playerEngaged = transform;
-            scrpH.scrPlayerEngaged = GetComponent<KiteControl>() as KiteControl;
+            scrpH.scrPlayerEngaged = GetComponent<KiteControl>();
 
             engaged = true;
             scrpH.engaged = true;
@@ -1367,8 +1367,8 @@ public class KiteControl : MonoBehaviour
                 if (player != null)
                 {
 
-                    KiteControl scrPlayer = player.GetComponent<KiteControl>() as KiteControl;
-                    pw = player.GetComponent<PhotonView>() as PhotonView;
+                    KiteControl scrPlayer = player.GetComponent<KiteControl>();
+                    pw = player.GetComponent<PhotonView>();
 
                     if ((pw.viewID != thisPhotonView.viewID) && !scrPlayer.cutted)
                     {
@@ -1429,8 +1429,8 @@ public class KiteControl : MonoBehaviour
                 if (player != null)
                 {
 
-                    KiteControl scrPlayer = player.GetComponent<KiteControl>() as KiteControl;
-                    pw = player.GetComponent<PhotonView>() as PhotonView;
+                    KiteControl scrPlayer = player.GetComponent<KiteControl>();
+                    pw = player.GetComponent<PhotonView>();
 
                     if ((pw.viewID != thisPhotonView.viewID) && !scrPlayer.cutted)
                     {
@@ -1483,7 +1483,7 @@ public class KiteControl : MonoBehaviour
 
         foreach (GameObject p in playersArray)
         {
-            PhotonView pw = p.transform.GetComponent<PhotonView>() as PhotonView;
+            PhotonView pw = p.transform.GetComponent<PhotonView>();
             if (pw.viewID == playerNumber)
                 player = p;
         }
@@ -1493,11 +1493,11 @@ public class KiteControl : MonoBehaviour
             if (enable)
             {//Adiciono o jogador como inimigo
                 playerHunter = player.transform;
-                KiteControl scrpH = playerHunter.GetComponent<KiteControl>() as KiteControl;
+                KiteControl scrpH = playerHunter.GetComponent<KiteControl>();
                 hunterCross = player.transform.Find("cutArea/crosshair");
                 playerEngaged = playerHunter;//Adiciona este objeto para fins de calculo de vida do inimigo no localplayer
                 scrpH.playerEngaged = transform;
-                scrpH.scrPlayerEngaged = GetComponent<KiteControl>() as KiteControl;
+                scrpH.scrPlayerEngaged = GetComponent<KiteControl>();
 
                 engaged = true;
                 scrpH.engaged = true;
@@ -1563,7 +1563,7 @@ public class KiteControl : MonoBehaviour
 
         if (online)
         {
-            KiteSync networkScript = GetComponent<KiteSync>() as KiteSync;
+            KiteSync networkScript = GetComponent<KiteSync>();
             networkScript.guiKiteName.transform.GetComponent<Text>().text = string.Empty;
         }
 
@@ -1579,7 +1579,7 @@ public class KiteControl : MonoBehaviour
 
         if (playerEngaged != null)
         {
-            engagedScr = playerEngaged.GetComponent<KiteControl>() as KiteControl;
+            engagedScr = playerEngaged.GetComponent<KiteControl>();
             engagedScr.playerHunter = null; engagedScr.hunterCross = null; engagedScr.engaged = false;
 
             if (engagedScr.transform.CompareTag("Player"))
@@ -1600,7 +1600,7 @@ public class KiteControl : MonoBehaviour
             InvokeRepeating("offlineCheckCapture", 0.5f, 0.25f);
         else
         { //Olha a pipa de inicio
-            SaveLoad scrSL = GameObject.Find("/Canvas/_MainScript").GetComponent<SaveLoad>() as SaveLoad;
+            SaveLoad scrSL = GameObject.Find("/Canvas/_MainScript").GetComponent<SaveLoad>();
             scrSL.LoseKite(kiteIndex);
             scrSL.SaveKite();
             GameObject.Find("/Canvas/GamePlay").transform.Find("txt_GameOver").gameObject.SetActive(true);
@@ -1630,14 +1630,14 @@ public class KiteControl : MonoBehaviour
     {
         KiteControl engagedScr = null;
         Transform NetworkManager = GameObject.Find("/Canvas/NetworkMenu").transform;
-        BuildGame bg = NetworkManager.GetComponent<BuildGame>() as BuildGame;
+        BuildGame bg = NetworkManager.GetComponent<BuildGame>();
         if (!bg.waitingNewMatch)//If not waiting a new match 
         {
 
             GotCutted();
             if (playerEngaged != null)
             {
-                engagedScr = playerEngaged.GetComponent<KiteControl>() as KiteControl;
+                engagedScr = playerEngaged.GetComponent<KiteControl>();
                 engagedScr.playerHunter = null; engagedScr.hunterCross = null; engagedScr.engaged = false;
 
                 if ((hunterId == PhotonNetwork.player.ID) && !engagedScr.transform.CompareTag("BootKite"))
@@ -1651,7 +1651,7 @@ public class KiteControl : MonoBehaviour
             scrPlayerEngaged = null;
             CancelInvoke("radar");
 
-            KiteSync networkScript = GetComponent<KiteSync>() as KiteSync;
+            KiteSync networkScript = GetComponent<KiteSync>();
             networkScript.gotCut = true;
 
             if (playerId == PhotonNetwork.player.ID)
@@ -1660,7 +1660,7 @@ public class KiteControl : MonoBehaviour
                 InvokeRepeating("checkCapture", 0.5f, 0.25f);
                 if (!transform.CompareTag("BootKite"))
                 {
-                    SaveLoad scrSL = GameObject.Find("/Canvas/MainScript").GetComponent<SaveLoad>() as SaveLoad;
+                    SaveLoad scrSL = GameObject.Find("/Canvas/MainScript").GetComponent<SaveLoad>();
                     scrSL.LoseKite(kiteIndex);
                     scrSL.SaveKite();
                     bg.checkContinue();
@@ -1685,14 +1685,14 @@ public class KiteControl : MonoBehaviour
         catchButton = Instantiate(prefCatchButton, Vector3.zero, Quaternion.identity) as GameObject;
         catchButton.transform.parent = GameObject.Find("/Canvas/GamePlay/guiCaptureButtons").transform;
 
-        Button bt = catchButton.GetComponent<Button>() as Button;
+        Button bt = catchButton.GetComponent<Button>();
         bt.onClick.AddListener(() =>
         {
             captureKite();
         }
         );
 
-        clickKiteCut = bt.GetComponent<Image>() as Image;
+        clickKiteCut = bt.GetComponent<Image>();
         clickKiteCut.rectTransform.sizeDelta = new Vector2(100, 100);
         clickKiteCut.rectTransform.localScale = Vector3.one;
     }
@@ -1709,7 +1709,7 @@ public class KiteControl : MonoBehaviour
             for (int i = 0; i < players.Length; i++)
                 if (players[i] != null)
                 {
-                    player = players[i].GetComponent<KiteControl>() as KiteControl;
+                    player = players[i].GetComponent<KiteControl>();
                     if (hasTail)
                     {
                         if (!player.cutted && player.kiteID != kiteID)
@@ -1757,7 +1757,7 @@ public class KiteControl : MonoBehaviour
     public virtual void offlineCaptureEngage(int indexPlayer, int i)
     {
         int time = 10;
-        KiteControl kcs = players[indexPlayer].GetComponent<KiteControl>() as KiteControl;
+        KiteControl kcs = players[indexPlayer].GetComponent<KiteControl>();
         Transform enemyCross = players[indexPlayer].transform.Find("cutArea/crosshair");
         playerGrabbedId = kcs.kiteID;
 
@@ -1809,8 +1809,8 @@ public class KiteControl : MonoBehaviour
             for (int i = 0; i < players.Length; i++)
                 if (players[i] != null)
                 {
-                    PhotonView pw = players[i].GetComponent<PhotonView>() as PhotonView;
-                    kcs = players[i].GetComponent<KiteControl>() as KiteControl;
+                    PhotonView pw = players[i].GetComponent<PhotonView>();
+                    kcs = players[i].GetComponent<KiteControl>();
                     if (hasTail)
                     {
                         if ((pw.viewID != thisPhotonView.viewID) && !kcs.cutted)
@@ -1866,7 +1866,7 @@ public class KiteControl : MonoBehaviour
         if (hasTail && (i < 0 || i >= tParts))
             return;
         playerGrabbedId = players[indexPlayer].GetComponent<PhotonView>().ownerId;
-        KiteControl kcs = players[indexPlayer].GetComponent<KiteControl>() as KiteControl;
+        KiteControl kcs = players[indexPlayer].GetComponent<KiteControl>();
         Transform enemyCross = players[indexPlayer].transform.Find("cutArea/crosshair");
 
         int time = 10;
@@ -1880,7 +1880,7 @@ public class KiteControl : MonoBehaviour
                 hasLocalPlayer = true;
         if (!hasLocalPlayer && thisPhotonView.isMine)
         {
-            SmoothLook cameraAnotherTarg = cam.GetComponent<SmoothLook>() as SmoothLook;
+            SmoothLook cameraAnotherTarg = cam.GetComponent<SmoothLook>();
             cameraAnotherTarg.target = enemyCross;
         }
 
@@ -1927,8 +1927,8 @@ public class KiteControl : MonoBehaviour
     {
 
         SaveLoad scrSL = null;
-        if (online) scrSL = GameObject.Find("/Canvas/MainScript").GetComponent<SaveLoad>() as SaveLoad;
-        else scrSL = GameObject.Find("/Canvas/_MainScript").GetComponent<SaveLoad>() as SaveLoad;
+        if (online) scrSL = GameObject.Find("/Canvas/MainScript").GetComponent<SaveLoad>();
+        else scrSL = GameObject.Find("/Canvas/_MainScript").GetComponent<SaveLoad>();
 
         scrSL.GetKite(kiteIndex, false);
         scrSL.SaveKite();
@@ -1977,7 +1977,7 @@ public class KiteControl : MonoBehaviour
                     CancelInvoke("offlineCheckCapture");
                     if (transform.name == "_tutorialBot")
                     {
-                        ScrMenu scrM = GameObject.Find("/Canvas/_MainScript").GetComponent<ScrMenu>() as ScrMenu;
+                        ScrMenu scrM = GameObject.Find("/Canvas/_MainScript").GetComponent<ScrMenu>();
                         if (scrM.tutorialStep != 9 && scrM.tutorialStep != 10)
                             callDestroyKite(2);
                     }
@@ -2042,7 +2042,7 @@ public class KiteControl : MonoBehaviour
         if (newCrosshair != null)
             newCrosshair.transform.parent = trash;
 
-        KiteSync ks = GetComponent<KiteSync>() as KiteSync;
+        KiteSync ks = GetComponent<KiteSync>();
         if (ks.guiKiteName != null)
             ks.guiKiteName.transform.parent = trash;
 
@@ -2070,7 +2070,7 @@ public class KiteControl : MonoBehaviour
     {
         if (!online)
         {
-            mainScript scrSL = GameObject.Find("/Canvas/_MainScript").GetComponent<mainScript>() as mainScript;
+            mainScript scrSL = GameObject.Find("/Canvas/_MainScript").GetComponent<mainScript>();
             if (offlinePlayer)
                 scrSL.existPlayer = false;
             else

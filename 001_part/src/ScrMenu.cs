@@ -136,9 +136,9 @@ public class ScrMenu : MonoBehaviour
         tipObj.SetActive(false);
         popBattleAnim = (Animator) GameObject.Find("/Canvas/MainMenu/newLevelSelect/battleMsg").GetComponent("Animator");
         popTimeAnim = (Animator) GameObject.Find("/Canvas/MainMenu/newLevelSelect/timeMsg").GetComponent("Animator");
-        btSelect = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_SelectConfirm").GetComponent<Button>() as Button;
-        btBuy = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Buy").GetComponent<Button>() as Button;
-        btSell = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Sell").GetComponent<Button>() as Button;
+        btSelect = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_SelectConfirm").GetComponent<Button>();
+        btBuy = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Buy").GetComponent<Button>();
+        btSell = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Sell").GetComponent<Button>();
         btSelectTxt = (Text) btSelect.transform.FindChild("Text").GetComponent(typeof(Text));
         btBuyTxt = (Text) btBuy.transform.FindChild("Text").GetComponent(typeof(Text));
         btSellTxt = (Text) btSell.transform.FindChild("Text").GetComponent(typeof(Text));
@@ -186,12 +186,12 @@ public class ScrMenu : MonoBehaviour
         }
         newLanguageSetup();
         scrSaveLoad.NewLoadKite();
-        panelKiteScroll = GameObject.Find("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll").GetComponent<Image>() as Image;
+        panelKiteScroll = GameObject.Find("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll").GetComponent<Image>();
         AddKiteSlots();
         orderBy();
         CancelInvoke("aOnRollList");
         scrSaveLoad.LoadLastKite();
-        Button overEightyLevelsBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_SelectConfirm").GetComponent<Button>() as Button;
+        Button overEightyLevelsBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_SelectConfirm").GetComponent<Button>();
         overEightyLevelsBt.interactable = false;
         myAudioSource = this.gameObject.transform.GetComponent<AudioSource>();
         unlockedKite = false;
@@ -409,11 +409,11 @@ public class ScrMenu : MonoBehaviour
     public virtual void  newLanguageSetup()
     {
         firstLoad.text = translate.txtLoading;
-        Text frLoadNewGame = GameObject.Find("LevelScreen/txt_Loading").GetComponent<Text>() as Text;
+        Text frLoadNewGame = GameObject.Find("LevelScreen/txt_Loading").GetComponent<Text>();
         frLoadNewGame.text = translate.txtLoading;
-        Text txtName = GameObject.Find("/Canvas/Options/txt_Name").GetComponent<Text>() as Text;
+        Text txtName = GameObject.Find("/Canvas/Options/txt_Name").GetComponent<Text>();
         txtName.text = translate.playerName;
-        Text txtInputName = GameObject.Find("/Canvas/Options/InputName/Placeholder").GetComponent<Text>() as Text;
+        Text txtInputName = GameObject.Find("/Canvas/Options/InputName/Placeholder").GetComponent<Text>();
         txtInputName.text = translate.txtInputHold;
         GameObject mainCanvas = GameObject.Find("/Canvas/MainMenu");
         Text txtInputName2 = ((Text) mainCanvas.transform.Find("EnterName/playerName/Placeholder").GetComponent<Text>()) as Text;
@@ -423,57 +423,57 @@ public class ScrMenu : MonoBehaviour
         btSelectTxt.text = translate.btSelect;
         btBuyTxt.text = translate.btBuy;
         btSellTxt.text = translate.btSell;
-        Text rareTxt = GameObject.Find("/Canvas/MainMenu/KiteSelect/isRare/Text").GetComponent<Text>() as Text;
+        Text rareTxt = GameObject.Find("/Canvas/MainMenu/KiteSelect/isRare/Text").GetComponent<Text>();
         rareTxt.text = translate.txtRare;
-        Text bt_levelChose = GameObject.Find("ScrollMap/txt_LevelChose/Text").GetComponent<Text>() as Text;
+        Text bt_levelChose = GameObject.Find("ScrollMap/txt_LevelChose/Text").GetComponent<Text>();
         bt_levelChose.text = translate.txtFirstChose;
-        Text bt_timeMode = GameObject.Find("LevelScreen/GameMode/bt_Time/txt").GetComponent<Text>() as Text;
+        Text bt_timeMode = GameObject.Find("LevelScreen/GameMode/bt_Time/txt").GetComponent<Text>();
         bt_timeMode.text = translate.btTime;
-        Text bt_timeDescr = GameObject.Find("LevelScreen/GameMode/bt_Time/description").GetComponent<Text>() as Text;
+        Text bt_timeDescr = GameObject.Find("LevelScreen/GameMode/bt_Time/description").GetComponent<Text>();
         bt_timeDescr.text = translate.descrTime;
-        Text bt_battleMode = GameObject.Find("LevelScreen/GameMode/bt_Battle/txt").GetComponent<Text>() as Text;
+        Text bt_battleMode = GameObject.Find("LevelScreen/GameMode/bt_Battle/txt").GetComponent<Text>();
         bt_battleMode.text = translate.btBattle;
-        Text bt_battleDescr = GameObject.Find("LevelScreen/GameMode/bt_Battle/description").GetComponent<Text>() as Text;
+        Text bt_battleDescr = GameObject.Find("LevelScreen/GameMode/bt_Battle/description").GetComponent<Text>();
         bt_battleDescr.text = translate.descrBattle;
         Text bt_Buy = null;
-        bt_Buy = GameObject.Find("LevelScreen/bt_BuyLevel/txt_LevelPrice/txt").GetComponent<Text>() as Text;
+        bt_Buy = GameObject.Find("LevelScreen/bt_BuyLevel/txt_LevelPrice/txt").GetComponent<Text>();
         bt_Buy.text = translate.btBuyLevel;
         Text bt_BuyDescr = null;
-        bt_BuyDescr = GameObject.Find("LevelScreen/bt_BuyLevel/txt_LevelPrice/description").GetComponent<Text>() as Text;
+        bt_BuyDescr = GameObject.Find("LevelScreen/bt_BuyLevel/txt_LevelPrice/description").GetComponent<Text>();
         bt_BuyDescr.text = translate.btBuyLevelDescr;
-        bt_Buy = GameObject.Find("LevelScreen/bt_FirstLevel/Text").GetComponent<Text>() as Text;
+        bt_Buy = GameObject.Find("LevelScreen/bt_FirstLevel/Text").GetComponent<Text>();
         bt_Buy.text = translate.btFirstLevel;
         Text bt_Confirm = null;
-        bt_Confirm = GameObject.Find("LevelScreen/ConfirmPurchase/Content/bt_Confirm/Text").GetComponent<Text>() as Text;
+        bt_Confirm = GameObject.Find("LevelScreen/ConfirmPurchase/Content/bt_Confirm/Text").GetComponent<Text>();
         bt_Confirm.text = translate.btPopupOK;
-        bt_Confirm = GameObject.Find("LevelScreen/ConfirmFirstLevel/Content/bt_Confirm/Text").GetComponent<Text>() as Text;
+        bt_Confirm = GameObject.Find("LevelScreen/ConfirmFirstLevel/Content/bt_Confirm/Text").GetComponent<Text>();
         bt_Confirm.text = translate.btPopupOK;
         Text bt_No = null;
-        bt_No = GameObject.Find("LevelScreen/ConfirmPurchase/Content/bt_No/Text").GetComponent<Text>() as Text;
+        bt_No = GameObject.Find("LevelScreen/ConfirmPurchase/Content/bt_No/Text").GetComponent<Text>();
         bt_No.text = translate.btPopupCancel;
-        bt_No = GameObject.Find("LevelScreen/ConfirmFirstLevel/Content/bt_No/Text").GetComponent<Text>() as Text;
+        bt_No = GameObject.Find("LevelScreen/ConfirmFirstLevel/Content/bt_No/Text").GetComponent<Text>();
         bt_No.text = translate.btPopupCancel;
         Text popupDescr = null;
-        popupDescr = GameObject.Find("LevelScreen/ConfirmFirstLevel/Content/descr").GetComponent<Text>() as Text;
+        popupDescr = GameObject.Find("LevelScreen/ConfirmFirstLevel/Content/descr").GetComponent<Text>();
         popupDescr.text = translate.descrLevelChose;
-        popupDescr = GameObject.Find("LevelScreen/ConfirmPurchase/Content/descr").GetComponent<Text>() as Text;
+        popupDescr = GameObject.Find("LevelScreen/ConfirmPurchase/Content/descr").GetComponent<Text>();
         popupDescr.text = translate.descrLevelPurchase;
-        popupDescr = GameObject.Find("LevelScreen/EventPopup/payment/descr").GetComponent<Text>() as Text;
+        popupDescr = GameObject.Find("LevelScreen/EventPopup/payment/descr").GetComponent<Text>();
         popupDescr.text = translate.descrEventPopup;
-        Text bt_Event = GameObject.Find("LevelScreen/GameMode/bt_Event/txt").GetComponent<Text>() as Text;
+        Text bt_Event = GameObject.Find("LevelScreen/GameMode/bt_Event/txt").GetComponent<Text>();
         bt_Event.text = translate.btEvent;
-        Text descr_Event = GameObject.Find("LevelScreen/GameMode/bt_Event/description").GetComponent<Text>() as Text;
+        Text descr_Event = GameObject.Find("LevelScreen/GameMode/bt_Event/description").GetComponent<Text>();
         descr_Event.text = translate.descrEvent;
-        Text txt_Loading = GameObject.Find("LevelScreen/txt_Loading").GetComponent<Text>() as Text;
+        Text txt_Loading = GameObject.Find("LevelScreen/txt_Loading").GetComponent<Text>();
         txt_Loading.text = translate.txtLoading;
         txt_Loading.gameObject.SetActive(false);
-        Text txt_Ranking = GameObject.Find("LevelScreen/Ranking/txt_Ranking").GetComponent<Text>() as Text;
+        Text txt_Ranking = GameObject.Find("LevelScreen/Ranking/txt_Ranking").GetComponent<Text>();
         txt_Ranking.text = translate.ranking;
-        Text txt_Time = GameObject.Find("LevelScreen/Ranking/bt_TimeList/Text").GetComponent<Text>() as Text;
+        Text txt_Time = GameObject.Find("LevelScreen/Ranking/bt_TimeList/Text").GetComponent<Text>();
         txt_Time.text = translate.time;
-        Text txt_Survivor = GameObject.Find("LevelScreen/Ranking/bt_SurvivorList/Text").GetComponent<Text>() as Text;
+        Text txt_Survivor = GameObject.Find("LevelScreen/Ranking/bt_SurvivorList/Text").GetComponent<Text>();
         txt_Survivor.text = translate.txtBattle;
-        Text txt_Error = GameObject.Find("LevelScreen/Ranking/txt_Error").GetComponent<Text>() as Text;
+        Text txt_Error = GameObject.Find("LevelScreen/Ranking/txt_Error").GetComponent<Text>();
         txt_Error.text = translate.txtFailRankingConnection;
         txt_Error.gameObject.SetActive(false);
         Text txtMensage = ((Text) quitGameWindow.transform.Find("Text").GetComponent<Text>()) as Text;
@@ -695,7 +695,7 @@ public class ScrMenu : MonoBehaviour
                 for (int i = 0; i < spots.childCount; i++)
                 {
                     Transform spot = spots.GetChild(i) as Transform;
-                    Animator spotAnim = spot.GetComponent<Animator>() as Animator;
+                    Animator spotAnim = spot.GetComponent<Animator>();
                     if ((i + 1) == levelNumber && theEvent.isEventOn())
                     {
                         hasEvent = true;
@@ -768,13 +768,13 @@ public class ScrMenu : MonoBehaviour
                 if (PlayerPrefs.HasKey("PlayerMoney")) money = PlayerPrefs.GetInt("PlayerMoney");
                 else money = 0;
                 Button buybt = null;
-                buybt = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/bt_BuyLevel/txt_LevelPrice").GetComponent<Button>() as Button;
+                buybt = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/bt_BuyLevel/txt_LevelPrice").GetComponent<Button>();
                 int restMoney = money - level.price;
                 if (restMoney >= 0) buybt.interactable = true;
                 else buybt.interactable = false;
-                Text myMoney = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/bt_BuyLevel/txt_myMoney/Text").GetComponent<Text>() as Text;
+                Text myMoney = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/bt_BuyLevel/txt_myMoney/Text").GetComponent<Text>();
                 myMoney.text = money.ToString();
-                Text levelPrice = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/bt_BuyLevel/txt_LevelPrice/Text").GetComponent<Text>() as Text;
+                Text levelPrice = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/bt_BuyLevel/txt_LevelPrice/Text").GetComponent<Text>();
                 levelPrice.text = level.price.ToString();
                 uncolorBkg.fillAmount = 0;
             }
@@ -910,7 +910,7 @@ public class ScrMenu : MonoBehaviour
     
     public virtual void  bt_CloseConfirmationScreen(Transform popup)
     {
-        Animator popAnim = popup.GetComponent<Animator>() as Animator;
+        Animator popAnim = popup.GetComponent<Animator>();
         popAnim.Play("popExit");
         StartCoroutine(desactivePopup(popup.gameObject));
     }
@@ -1000,7 +1000,7 @@ public class ScrMenu : MonoBehaviour
             kiteSelectMenu.SetActive(true);
             kiteViewScr.gameObject.SetActive(true);
             scrSaveLoad.LoadMoney();
-            Text txtTickets = GameObject.Find("Canvas/MainMenu/KiteSelect/totalTicketsIcon/txt_QuantTickets").GetComponent<Text>() as Text;
+            Text txtTickets = GameObject.Find("Canvas/MainMenu/KiteSelect/totalTicketsIcon/txt_QuantTickets").GetComponent<Text>();
             txtTickets.text = scrSaveLoad.LoadTickets().ToString();
             Image kiteMask = ((Image) kiteSelectMenu.transform.Find("SelectMask/KiteScroll").GetComponent("Image")) as Image;
             Vector2 pointMask = kiteMask.rectTransform.anchoredPosition;
@@ -1030,7 +1030,7 @@ public class ScrMenu : MonoBehaviour
         Vector2 pointMask = kiteMask.rectTransform.anchoredPosition;
         pointMask.y = (float) (-kiteMask.rectTransform.sizeDelta.y / 2);
         kiteMask.rectTransform.anchoredPosition = pointMask;
-        Text txtTickets = GameObject.Find("Canvas/MainMenu/KiteSelect/totalTicketsIcon/txt_QuantTickets").GetComponent<Text>() as Text;
+        Text txtTickets = GameObject.Find("Canvas/MainMenu/KiteSelect/totalTicketsIcon/txt_QuantTickets").GetComponent<Text>();
         txtTickets.text = scrSaveLoad.LoadTickets().ToString();
         orderBy();
         int i;
@@ -1069,21 +1069,21 @@ public class ScrMenu : MonoBehaviour
         {
             if (tempKiteIndex != lastKite)
             {
-                scrollMask = GameObject.Find(String.Concat("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll/", tempKiteIndex, "/maskTop")).GetComponent<Image>() as Image;
+                scrollMask = GameObject.Find(String.Concat("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll/", tempKiteIndex, "/maskTop")).GetComponent<Image>();
                 scrollMask.color = bkgDefaultColor;
             }
             else
             {
-                scrollMask = GameObject.Find(String.Concat("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll/", tempKiteIndex, "/maskTop")).GetComponent<Image>() as Image;
+                scrollMask = GameObject.Find(String.Concat("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll/", tempKiteIndex, "/maskTop")).GetComponent<Image>();
                 scrollMask.color = new Color32(92, 169, 30, 255);
             }
-            scrollMask = button.Find("maskTop").GetComponent<Image>() as Image;
+            scrollMask = button.Find("maskTop").GetComponent<Image>();
             scrollMask.color = new Color32(86, 177, 253, 255);
         }
         else
         {
             btNameRefreshed = String.Concat(String.Empty, kiteSelected);
-            scrollMask = GameObject.Find(String.Concat("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll/", btNameRefreshed, "/maskTop")).GetComponent<Image>() as Image;
+            scrollMask = GameObject.Find(String.Concat("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll/", btNameRefreshed, "/maskTop")).GetComponent<Image>();
             if (bkgDefaultColor == new Color(0, 0, 0, 0)) bkgDefaultColor = scrollMask.color;
             scrollMask.color = new Color32(92, 169, 30, 255);
         }
@@ -1191,10 +1191,10 @@ public class ScrMenu : MonoBehaviour
             scrSaveLoad.SaveKite();
             scrSaveLoad.NewLoadKite();
             int money = PlayerPrefs.GetInt("PlayerMoney");
-            Button txtPrice = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Buy").GetComponent<Button>() as Button;
+            Button txtPrice = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Buy").GetComponent<Button>();
             if (money >= tempKitePrice) txtPrice.interactable = true;
-            Button sellPrice = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Sell").GetComponent<Button>() as Button;
-            Button selectKiteBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_SelectConfirm").GetComponent<Button>() as Button;
+            Button sellPrice = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Sell").GetComponent<Button>();
+            Button selectKiteBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_SelectConfirm").GetComponent<Button>();
             kiteSlot testKiteSlot = scrSaveLoad.kiteInventory[tempKiteIndex] as kiteSlot;
             if (testKiteSlot.quant == 0)
             {
@@ -1217,12 +1217,12 @@ public class ScrMenu : MonoBehaviour
         unlockedKite = false;
         scrSaveLoad.SaveKite();
         scrSaveLoad.NewLoadKite();
-        Button buyBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Buy").GetComponent<Button>() as Button;
+        Button buyBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Buy").GetComponent<Button>();
         if ((money - tempKitePrice) < tempKitePrice) buyBt.interactable = false;
-        Button selectBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_SelectConfirm").GetComponent<Button>() as Button;
+        Button selectBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_SelectConfirm").GetComponent<Button>();
         int lastKite = PlayerPrefs.GetInt("lastKite");
         if (!selectBt.interactable && lastKite != tempKiteIndex) selectBt.interactable = true;
-        Button sellBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Sell").GetComponent<Button>() as Button;
+        Button sellBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Sell").GetComponent<Button>();
         if (!sellBt.interactable) sellBt.interactable = true;
         StartCoroutine(MoneyOutAnimation());
         myAudioSource.PlayOneShot(acCoin, 1);
@@ -1232,14 +1232,14 @@ public class ScrMenu : MonoBehaviour
     public virtual void  bt_Confirm()
     {
         string btNameRefreshed = String.Concat(String.Empty, tempKiteIndex);
-        Image scrollMask = GameObject.Find(String.Concat("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll/", btNameRefreshed, "/maskTop")).GetComponent<Image>() as Image;
+        Image scrollMask = GameObject.Find(String.Concat("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll/", btNameRefreshed, "/maskTop")).GetComponent<Image>();
         scrollMask.color = new Color32(92, 169, 30, 255);
         btNameRefreshed = String.Concat(String.Empty, PlayerPrefs.GetInt("lastKite"));
-        scrollMask = GameObject.Find(String.Concat("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll/", btNameRefreshed, "/maskTop")).GetComponent<Image>() as Image;
+        scrollMask = GameObject.Find(String.Concat("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll/", btNameRefreshed, "/maskTop")).GetComponent<Image>();
         scrollMask.color = bkgDefaultColor;
         myAudioSource.PlayOneShot(acConfirmButton, 1);
         scrSaveLoad.SaveLastKite(tempKiteIndex);
-        Button selectBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_SelectConfirm").GetComponent<Button>() as Button;
+        Button selectBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_SelectConfirm").GetComponent<Button>();
         selectBt.interactable = false;
         GameObject tryAgain = ((GameObject) gameOverMenu.transform.FindChild("bt_TryAgain").gameObject);
         if (!tryAgain.activeSelf) tryAgain.SetActive(true);
@@ -1345,7 +1345,7 @@ public class ScrMenu : MonoBehaviour
             defaultButtonArray[factor] = modelKiteInstantiate.transform;
             modelKiteInstantiate.transform.SetParent(kiteScroll.transform);
             modelKiteInstantiate.name = factor.ToString();
-            button = modelKiteInstantiate.transform.Find("clickBt").GetComponent<Button>() as Button;
+            button = modelKiteInstantiate.transform.Find("clickBt").GetComponent<Button>();
             button.onClick.AddListener(delegate{OnKiteSlotClick();});
             buttonMask = ((Image) modelKiteInstantiate.transform.GetComponent("Image")) as Image;
             slotPosition = buttonMask.rectTransform.anchoredPosition;
@@ -1487,7 +1487,7 @@ public class ScrMenu : MonoBehaviour
         GameObject modelKiteInstantiate = (GameObject) UnityEngine.Object.Instantiate(btKitePrefab, Vector3.zero, Quaternion.identity);
         modelKiteInstantiate.transform.SetParent(kiteScroll.transform);
         modelKiteInstantiate.name = kiteCount.ToString();
-        Button button = modelKiteInstantiate.transform.Find("clickBt").GetComponent<Button>() as Button;
+        Button button = modelKiteInstantiate.transform.Find("clickBt").GetComponent<Button>();
         button.onClick.AddListener(delegate{OnFilteredKiteSlotClick();});
         Image buttonMask = ((Image) modelKiteInstantiate.transform.GetComponent("Image")) as Image;
         Vector2 slotPosition = buttonMask.rectTransform.anchoredPosition;
@@ -1857,7 +1857,7 @@ public class ScrMenu : MonoBehaviour
         Vector2 pointMask = kiteMask.rectTransform.anchoredPosition;
         pointMask.y = (float) (-kiteMask.rectTransform.sizeDelta.y / 2);
         kiteMask.rectTransform.anchoredPosition = pointMask;
-        Text txtTickets = GameObject.Find("Canvas/MainMenu/KiteSelect/totalTicketsIcon/txt_QuantTickets").GetComponent<Text>() as Text;
+        Text txtTickets = GameObject.Find("Canvas/MainMenu/KiteSelect/totalTicketsIcon/txt_QuantTickets").GetComponent<Text>();
         txtTickets.text = scrSaveLoad.LoadTickets().ToString();
         orderBy();
         tipObj.SetActive(false);
@@ -2010,7 +2010,7 @@ public class ScrMenu : MonoBehaviour
         Vector2 pointMask = kiteMask.rectTransform.anchoredPosition;
         pointMask.y = (float) (-kiteMask.rectTransform.sizeDelta.y / 2);
         kiteMask.rectTransform.anchoredPosition = pointMask;
-        Text txtTickets = GameObject.Find("Canvas/MainMenu/KiteSelect/totalTicketsIcon/txt_QuantTickets").GetComponent<Text>() as Text;
+        Text txtTickets = GameObject.Find("Canvas/MainMenu/KiteSelect/totalTicketsIcon/txt_QuantTickets").GetComponent<Text>();
         txtTickets.text = scrSaveLoad.LoadTickets().ToString();
         orderBy();
         New_BtKite(this.transform);
@@ -2164,7 +2164,7 @@ public class ScrMenu : MonoBehaviour
         canvas.Find("firstSkyboxLoader").gameObject.SetActive(true);
         canvas.Find("btTryAgain").gameObject.SetActive(false);
         CachingLoadExample connection = null;
-        connection = this.gameObject.GetComponent<CachingLoadExample>() as CachingLoadExample;
+        connection = this.gameObject.GetComponent<CachingLoadExample>();
         StartCoroutine(connection.ConnTest(0));
         connection.initialDownloadError = 0;
         StartCoroutine(connection.DefaultSkybox());
@@ -2297,7 +2297,7 @@ public class ScrMenu : MonoBehaviour
         }
         if (inOptions)
         {
-            Text optname = GameObject.Find("/Canvas/Options/InputName/Text").GetComponent<Text>() as Text;
+            Text optname = GameObject.Find("/Canvas/Options/InputName/Text").GetComponent<Text>();
             if (backOptionsMenu)
             {
                 backOptionsMenu = false;

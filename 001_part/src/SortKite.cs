@@ -31,7 +31,7 @@ public class SortKite : MonoBehaviour{
 
 	IEnumerator Start(){
 		scrMenu = GameObject.Find("/Canvas/_MainScript").GetComponent ("ScrMenu") as ScrMenu;
-		scrAtribute = GameObject.Find("/Canvas/_MainScript").GetComponent<Atributes>() as Atributes;
+		scrAtribute = GameObject.Find("/Canvas/_MainScript").GetComponent<Atributes>();
 		rareKites = mainScr.bonusKites;
 		keyToSave = new int[nRare];
 		sortArray = new int[nRare];

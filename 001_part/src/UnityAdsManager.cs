@@ -157,13 +157,13 @@ public class UnityAdsManager : MonoBehaviour
 		sortKite = (SortKite)GetComponent("SortKite");
 		if (!online)
 		{
-			scrAtribute = (GameObject.Find("/Canvas/_MainScript").GetComponent<Atributes>() as Atributes);
-			scrMenu = (GameObject.Find("/Canvas/_MainScript").GetComponent<ScrMenu>() as ScrMenu);
+			scrAtribute = (GameObject.Find("/Canvas/_MainScript").GetComponent<Atributes>());
+			scrMenu = (GameObject.Find("/Canvas/_MainScript").GetComponent<ScrMenu>());
 		}
 		else
 		{
-			scrAtribute = (GameObject.Find("/Canvas/MainScript").GetComponent<Atributes>() as Atributes);
-			scrBuildGame = (GameObject.Find("/Canvas/NetworkMenu").GetComponent<BuildGame>() as BuildGame);
+			scrAtribute = (GameObject.Find("/Canvas/MainScript").GetComponent<Atributes>());
+			scrBuildGame = (GameObject.Find("/Canvas/NetworkMenu").GetComponent<BuildGame>());
 		}
 		showVideoInterval = (float)120;
 		if (!firstConnCheck)
@@ -628,7 +628,7 @@ public class UnityAdsManager : MonoBehaviour
 
 	public virtual void CloseWindow()
 	{
-		Image image = bkgAnim.GetComponent<Image>() as Image;
+		Image image = bkgAnim.GetComponent<Image>();
 		Transform component = image.GetComponent<Transform>();
 		Vector3 localScale = new Vector3(0.9f, 0.9f, 0.9f);
 		component.localScale = localScale;

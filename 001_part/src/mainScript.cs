@@ -60,16 +60,16 @@ public class mainScript : MonoBehaviour {
 	private int slotGap = 35;
 
 	public virtual void Awake () {
-		scrMenu = transform.GetComponent<ScrMenu>() as ScrMenu;
-		scrSaveLoad = transform.GetComponent<SaveLoad>() as SaveLoad;
-		scrAtributes = transform.GetComponent<Atributes>() as Atributes;
+		scrMenu = transform.GetComponent<ScrMenu>();
+		scrSaveLoad = transform.GetComponent<SaveLoad>();
+		scrAtributes = transform.GetComponent<Atributes>();
 		gameCamera = GameObject.Find("/_MainCamera").transform;
 		playerStart = gameCamera.position + gameCamera.forward * 53;
 		startRight = gameCamera.right;
 	}
 
 	public virtual void Start () {
-		CachingLoadExample connection = GetComponent<CachingLoadExample>() as CachingLoadExample;
+		CachingLoadExample connection = GetComponent<CachingLoadExample>();
 		StartCoroutine(connection.ConnTest(0));
 		StartCoroutine(connection.DefaultSkybox());
 
@@ -87,7 +87,7 @@ public class mainScript : MonoBehaviour {
 	public virtual void Update () {
 		if (clockRunning) {
 			TimeSpan t = TimeSpan.FromSeconds(Time.time - startTime);
-			Text txtTime = GameObject.Find("/Canvas/GamePlay/GameTime").GetComponent<Text>() as Text;
+			Text txtTime = GameObject.Find("/Canvas/GamePlay/GameTime").GetComponent<Text>();
 			txtTime.text = t.Minutes.ToString("00") + ":" + t.Seconds.ToString("00");
 		}
 
@@ -105,7 +105,7 @@ public class mainScript : MonoBehaviour {
 	public virtual void InstantiatePlayer (int model, int kiteIndex) {
 		KiteControl kc = NewKite(kiteModels[model], "_playerKite", "Player", kiteIndex, 0, 0, playerStart);
 
-		SmoothLook sm = gameCamera.GetComponent<SmoothLook>() as SmoothLook;
+		SmoothLook sm = gameCamera.GetComponent<SmoothLook>();
 		sm.target = kc.transform.Find("cutArea/crosshair");
 
 		existPlayer = true;
@@ -133,7 +133,7 @@ public class mainScript : MonoBehaviour {
 		obj.tag = kiteTag;
 
 		Kite kite = scrAtributes.kiteArray[kiteIndex] as Kite;
-		KiteControl kc = obj.GetComponent<KiteControl>() as KiteControl;
+		KiteControl kc = obj.GetComponent<KiteControl>();
 		kc.kiteIndex = kiteIndex;
 		kc.kiteID = id;
 		kc.lineSlotIndex = lineSlot;
@@ -155,15 +155,15 @@ public class mainScript : MonoBehaviour {
 		GameObject cross = Instantiate(prefCrosshair) as GameObject;
 		cross.name = kiteName;
 		cross.transform.SetParent(guiLifes, false);
-		kc.newCrosshair = cross.GetComponent<Image>() as Image;
+		kc.newCrosshair = cross.GetComponent<Image>();
 		GameObject bar = Instantiate(prefLifeBar) as GameObject;
 		bar.name = "lifeBar";
 		bar.transform.SetParent(cross.transform, false);
-		kc.lifeBar = bar.GetComponent<Image>() as Image;
+		kc.lifeBar = bar.GetComponent<Image>();
 		bar = Instantiate(prefLifeBar) as GameObject;
 		bar.name = "enemyLifeBar";
 		bar.transform.SetParent(cross.transform, false);
-		kc.enemyLifeBar = bar.GetComponent<Image>() as Image;
+		kc.enemyLifeBar = bar.GetComponent<Image>();
 
 		return kc;
 	}
@@ -198,7 +198,7 @@ public class mainScript : MonoBehaviour {
 			for (int i = 0; i < 6; i++) {
 				GameObject slotObj = Instantiate(prefEventSlot) as GameObject;
 				slotObj.transform.SetParent(board, false);
-				EventScoreSlot slot = new EventScoreSlot(slotObj.GetComponent<Image>() as Image, i == 0);
+				EventScoreSlot slot = new EventScoreSlot(slotObj.GetComponent<Image>(), i == 0);
 				slot.setName();
 				slot.setPosition(-i * slotGap);
 				slot.setNextPosition(-i * slotGap);
@@ -257,7 +257,7 @@ public class mainScript : MonoBehaviour {
 		bot.name = special ? "Bot_Special" : "Bot";
 		bot.tag = "BootKite";
 
-		BotScr bs = bot.GetComponent<BotScr>() as BotScr;
+		BotScr bs = bot.GetComponent<BotScr>();
 		bs.kiteIndex = kiteIndex;
 		bs.speed = kite.velocity;
 		bs.cutPower = kite.cutPower;
@@ -282,7 +282,7 @@ public class mainScript : MonoBehaviour {
 		cutsInRow++;
 
 		GameObject bonus = GameObject.Find("/Canvas/GamePlay/txt_Corte");
-		Text txtBonus = bonus.GetComponent<Text>() as Text;
+		Text txtBonus = bonus.GetComponent<Text>();
 		if (type == "special") txtBonus.text = scrMenu.translate.txtDirectCut;
 		else txtBonus.text = scrMenu.CutBonusText[Mathf.Min(cutsInRow, 4) - 1];
 		bonus.SetActive(false);
@@ -298,7 +298,7 @@ public class mainScript : MonoBehaviour {
 	}
 
 	private void ShowScore () {
-		Text txtCutted = GameObject.Find("/Canvas/GamePlay/txt_KitesCutted").GetComponent<Text>() as Text;
+		Text txtCutted = GameObject.Find("/Canvas/GamePlay/txt_KitesCutted").GetComponent<Text>();
 		if (gameMode == "TimeMode") txtCutted.text = score + "/" + goal;
 		else txtCutted.text = score.ToString();
 	}
@@ -354,7 +354,7 @@ public class mainScript : MonoBehaviour {
 		foreach (string t in tags) {
 			foreach (GameObject obj in GameObject.FindGameObjectsWithTag(t)) {
 				if (obj.name == "_playerKite") continue;
-				KiteControl kc = obj.GetComponent<KiteControl>() as KiteControl;
+				KiteControl kc = obj.GetComponent<KiteControl>();
 				if (kc != null) {
 					if (kc.newCrosshair != null) Destroy(kc.newCrosshair.gameObject);
 					if (kc.catchButton != null) Destroy(kc.catchButton);
@@ -368,7 +368,7 @@ public class mainScript : MonoBehaviour {
 	public virtual void DestroyPlayer () {
 		GameObject player = GameObject.Find("/_playerKite");
 		if (player != null) {
-			KiteControl kc = player.GetComponent<KiteControl>() as KiteControl;
+			KiteControl kc = player.GetComponent<KiteControl>();
 			if (kc.newCrosshair != null) Destroy(kc.newCrosshair.gameObject);
 			GameObject tail = GameObject.Find("/PlayerTail");
 			if (tail != null) {
@@ -386,7 +386,7 @@ public class mainScript : MonoBehaviour {
 		GameObject player = GameObject.Find("/_playerKite");
 		player.transform.position = playerStart;
 		player.transform.rotation = Quaternion.LookRotation(gameCamera.position - playerStart);
-		KiteControl kc = player.GetComponent<KiteControl>() as KiteControl;
+		KiteControl kc = player.GetComponent<KiteControl>();
 		kc.kiteR.velocity = Vector3.zero;
 		kc.StartTwo();
 		existPlayer = true;
