@@ -24,9 +24,9 @@ public class KiteControl : MonoBehaviour
     public Transform tailPart;
     public Transform tailCenter;
 
-    int tParts = 12;
+    static int tParts = 12;
 
-    Transform[] arrayParts = new Transform[12];
+    Transform[] arrayParts = new Transform[tParts];
 
     int partGrabbed;
 
@@ -427,13 +427,13 @@ public class KiteControl : MonoBehaviour
             }
 
         //Update da posição dos botões na nova interface
-        Vector2 FixPos = new Vector2();
+        Vector2 buttonPos = new Vector2();
         if (online && captured && playerGrabbedId == PhotonNetwork.player.ID)
         {
             if (clickKiteCut != null)
             {
-                FixPos = cam.WorldToScreenPoint(kiteRender.transform.position);
-                clickKiteCut.rectTransform.position = FixPos;
+                buttonPos = cam.WorldToScreenPoint(kiteRender.transform.position);
+                clickKiteCut.rectTransform.position = buttonPos;
             }
             else if (!btHasBeenCreated)
                 createCatchButton();
@@ -443,8 +443,8 @@ public class KiteControl : MonoBehaviour
         {
             if (clickKiteCut != null)
             {
-                FixPos = cam.WorldToScreenPoint(kiteRender.transform.position);
-                clickKiteCut.rectTransform.position = FixPos;
+                buttonPos = cam.WorldToScreenPoint(kiteRender.transform.position);
+                clickKiteCut.rectTransform.position = buttonPos;
             }
             else if (!btHasBeenCreated)
                 createCatchButton();
@@ -566,7 +566,7 @@ public class KiteControl : MonoBehaviour
     /// </summary>
     public virtual void LinePosition()
     {
-        Renderer rdFix = null;
+        Renderer crossRenderer = null;
         if (!cutted)
         {
             if (hunterCross != null)
@@ -583,9 +583,9 @@ public class KiteControl : MonoBehaviour
                 line.SetPosition(1, midPos);
                 line.SetPosition(2, linePosition.position);
 
-                rdFix = crosshair.gameObject.transform.GetComponent<Renderer>();
-                if (rdFix.enabled)//Disable the renderer
-                    rdFix.enabled = false;
+                crossRenderer = crosshair.gameObject.transform.GetComponent<Renderer>();
+                if (crossRenderer.enabled)//Disable the renderer
+                    crossRenderer.enabled = false;
 
                 if (newCrosshair != null)
                 {
@@ -602,10 +602,10 @@ public class KiteControl : MonoBehaviour
                 line.SetPosition(0, carretelObjects[lineSlotIndex].position);
                 line.SetPosition(1, linePosition.position);
 
-                rdFix = crosshair.gameObject.transform.GetComponent<Renderer>();
-                if (!rdFix.enabled)//Enable the renderer
+                crossRenderer = crosshair.gameObject.transform.GetComponent<Renderer>();
+                if (!crossRenderer.enabled)//Enable the renderer
                 {
-                    rdFix.enabled = true;
+                    crossRenderer.enabled = true;
                     crossMat.SetTextureOffset("_MainTex", new Vector2(0, 0));
                 }
 
@@ -1103,17 +1103,15 @@ public class KiteControl : MonoBehaviour
                 }
             }
             kiteR.AddForce(-Vector3.up * Time.deltaTime * 60 * speed);
-            float getX = lookCamRot.eulerAngles.x;
-            Quaternion getRot = transform.rotation;
-            Vector3 getVec = getRot.eulerAngles;
-            getVec.x = getX;
-            getRot.eulerAngles = getVec; transform.rotation = getRot;
+            Quaternion rotation = transform.rotation;
+            Vector3 euler = rotation.eulerAngles;
+            euler.x = lookCamRot.eulerAngles.x;
+            rotation.eulerAngles = euler; transform.rotation = rotation;
 
-            float getY = lookCamRot.eulerAngles.y;
-            Quaternion getRotY = transform.rotation;
-            Vector3 getVecY = getRotY.eulerAngles;
-            getVecY.y = getY;
-            getRotY.eulerAngles = getVecY; transform.rotation = getRotY;
+            rotation = transform.rotation;
+            euler = rotation.eulerAngles;
+            euler.y = lookCamRot.eulerAngles.y;
+            rotation.eulerAngles = euler; transform.rotation = rotation;
         }
         else
         if (lockRotation != 0)
@@ -1170,7 +1168,7 @@ public class KiteControl : MonoBehaviour
 
             for (int i = 0; i < players.Length; i++)
             {
-                player = players[i] as GameObject;
+                player = players[i];
                 if (player != null)
                 {
 
@@ -1237,7 +1235,7 @@ public class KiteControl : MonoBehaviour
             bool engage = true;
             for (int i = 0; i < bots.Length; i++)
             {
-                player = bots[i] as GameObject;
+                player = bots[i];
                 if (player != null)
                 {
 
@@ -1363,7 +1361,7 @@ public class KiteControl : MonoBehaviour
             engage = true;
             for (int i = 0; i < players.Length; i++)
             {
-                GameObject player = players[i] as GameObject;
+                GameObject player = players[i];
                 if (player != null)
                 {
 
@@ -1425,7 +1423,7 @@ public class KiteControl : MonoBehaviour
             engage = true;
             for (int i = 0; i < bots.Length; i++)
             {
-                GameObject player = bots[i] as GameObject;
+                GameObject player = bots[i];
                 if (player != null)
                 {
 
@@ -1558,7 +1556,7 @@ public class KiteControl : MonoBehaviour
 
 
         //Apaga post de vida
-        Transform trash = GameObject.Find("/Trash").transform as Transform;
+        Transform trash = GameObject.Find("/Trash").transform;
         newCrosshair.transform.parent = trash;
 
         if (online)
@@ -1629,8 +1627,8 @@ public class KiteControl : MonoBehaviour
     public virtual void onlineCut(int playerId, int hunterId)
     {
         KiteControl engagedScr = null;
-        Transform NetworkManager = GameObject.Find("/Canvas/NetworkMenu").transform;
-        BuildGame bg = NetworkManager.GetComponent<BuildGame>();
+        Transform networkMenu = GameObject.Find("/Canvas/NetworkMenu").transform;
+        BuildGame bg = networkMenu.GetComponent<BuildGame>();
         if (!bg.waitingNewMatch)//If not waiting a new match 
         {
 
@@ -1674,7 +1672,7 @@ public class KiteControl : MonoBehaviour
                 newBot();
 
             transform.tag = "KiteCut";
-            NetworkManager.GetComponent<NetworkManager>().resetCutRelationship();
+            networkMenu.GetComponent<NetworkManager>().resetCutRelationship();
         }
 
     }
@@ -1874,9 +1872,9 @@ public class KiteControl : MonoBehaviour
 
         bool hasLocalPlayer = false;
         //Checa se zuma da area vai acompanhar o player capturado
-        GameObject[] fix = GameObject.FindGameObjectsWithTag("Player");
-        foreach (GameObject f in fix)
-            if (f.transform.GetComponent<PhotonView>().isMine)
+        GameObject[] allPlayers = GameObject.FindGameObjectsWithTag("Player");
+        foreach (GameObject p in allPlayers)
+            if (p.transform.GetComponent<PhotonView>().isMine)
                 hasLocalPlayer = true;
         if (!hasLocalPlayer && thisPhotonView.isMine)
         {
@@ -1988,10 +1986,9 @@ public class KiteControl : MonoBehaviour
             }
             else
             {
-                Vector3 fix = transform.position;
-                float fix2 = transform.position.y + 0.1f;
-                fix.y = fix2;
-                transform.position = fix;
+                Vector3 pos = transform.position;
+                pos.y += 0.1f;
+                transform.position = pos;
             }
 
     }
@@ -2037,7 +2034,7 @@ public class KiteControl : MonoBehaviour
             CancelInvoke("destroyKite");
 
 
-        Transform trash = GameObject.Find("Trash").transform as Transform;
+        Transform trash = GameObject.Find("Trash").transform;
 
         if (newCrosshair != null)
             newCrosshair.transform.parent = trash;
@@ -2070,11 +2067,11 @@ public class KiteControl : MonoBehaviour
     {
         if (!online)
         {
-            mainScript scrSL = GameObject.Find("/Canvas/_MainScript").GetComponent<mainScript>();
+            mainScript scrMain = GameObject.Find("/Canvas/_MainScript").GetComponent<mainScript>();
             if (offlinePlayer)
-                scrSL.existPlayer = false;
+                scrMain.existPlayer = false;
             else
-                scrSL.CheckGameOver();
+                scrMain.CheckGameOver();
         }
     }
 
@@ -2101,12 +2098,12 @@ public class KiteControl : MonoBehaviour
     #region HUNTER CODES
 
     [PunRPC]
-    public virtual void IAsortAction(int kiteIndex, bool isStronger)
+    public virtual void IAsortAction(int playerIndex, bool isStronger)
     {
-        if (players == null || kiteIndex < 0 || kiteIndex >= players.Length || players[kiteIndex] == null)
+        if (players == null || playerIndex < 0 || playerIndex >= players.Length || players[playerIndex] == null)
             return;
 
-        huntTarget = players[kiteIndex].transform.Find("cutArea/crosshair");
+        huntTarget = players[playerIndex].transform.Find("cutArea/crosshair");
         if (IsInvoking("AutoPilot"))
             CancelInvoke("AutoPilot");
         if (!IsInvoking("Hunt") && transform.name != "_tutorialBot")
@@ -2289,13 +2286,13 @@ public class KiteControl : MonoBehaviour
         distanceLenght = distVector.magnitude;
         distVector /= distanceLenght; /* Normalize */
 
-        bool near = distanceLenght > 10f && (distVector.z < 0.7f && distVector.z > -0.7f);
-        bool far = distanceLenght < 25 && !near;
+        bool far = distanceLenght > 10f && (distVector.z < 0.7f && distVector.z > -0.7f);
+        bool near = distanceLenght < 25 && !far;
         bool leftSide = distVector.z < 0;
 
         if (crosshair.position.y <= huntTarget.position.y)
         {   //A pipa ta em cima
-            if (near)
+            if (far)
             {
                 if (leftSide && huntCase != "farUpLeft")
                 {
@@ -2310,7 +2307,7 @@ public class KiteControl : MonoBehaviour
                 }
             }
             else
-            if (far)
+            if (near)
             {
                 if (leftSide && huntCase != "nearUpLeft")
                 {
@@ -2327,7 +2324,7 @@ public class KiteControl : MonoBehaviour
         }
         else
         {//A pipa ta em baixo
-            if (near)
+            if (far)
             {
                 if (leftSide && huntCase != "farDownLeft")
                 {
@@ -2342,7 +2339,7 @@ public class KiteControl : MonoBehaviour
                 }
             }
             else
-            if (far)
+            if (near)
             {
                 if (leftSide && huntCase != "nearDownLeft")
                 {
