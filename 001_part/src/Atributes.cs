@@ -460,15 +460,15 @@ public class Atributes : UnityEngine.MonoBehaviour {
 		    case 0:
 		        // Model 0 scales the texture by 1.7 horizontally and shifts it by -0.36 along that
 		        // axis, leaving the vertical axis untouched.
-		        novaPipa.matTiling = new UnityEngine.Vector2(1.7f, (float)1);
-		        novaPipa.matOffset = new UnityEngine.Vector2(-0.36f, (float)0);
+		        novaPipa.matTiling = new UnityEngine.Vector2(1.7f, 1f);
+		        novaPipa.matOffset = new UnityEngine.Vector2(-0.36f, 0f);
 		        break;
 		    
 		    case 1:
 		        // Models 1, 3 and 4 all keep a 1 by 1 tiling and differ only in offset. Model 1
 		        // uses no offset at all.
-		        novaPipa.matTiling = new UnityEngine.Vector2((float)1, (float)1);
-		        novaPipa.matOffset = new UnityEngine.Vector2((float)0, (float)0);
+		        novaPipa.matTiling = new UnityEngine.Vector2(1f, 1f);
+		        novaPipa.matOffset = new UnityEngine.Vector2(0f, 0f);
 		        break;
 		    
 		    case 2:
@@ -479,12 +479,12 @@ public class Atributes : UnityEngine.MonoBehaviour {
 		        break;
 		    
 		    case 3:
-		        novaPipa.matTiling = new UnityEngine.Vector2((float)1, (float)1);
+		        novaPipa.matTiling = new UnityEngine.Vector2(1f, 1f);
 		        novaPipa.matOffset = new UnityEngine.Vector2(-0.01f, -0.06f);
 		        break;
 		    
 		    case 4:
-		        novaPipa.matTiling = new UnityEngine.Vector2((float)1, (float)1);
+		        novaPipa.matTiling = new UnityEngine.Vector2(1f, 1f);
 		        novaPipa.matOffset = new UnityEngine.Vector2(-0.03f, -0.08f);
 		        break;
 		    
@@ -492,7 +492,7 @@ public class Atributes : UnityEngine.MonoBehaviour {
 		        // Model 5 is the only model with tiling below 1, at 0.8 on both axes, and the only
 		        // one with a positive offset.
 		        novaPipa.matTiling = new UnityEngine.Vector2(0.8f, 0.8f);
-		        novaPipa.matOffset = new UnityEngine.Vector2(0.1f, (float)0);
+		        novaPipa.matOffset = new UnityEngine.Vector2(0.1f, 0f);
 		        break;
 		    
 		}
@@ -522,18 +522,18 @@ public class Atributes : UnityEngine.MonoBehaviour {
 		string nameESP;
 		// The UnityScript runtime enumerator is used because kiteList is a UnityScript Array
 		// holding plain objects rather than typed strings.
-		System.Collections.IEnumerator kiteEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)(this.kiteList));
+		System.Collections.IEnumerator kiteEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.kiteList);
 		while (kiteEnumerator.MoveNext()) {
 		    object item = kiteEnumerator.Current;
 		    // Entries that are not already strings are coerced to string by the Boo runtime before
 		    // they are split. Every entry set in the constructor is a string literal.
 		    if (!(item is string)) item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(string));
-		    kiteLine = ((string)(item));
+		    kiteLine = (string)item;
 		    // StringSplitOptions.None keeps empty fields, so field positions never shift. An entry
 		    // needs at least nine fields, or reading kiteData[8] throws IndexOutOfRangeException.
 		    // Any fields after the ninth are ignored.
 		    kiteData = kiteLine.Split(new string[] {"|"}, System.StringSplitOptions.None);
-		    UnityScript.Lang.UnityRuntimeServices.Update(kiteEnumerator, (object)(kiteLine));
+		    UnityScript.Lang.UnityRuntimeServices.Update(kiteEnumerator, kiteLine);
 		    // int.Parse and float.Parse throw FormatException on text that is not numeric. That
 		    // exception leaves the loop and Awake, and kiteArray keeps only the entries parsed
 		    // before the bad one. The stats are whole numbers, so float.Parse reads them the same
@@ -547,17 +547,17 @@ public class Atributes : UnityEngine.MonoBehaviour {
 		    // The names are taken exactly as written, including accents. They can differ between
 		    // models of one texture: texture 25 is 'Little Zombie' under models 0 and 2 but
 		    // 'NoBrain' under model 5.
-		    nameENG = (kiteData[6]);
-		    namePT = (kiteData[7]);
-		    nameESP = (kiteData[8]);
+		    nameENG = kiteData[6];
+		    namePT = kiteData[7];
+		    nameESP = kiteData[8];
 		    // NewKite is called once per entry, so the order and count of kiteArray follow
 		    // kiteList exactly. Entries that repeat a name still each become a separate Kite.
-		    this.kiteArray.Add((object)(this.NewKite(model, texture, velocity, cutPower, resistence, rarity, nameENG, namePT, nameESP)));
+		    this.kiteArray.Add(this.NewKite(model, texture, velocity, cutPower, resistence, rarity, nameENG, namePT, nameESP));
 		    // The stats are truncated to int for indexing: cut power 7 adds one to powTest[7], and
 		    // resistance 5 adds one to resTest[5]. A value of 10 or more, or a negative one, would
 		    // throw IndexOutOfRangeException because the counts have ten slots.
-		    this.powTest[(int)cutPower] = this.powTest[(int)cutPower] + 1;
-		    this.resTest[(int)resistence] = this.resTest[(int)resistence] + 1;
+		    this.powTest[(int)cutPower]++;
+		    this.resTest[(int)resistence]++;
 		}
 	}
 	/// <summary>

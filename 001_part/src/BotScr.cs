@@ -111,12 +111,12 @@ public class BotScr : MonoBehaviour {
 		scrStats = GameObject.Find("/Canvas/_MainScript").GetComponent(typeof(Stats)) as Stats;
 		mainScr = GameObject.Find("/Canvas/_MainScript").GetComponent(typeof(mainScript)) as mainScript;
 		playerScr = GameObject.Find("/_playerKite").GetComponent("KiteControl") as KiteControl;
-		gameCamera = GameObject.Find(("/_MainCamera")).transform;
+		gameCamera = GameObject.Find("/_MainCamera").transform;
 		cam = GameObject.Find("_MainCamera").GetComponent("Camera") as Camera;
 		mainAudio = (AudioSource)GameObject.Find("/Canvas/_MainScript").transform.GetComponent(typeof(AudioSource));
 		
 		playerKite = playerScr.transform;
-		kite = (GameObject)this.gameObject;
+		kite = this.gameObject;
 		kiteR = kite.GetComponent<Rigidbody>();
 		kitePat = (Texture2D)kiteRenderer.material.mainTexture;
 		
@@ -149,7 +149,7 @@ public class BotScr : MonoBehaviour {
 		clickKiteCutBt = GameObject.Find("/Canvas/GamePlay/click_kiteCut").GetComponent("Button") as Button;
 		clickKiteCutBt.interactable = false;
 
-		line = (LineRenderer)(transform.GetComponent<LineRenderer>() as Renderer);
+		line = transform.GetComponent<LineRenderer>();
 		line.SetWidth(.02f,.04f);
 		line.SetPosition(0, new Vector3(-167.5f, 71, 240.3f));
 

@@ -8,13 +8,8 @@ public class DayEvent{
 	public int level;
 	public int goal;
 	public bool statusChanged;
-	private bool gt = false;
 
 	public DayEvent(DateTime todayDate , int level , int goal , int eventInterval , int eventTime){
-		if (gt) {		
-		} else {
-			gt = true;
-		}
 		today = todayDate;
 		eventEnd = today.AddMinutes (eventTime);
 		nextEvent = eventEnd.AddMinutes (eventInterval);
@@ -24,11 +19,6 @@ public class DayEvent{
 	}
 	
 	public DayEvent(DateTime nextEvent, DateTime eventEnd , int level , int goal ){
-		if (gt) {		
-		} else {
-			gt = true;
-		}
-
 		this.eventEnd = eventEnd;
 		this.nextEvent = nextEvent;
 		this.level = level;
@@ -43,10 +33,8 @@ public class DayEvent{
 	public bool isEventOn(){
 		DateTime now = DateTime.Now;
 		if ( DateTime.Compare(now , eventEnd) < 0) {		
-			TimeSpan span = eventEnd.Subtract( now );
 			return true;
 		} else {
-			TimeSpan span = nextEvent.Subtract( now );
 			return false;
 		}
 
