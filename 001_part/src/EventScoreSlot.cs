@@ -48,17 +48,14 @@ public class  EventScoreSlot {
 	}
 	
 	public void setPosition(int posY) {
-		float x = gui.rectTransform.anchoredPosition.y;
-		x = posY;
 		Vector2 pos = gui.rectTransform.anchoredPosition;
-		pos.y = x;
+		pos.y = posY;
 		gui.rectTransform.anchoredPosition = pos;
 		
 	}
 	
 	public int getYPosition() {
-		float x = gui.rectTransform.anchoredPosition.y;
-		return (int)x;
+		return (int)gui.rectTransform.anchoredPosition.y;
 	}
 	
 	public void setNextPosition(int pos) {

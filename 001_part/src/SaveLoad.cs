@@ -74,19 +74,19 @@ public class SaveLoad : MonoBehaviour {
 	public void LoadLevel()
 	{
 		bool unlocked = true;
-		UnityEngine.UI.Image sprite2;
+		UnityEngine.UI.Image lockImage;
 		LevelData newLevel;
 		int i;
 		levelArray = new UnityScript.Lang.Array();
 		if(PlayerPrefs.HasKey("LevelData")){
 			String[] savedLevel = PlayerPrefs.GetString("LevelData").Split(new string[]{"|"}, System.StringSplitOptions.None);
-			foreach(String bananas in savedLevel){
-				newLevel = newLevelData(bananas);
+			foreach(String levelEntry in savedLevel){
+				newLevel = newLevelData(levelEntry);
 				levelArray.Add(newLevel);
 				LevelData level = levelArray [levelArray.length - 1] as LevelData;
 				if(level.unlocked == unlocked){
-					sprite2 = GameObject.Find("Canvas/MainMenu/newLevelSelect/ScrollMap/LevelButtons/"+levelArray.length+"/lockImage").transform.GetComponent<UnityEngine.UI.Image>();
-					sprite2.enabled = false;
+					lockImage = GameObject.Find("Canvas/MainMenu/newLevelSelect/ScrollMap/LevelButtons/"+levelArray.length+"/lockImage").transform.GetComponent<UnityEngine.UI.Image>();
+					lockImage.enabled = false;
 				}
 			}
 		}
@@ -94,8 +94,8 @@ public class SaveLoad : MonoBehaviour {
 			for(i=0 ; i< numberOfLevels ; i++){
 					newLevel = newLevelData("False,0000000,00");
 					levelArray.Add(newLevel);
-					sprite2 = GameObject.Find("Canvas/MainMenu/newLevelSelect/ScrollMap/LevelButtons/"+levelArray.length+"/lockImage").transform.GetComponent<UnityEngine.UI.Image>();
-					sprite2.enabled = false;
+					lockImage = GameObject.Find("Canvas/MainMenu/newLevelSelect/ScrollMap/LevelButtons/"+levelArray.length+"/lockImage").transform.GetComponent<UnityEngine.UI.Image>();
+					lockImage.enabled = false;
 			}
 		}
 		if(numberOfLevels > levelArray.length){
@@ -107,28 +107,28 @@ public class SaveLoad : MonoBehaviour {
 	}
 
 	public void Awake(){
-		GameObject Money;
+		GameObject kiteSelect;
 		
 		scrAtributes = transform.GetComponent("Atributes") as Atributes;
 		if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name=="Game"){//load game
 			scrMenu = transform.GetComponent("ScrMenu") as ScrMenu;
 			scrMain = transform.GetComponent("mainScript") as mainScript;
 			playerName = GameObject.Find("/Canvas/Options/InputName").GetComponent("InputField") as UnityEngine.UI.InputField;
-			Money = GameObject.Find("/Canvas/MainMenu/KiteSelect");
+			kiteSelect = GameObject.Find("/Canvas/MainMenu/KiteSelect");
 			txtMoney = GameObject.Find("myMoney/money").GetComponent("Text") as UnityEngine.UI.Text;
 			kitesRect = GameObject.Find("totalKitesIcon").GetComponent("Image")as UnityEngine.UI.Image;//grab the variable to change the poisition of the kite Status
 			ticketsRect = GameObject.Find("totalTicketsIcon").GetComponent("Image")as UnityEngine.UI.Image;
 			moneyRect = GameObject.Find("myMoney").GetComponent("Image")as UnityEngine.UI.Image;
 			numberOfLevels = 10;
-			Money.SetActive(false);
+			kiteSelect.SetActive(false);
 			LoadLevel();
 		}
 		else{//load networkmenu
-			Money= GameObject.Find("/Canvas/NetworkMenu").transform.Find("KiteSelect").gameObject;
-        	txtMoney = Money.transform.Find("myMoney/money").GetComponent("Text") as UnityEngine.UI.Text;
-			moneyRect = Money.transform.Find("myMoney").GetComponent("Image")as UnityEngine.UI.Image;
-			kitesRect = Money.transform.Find("totalKitesIcon").GetComponent("Image")as UnityEngine.UI.Image;//grab the variable to change the poisition of the kite Status
-			ticketsRect = Money.transform.Find("totalTicketsIcon").GetComponent("Image")as UnityEngine.UI.Image;
+			kiteSelect= GameObject.Find("/Canvas/NetworkMenu").transform.Find("KiteSelect").gameObject;
+        	txtMoney = kiteSelect.transform.Find("myMoney/money").GetComponent("Text") as UnityEngine.UI.Text;
+			moneyRect = kiteSelect.transform.Find("myMoney").GetComponent("Image")as UnityEngine.UI.Image;
+			kitesRect = kiteSelect.transform.Find("totalKitesIcon").GetComponent("Image")as UnityEngine.UI.Image;//grab the variable to change the poisition of the kite Status
+			ticketsRect = kiteSelect.transform.Find("totalTicketsIcon").GetComponent("Image")as UnityEngine.UI.Image;
 		}
 	}
 	public void Start(){
@@ -232,7 +232,7 @@ public class SaveLoad : MonoBehaviour {
 
 	public void LoadBestTimes() {
 		int i = 0 ;//indice
-		String b = null ; //bestTimes
+		String bestTimes = null ;
 		UnityEngine.UI.Text t; 
 		UnityEngine.UI.Image bronze; 
 		UnityEngine.UI.Image silver; 
@@ -240,8 +240,8 @@ public class SaveLoad : MonoBehaviour {
 		int blockLvl = 0 ;
 		UnityEngine.UI.Button battleButton ; 
 		if(PlayerPrefs.HasKey("bestTimes")){
-			b = PlayerPrefs.GetString("bestTimes");
-			String[] bestTimesArray = b.Split(new string[]{"£"}, System.StringSplitOptions.None);
+			bestTimes = PlayerPrefs.GetString("bestTimes");
+			String[] bestTimesArray = bestTimes.Split(new string[]{"£"}, System.StringSplitOptions.None);
 			for(i = 0; i < bestTimesArray.Length ; i++){
 				String[] bestArray = bestTimesArray[i].Split(new string[]{"/"}, System.StringSplitOptions.None)[1].Split(new string[]{":"}, System.StringSplitOptions.None);
 				String bMin = bestArray[0];
@@ -262,16 +262,16 @@ public class SaveLoad : MonoBehaviour {
 				}
 				else{
 					t.text = String.Concat(t.text, ": ", bMin, "'", bSec,"''");
-					String [] timeBron = timeGold.Split(new string[]{":"}, System.StringSplitOptions.None);
-					if(min < int.Parse(timeBron[0]) || (min == int.Parse(timeBron[0]) && sec <= int.Parse(timeBron[1]))){
+					String [] medalTime = timeGold.Split(new string[]{":"}, System.StringSplitOptions.None);
+					if(min < int.Parse(medalTime[0]) || (min == int.Parse(medalTime[0]) && sec <= int.Parse(medalTime[1]))){
 						SetAlpha(gold, 1);
 					}
-					timeBron = timeSilver.Split(new string[]{":"}, System.StringSplitOptions.None);
-					if(min < int.Parse(timeBron[0]) || (min == int.Parse(timeBron[0]) && sec <= int.Parse(timeBron[1]))){
+					medalTime = timeSilver.Split(new string[]{":"}, System.StringSplitOptions.None);
+					if(min < int.Parse(medalTime[0]) || (min == int.Parse(medalTime[0]) && sec <= int.Parse(medalTime[1]))){
 						SetAlpha(silver, 1);
 					}
-					timeBron = timeBronze.Split(new string[]{":"}, System.StringSplitOptions.None);	  
-					if(min < int.Parse(timeBron[0]) || (min == int.Parse(timeBron[0]) && sec <= int.Parse(timeBron[1]))){
+					medalTime = timeBronze.Split(new string[]{":"}, System.StringSplitOptions.None);	  
+					if(min < int.Parse(medalTime[0]) || (min == int.Parse(medalTime[0]) && sec <= int.Parse(medalTime[1]))){
 						SetAlpha(bronze, 1);
 						blockLvl ++ ;
 					}
@@ -445,27 +445,27 @@ public class SaveLoad : MonoBehaviour {
 	public void LoadLastKite(){//called on mainscript2, to load last kite on atributes
 		int k ;
 		float attSpeed ;
-		float attStab ;
 		float attPower ;
+		float attResistence ;
 		Texture2D harness ;
 		UnityEngine.UI.Image kiteSpeedPannel ;
 		UnityEngine.UI.Image kitePowerPannel ;
-		UnityEngine.UI.Image kiteStabPannel ;
+		UnityEngine.UI.Image kiteResistencePannel ;
 		Kite currentKite ;
 		if(PlayerPrefs.HasKey("lastKite"))
 			k = PlayerPrefs.GetInt("lastKite");
 		else k = 0;
 		currentKite = scrAtributes.kiteArray[k] as Kite;
 		attSpeed = currentKite.velocity;
-		attStab = currentKite.cutPower;
-		attPower = currentKite.resistence;
+		attPower = currentKite.cutPower;
+		attResistence = currentKite.resistence;
 		harness = scrMain.allKitePatterns[currentKite.textureIndex];
 		kiteSpeedPannel = GameObject.Find("/Canvas/MainMenu/KiteSelect/Skills/Speed/Speed_bar").GetComponent("Image") as UnityEngine.UI.Image;
 		kitePowerPannel = GameObject.Find("/Canvas/MainMenu/KiteSelect/Skills/Power/Power_bar").GetComponent("Image") as UnityEngine.UI.Image;
-		kiteStabPannel = GameObject.Find("/Canvas/MainMenu/KiteSelect/Skills/Resistance/Resistance_bar").GetComponent("Image") as UnityEngine.UI.Image;
+		kiteResistencePannel = GameObject.Find("/Canvas/MainMenu/KiteSelect/Skills/Resistance/Resistance_bar").GetComponent("Image") as UnityEngine.UI.Image;
 		kiteSpeedPannel.fillAmount = attSpeed / 10f;
-		kitePowerPannel.fillAmount = attStab / 10f;
-		kiteStabPannel.fillAmount = attPower / 10f;
+		kitePowerPannel.fillAmount = attPower / 10f;
+		kiteResistencePannel.fillAmount = attResistence / 10f;
 		UnityEngine.UI.Text kiteName = GameObject.Find("/Canvas/MainMenu/KiteSelect/txt_KiteName").GetComponent("Text") as UnityEngine.UI.Text;
 		switch(scrMenu.languageNumber){
 			case 0:
@@ -558,7 +558,7 @@ public class SaveLoad : MonoBehaviour {
 			txt.text = String.Concat(unlockedKites, "/", scrMenu.totalKites);
 		}
 		else{
-			UnityEngine.Transform parent = GameObject.Find("/Canvas/NetworkMenu").transform as Transform;
+			UnityEngine.Transform parent = GameObject.Find("/Canvas/NetworkMenu").transform;
 			parent.Find("KiteSelect/totalKitesIcon/txt_UnlockedKites").transform.GetComponent<UnityEngine.UI.Text>().text = String.Concat(unlockedKites, "/", kiteInventory.length);
 		}
 	}

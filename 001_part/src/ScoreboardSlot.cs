@@ -18,9 +18,9 @@ public class ScoreboardSlot
         this.isEmpty = true;
         this.slot = slot;
         this.id = 0;
-        this.gui = ((Component)slot).GetComponent<Image>();
-        this.txtName = (Text)((Component)((Component)gui).transform.Find("name")).GetComponent<Text>();
-        this.txtScore = (Text)((Component)((Component)gui).transform.Find("points")).GetComponent<Text>();
+        this.gui = slot.GetComponent<Image>();
+        this.txtName = gui.transform.Find("name").GetComponent<Text>();
+        this.txtScore = gui.transform.Find("points").GetComponent<Text>();
         this.txtName.text = "empty";
         this.txtScore.text = "0";
     }
@@ -74,26 +74,23 @@ public class ScoreboardSlot
 
     public virtual void active(bool status)
     {
-        ((Component)slot).gameObject.SetActive(status);
+        slot.gameObject.SetActive(status);
     }
 
     public virtual bool isActive()
     {
-        return ((Component)slot).gameObject.activeSelf;
+        return slot.gameObject.activeSelf;
     }
 
     public virtual void setPosition(int posY)
     {
-        float posYslot = this.gui.rectTransform.anchoredPosition.y;
-        posYslot = posY;
         this.gui.rectTransform.anchoredPosition = new Vector2(this.gui.rectTransform.anchoredPosition.x, 
-            posYslot);
+            posY);
     }
 
     public virtual int getYPosition()
     {
-        float posYslot = this.gui.rectTransform.anchoredPosition.y;
-        return (int)posYslot;
+        return (int)this.gui.rectTransform.anchoredPosition.y;
     }
 
     public virtual void setNextPosition(int pos)

@@ -878,7 +878,7 @@ public class ScrMenu : MonoBehaviour
         Transform popupLevel = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen").transform;
         if (theEvent.getLevel() == indexLevelSelected && theEvent.isEventOn()) popupLevel.Find("GameMode/bt_Event").gameObject.SetActive(true);
         else popupLevel.Find("GameMode/bt_Event").gameObject.SetActive(false);
-        Transform popup = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/ConfirmFirstLevel").transform as Transform;
+        Transform popup = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/ConfirmFirstLevel").transform;
         bt_CloseConfirmationScreen(popup);
     }
     
@@ -904,7 +904,7 @@ public class ScrMenu : MonoBehaviour
         Transform popupLevel = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen").transform;
         if (theEvent.getLevel() == indexLevelSelected && theEvent.isEventOn()) popupLevel.Find("GameMode/bt_Event").gameObject.SetActive(true);
         else popupLevel.Find("GameMode/bt_Event").gameObject.SetActive(false);
-        Transform popup = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/ConfirmPurchase").transform as Transform;
+        Transform popup = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/ConfirmPurchase").transform;
         bt_CloseConfirmationScreen(popup);
     }
     
@@ -1015,7 +1015,7 @@ public class ScrMenu : MonoBehaviour
     
     public virtual void  bt_ConfirmEvent(string payment)
     {
-        Transform popup = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/EventPopup").transform as Transform;
+        Transform popup = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/EventPopup").transform;
         bt_CloseConfirmationScreen(popup);
         paymentType = payment;
         if (paymentType == "Cash") scrSaveLoad.SavePlayerMoney(-40);

@@ -112,7 +112,7 @@ public class SortKite : MonoBehaviour{
 					newKey = (int) arrayRare[rand];
 					keyToSave[i] = newKey;
 					rareKey = i;
-					int rkite  = (int) rareKites[newKey];
+					int rkite  = rareKites[newKey];
 					sortArray[i] = rkite;
 								
 					arrayRare.RemoveAt(rand);

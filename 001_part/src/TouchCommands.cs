@@ -29,7 +29,7 @@ public class TouchCommands : MonoBehaviour
     
     public void Awake ()
     {
-    	checkOnline = GameObject.Find("/Canvas/NetworkMenu") as GameObject;
+    	checkOnline = GameObject.Find("/Canvas/NetworkMenu");
     	
     	if (checkOnline != null)
     		online = true;

@@ -145,7 +145,7 @@ public class UnityAdsManager : MonoBehaviour
 
 	public virtual void Start()
 	{
-		checkOnline = (GameObject.Find("/Canvas/NetworkMenu") as GameObject);
+		checkOnline = GameObject.Find("/Canvas/NetworkMenu");
 		if (checkOnline != null)
 		{
 			online = true;

@@ -40,9 +40,9 @@ public class tailScript : MonoBehaviour {
 		line2.SetWidth(tickness, tickness);
 		lineCenter.SetWidth(ticknessCenter, ticknessCenter);
 
-		string noName = transform.name;
-		if (noName.Length > 2) partCode = int.Parse(noName[1] + "" + noName[2]);
-		else partCode = int.Parse("" + noName[1]);
+		string partName = transform.name;
+		if (partName.Length > 2) partCode = int.Parse(partName[1] + "" + partName[2]);
+		else partCode = int.Parse("" + partName[1]);
 		if ( partCode > 0 ) {
 			lastPart = transform.parent.Find("p"+(partCode-1));
 			lineCenter.SetVertexCount(2);

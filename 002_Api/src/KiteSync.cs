@@ -141,9 +141,7 @@ public class KiteSync : Photon.MonoBehaviour {
 		
 		if(pv.isMine || (PhotonNetwork.isMasterClient && bot)){ // os bots serao instanciados no script do kite, por isso controlo apenas os do master client
 			
-			string chin = transform.name;
-			
-			scrNetManager.newKiteHasBeenInstantiated(pv.viewID, bot, chin); //nome do boneco q esta correno, nome do meu kite
+			scrNetManager.newKiteHasBeenInstantiated(pv.viewID, bot, transform.name); //nome do boneco q esta correno, nome do meu kite
 		}
 	}
 }

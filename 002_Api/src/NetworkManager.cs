@@ -545,9 +545,9 @@ public class NetworkManager : MonoBehaviour
 			// second part rebuilds the names of the trail and life objects. If no label matches,
 			// findName stays null and those lookups usually find nothing.
 			string[] splited = childName.Split (new string[]{ "-" },System.StringSplitOptions.None);
-			if (splited [0].ToString () == player.ID.ToString ()) {
+			if (splited [0] == player.ID.ToString ()) {
 				child.SetParent (trash);
-				findName = splited [1].ToString ();
+				findName = splited [1];
 				break;
 			}
 		}
@@ -677,19 +677,18 @@ public class NetworkManager : MonoBehaviour
 		PhotonView photonView = base.GetComponent<PhotonView> ();
 		
 		if (!isBot) {
-			//Som
 			string optionsValues = PlayerPrefs.GetString ("optionsValues");
-			string playerVoice = optionsValues.Split ('£') [0];
+			string playerName = optionsValues.Split ('£') [0];
 
-			photonView.RPC ("ActualizeMasterClient", PhotonTargets.MasterClient, kiteIndex, viewId, lineSlot, playerVoice, isBot);
+			photonView.RPC ("ActualizeMasterClient", PhotonTargets.MasterClient, kiteIndex, viewId, lineSlot, playerName, isBot);
 		} else {
 			GameObject[] currentKitesInScene = GameObject.FindGameObjectsWithTag ("BootKite");
 			// This local hides the kiteIndex field, so the bot's kite index is read from the
 			// KiteSync on the bot with a matching view ID. If none matches, 0 is sent.
 			int kiteIndex = 0;
 			foreach (GameObject kiteInScene in currentKitesInScene) {
-				PhotonView photonViewPlayer4 = kiteInScene.GetComponent<PhotonView> ();
-				if (photonViewPlayer4.viewID == viewId) {
+				PhotonView kiteView = kiteInScene.GetComponent<PhotonView> ();
+				if (kiteView.viewID == viewId) {
 					KiteSync script = kiteInScene.GetComponent<KiteSync> ();
 					kiteIndex = script.kiteIndex; // KiteSync
 				}
