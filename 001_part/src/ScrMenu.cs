@@ -605,7 +605,7 @@ public class ScrMenu : MonoBehaviour
         int level = PlayerPrefs.GetInt("lastLevel") + 1;
         GameObject currentLevel = GameObject.Find(String.Concat("/LevelObjects/Level_", level, "/Crow Flock - Wild Few"));
         int i;
-        i = default(int);
+        i = 0;
         Renderer birdSkin = null;
         if (level == 1)
         {
@@ -673,7 +673,7 @@ public class ScrMenu : MonoBehaviour
     public virtual void  updateEvent()
     {
         mainScr.LoadEvent();
-        DayEvent theEvent = mainScr.dayEvent as DayEvent;
+        DayEvent theEvent = mainScr.dayEvent;
         Text eventTimer = (newLevelSelect.transform.Find("ScrollMap/txt_EventTimer").GetComponent<Text>()) as Text;
         if (!ReferenceEquals(theEvent, null))
         {
@@ -754,7 +754,7 @@ public class ScrMenu : MonoBehaviour
             if (level.unlocked)
             {
                 gameMode.SetActive(true);
-                DayEvent theEvent = mainScr.dayEvent as DayEvent;
+                DayEvent theEvent = mainScr.dayEvent;
                 if (theEvent.getLevel() == indexLevelSelected && theEvent.isEventOn()) gameMode.transform.FindChild("bt_Event").gameObject.SetActive(true);
                 else gameMode.transform.FindChild("bt_Event").gameObject.SetActive(false);
                 btPurchase.SetActive(false);
@@ -874,7 +874,7 @@ public class ScrMenu : MonoBehaviour
                 lockBt.enabled = true;
             }
         }
-        DayEvent theEvent = mainScr.dayEvent as DayEvent;
+        DayEvent theEvent = mainScr.dayEvent;
         Transform popupLevel = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen").transform;
         if (theEvent.getLevel() == indexLevelSelected && theEvent.isEventOn()) popupLevel.Find("GameMode/bt_Event").gameObject.SetActive(true);
         else popupLevel.Find("GameMode/bt_Event").gameObject.SetActive(false);
@@ -900,7 +900,7 @@ public class ScrMenu : MonoBehaviour
         lockBt.enabled = true;
         Image firstBkg = ((Image) lockBt.transform.GetChild(0).GetComponent<Image>()) as Image;
         firstBkg.enabled = false;
-        DayEvent theEvent = mainScr.dayEvent as DayEvent;
+        DayEvent theEvent = mainScr.dayEvent;
         Transform popupLevel = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen").transform;
         if (theEvent.getLevel() == indexLevelSelected && theEvent.isEventOn()) popupLevel.Find("GameMode/bt_Event").gameObject.SetActive(true);
         else popupLevel.Find("GameMode/bt_Event").gameObject.SetActive(false);
@@ -1004,7 +1004,7 @@ public class ScrMenu : MonoBehaviour
             txtTickets.text = scrSaveLoad.LoadTickets().ToString();
             Image kiteMask = ((Image) kiteSelectMenu.transform.Find("SelectMask/KiteScroll").GetComponent("Image")) as Image;
             Vector2 pointMask = kiteMask.rectTransform.anchoredPosition;
-            pointMask.y = (float) (-kiteMask.rectTransform.sizeDelta.y / 2);
+            pointMask.y = -kiteMask.rectTransform.sizeDelta.y / 2;
             kiteMask.rectTransform.anchoredPosition = pointMask;
             orderBy();
         }
@@ -1028,7 +1028,7 @@ public class ScrMenu : MonoBehaviour
         scrSaveLoad.LoadMoney();
         Image kiteMask = ((Image) kiteSelectMenu.transform.Find("SelectMask/KiteScroll").GetComponent("Image")) as Image;
         Vector2 pointMask = kiteMask.rectTransform.anchoredPosition;
-        pointMask.y = (float) (-kiteMask.rectTransform.sizeDelta.y / 2);
+        pointMask.y = -kiteMask.rectTransform.sizeDelta.y / 2;
         kiteMask.rectTransform.anchoredPosition = pointMask;
         Text txtTickets = GameObject.Find("Canvas/MainMenu/KiteSelect/totalTicketsIcon/txt_QuantTickets").GetComponent<Text>();
         txtTickets.text = scrSaveLoad.LoadTickets().ToString();
@@ -1053,7 +1053,7 @@ public class ScrMenu : MonoBehaviour
     public virtual void  New_BtKite(Transform button)
     {
         int kiteSelected;
-        kiteSelected = default(int);
+        kiteSelected = 0;
         int lastKite = PlayerPrefs.GetInt("lastKite");
         if (button.name == "_MainScript") kiteSelected = lastKite;
         else kiteSelected = int.Parse(button.name);
@@ -1241,7 +1241,7 @@ public class ScrMenu : MonoBehaviour
         scrSaveLoad.SaveLastKite(tempKiteIndex);
         Button selectBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_SelectConfirm").GetComponent<Button>();
         selectBt.interactable = false;
-        GameObject tryAgain = ((GameObject) gameOverMenu.transform.FindChild("bt_TryAgain").gameObject);
+        GameObject tryAgain = gameOverMenu.transform.FindChild("bt_TryAgain").gameObject;
         if (!tryAgain.activeSelf) tryAgain.SetActive(true);
         confirmAudio = true;
         if (inGameOverKiteSelect) bt_Back();
@@ -1328,7 +1328,7 @@ public class ScrMenu : MonoBehaviour
         maskSize.y = maskQuant;
         kiteMask.rectTransform.sizeDelta = maskSize;
         Vector2 maskPosition = kiteMask.rectTransform.anchoredPosition;
-        maskPosition.y = (float) (kiteMask.rectTransform.sizeDelta.y / 2);
+        maskPosition.y = kiteMask.rectTransform.sizeDelta.y / 2;
         kiteMask.rectTransform.anchoredPosition = maskPosition;
         i = -165;
         j = i;
@@ -1426,7 +1426,7 @@ public class ScrMenu : MonoBehaviour
         maskSize.y = maskQuant;
         kiteMask.rectTransform.sizeDelta = maskSize;
         Vector2 maskPosition = kiteMask.rectTransform.anchoredPosition;
-        maskPosition.y = (float) (kiteMask.rectTransform.sizeDelta.y / 2);
+        maskPosition.y = kiteMask.rectTransform.sizeDelta.y / 2;
         kiteMask.rectTransform.anchoredPosition = maskPosition;
         i = -165;
         j = i;
@@ -1560,7 +1560,7 @@ public class ScrMenu : MonoBehaviour
         Transform from;
         Vector2 slotPosition;
         Vector2 maskPosition = kiteMask.rectTransform.anchoredPosition;
-        maskPosition.y = (float) (-kiteMask.rectTransform.sizeDelta.y / 2);
+        maskPosition.y = -kiteMask.rectTransform.sizeDelta.y / 2;
         kiteMask.rectTransform.anchoredPosition = maskPosition;
         i = -165;
         j = i;
@@ -1679,7 +1679,7 @@ public class ScrMenu : MonoBehaviour
     public virtual void  fillArrayOfButtons()
     {
         int i;
-        i = default(int);
+        i = 0;
         buttonArray = new Transform[scrSaveLoad.kiteInventory.length];
         Transform kiteScroll = GameObject.Find("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll").transform;
         for (i = 0; i < kiteScroll.childCount; i++)
@@ -1693,9 +1693,9 @@ public class ScrMenu : MonoBehaviour
     public virtual void  aOnRollList()
     {
         int i;
-        i = default(int);
+        i = 0;
         int buttonCount;
-        buttonCount = default(int);
+        buttonCount = 0;
         float diffBetPositions = panelKiteScroll.rectTransform.anchoredPosition.y - initPosList;
         float itemNumber = Mathf.Floor(diffBetPositions / lineSize);
         if (itemNumber >= 0 && itemNumber != oldLine)
@@ -1855,7 +1855,7 @@ public class ScrMenu : MonoBehaviour
         scrSaveLoad.NewLoadKite();
         Image kiteMask = ((Image) kiteSelectMenu.transform.Find("SelectMask/KiteScroll").GetComponent("Image")) as Image;
         Vector2 pointMask = kiteMask.rectTransform.anchoredPosition;
-        pointMask.y = (float) (-kiteMask.rectTransform.sizeDelta.y / 2);
+        pointMask.y = -kiteMask.rectTransform.sizeDelta.y / 2;
         kiteMask.rectTransform.anchoredPosition = pointMask;
         Text txtTickets = GameObject.Find("Canvas/MainMenu/KiteSelect/totalTicketsIcon/txt_QuantTickets").GetComponent<Text>();
         txtTickets.text = scrSaveLoad.LoadTickets().ToString();
@@ -1942,12 +1942,12 @@ public class ScrMenu : MonoBehaviour
     public virtual void  PrizeKite(string kiteType, int prizeNumber)
     {
         int eventKiteIndex;
-        eventKiteIndex = default(int);
+        eventKiteIndex = 0;
         int kitePrized;
-        kitePrized = default(int);
+        kitePrized = 0;
         Kite myKite = null;
         int kitePattern;
-        kitePattern = default(int);
+        kitePattern = 0;
         Transform kitePrizeBkg = null;
         switch (kiteType)
         {
@@ -1969,7 +1969,7 @@ public class ScrMenu : MonoBehaviour
         }
         myKite = scrAtributes.kiteArray[kitePrized] as Kite;
         kitePattern = myKite.textureIndex;
-        GameObject activePrizeKite = ((GameObject) kitePrizeBkg.Find("mask" + (myKite.modelIndex + 1)).gameObject);
+        GameObject activePrizeKite = kitePrizeBkg.Find("mask" + (myKite.modelIndex + 1)).gameObject;
         activePrizeKite.SetActive(true);
         RawImage btImage = ((RawImage) kitePrizeBkg.Find("imgKite").GetComponent<RawImage>()) as RawImage;
         btImage.texture = mainScr.allKitePatterns[kitePattern];
@@ -2008,7 +2008,7 @@ public class ScrMenu : MonoBehaviour
         scrSaveLoad.LoadMoney();
         Image kiteMask = ((Image) kiteSelectMenu.transform.Find("SelectMask/KiteScroll").GetComponent("Image")) as Image;
         Vector2 pointMask = kiteMask.rectTransform.anchoredPosition;
-        pointMask.y = (float) (-kiteMask.rectTransform.sizeDelta.y / 2);
+        pointMask.y = -kiteMask.rectTransform.sizeDelta.y / 2;
         kiteMask.rectTransform.anchoredPosition = pointMask;
         Text txtTickets = GameObject.Find("Canvas/MainMenu/KiteSelect/totalTicketsIcon/txt_QuantTickets").GetComponent<Text>();
         txtTickets.text = scrSaveLoad.LoadTickets().ToString();

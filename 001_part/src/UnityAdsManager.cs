@@ -436,8 +436,8 @@ public class UnityAdsManager : MonoBehaviour
 		UnityScript.Lang.Array rarePool = new UnityScript.Lang.Array();
 		rarePool = (UnityScript.Lang.Array)kitesSort;
 		int slotCount = nCommons + nRare;
-		int pick = default(int);
-		int key = default(int);
+		int pick = 0;
+		int key = 0;
 		for (int i = 0; i < slotCount; i++)
 		{
 			if (raresPicked >= nRare)
@@ -612,7 +612,7 @@ public class UnityAdsManager : MonoBehaviour
 
 	public virtual void GetKite()
 	{
-		int slot = default(int);
+		int slot = 0;
 		if (countLoop == 0)
 		{
 			slot = sortArray.Length - 1;
@@ -667,7 +667,7 @@ public class UnityAdsManager : MonoBehaviour
 				rollArray.Add(new Prize("Coin", randomInt));
 				continue;
 			}
-			int kiteValue = default(int);
+			int kiteValue = 0;
 			int rareRoll = 0;
 			if (nRare >= 1)
 			{
