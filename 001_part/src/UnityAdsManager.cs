@@ -157,15 +157,15 @@ public class UnityAdsManager : MonoBehaviour
 		sortKite = (SortKite)GetComponent("SortKite");
 		if (!online)
 		{
-			scrAtribute = (GameObject.Find("/Canvas/_MainScript").GetComponent<Atributes>());
-			scrMenu = (GameObject.Find("/Canvas/_MainScript").GetComponent<ScrMenu>());
+			scrAtribute = GameObject.Find("/Canvas/_MainScript").GetComponent<Atributes>();
+			scrMenu = GameObject.Find("/Canvas/_MainScript").GetComponent<ScrMenu>();
 		}
 		else
 		{
-			scrAtribute = (GameObject.Find("/Canvas/MainScript").GetComponent<Atributes>());
-			scrBuildGame = (GameObject.Find("/Canvas/NetworkMenu").GetComponent<BuildGame>());
+			scrAtribute = GameObject.Find("/Canvas/MainScript").GetComponent<Atributes>();
+			scrBuildGame = GameObject.Find("/Canvas/NetworkMenu").GetComponent<BuildGame>();
 		}
-		showVideoInterval = (float)120;
+		showVideoInterval = 120f;
 		if (!firstConnCheck)
 		{
 			StartCoroutine_Auto(ConnTest());

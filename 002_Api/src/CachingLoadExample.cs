@@ -263,7 +263,7 @@ public class CachingLoadExample : MonoBehaviour {
 			// Progress is rounded to a whole percent, then scaled back to 0..1. For example,
 			// progress 0.374 gives percent 37 and x 0.37.
 			percent = Convert.ToInt32(www.progress * 100);
-			float x = (float)percent / 100f;
+			float x = percent / 100f;
 			if(percent < 100)
 			{
 				txtPercentDefaultSkybox.text = (x*100) + "%";
@@ -297,7 +297,7 @@ public class CachingLoadExample : MonoBehaviour {
 			if(downloadErrorCounter < 3)
 			{
 				percent = Convert.ToInt32(www.progress * 100);
-				float x = (float)percent / 100f;
+				float x = percent / 100f;
 				if(percent < 100)
 				{
 					if(indexDownloading == lastLevelClicked){
