@@ -1,4 +1,4 @@
-// Jobs 4, 5, 7, 13, 18 and 20: level map, stages, kite shop, options, links and keys; the rules under them.
+// Level map, stages, kite shop, options, links and keys; the rules under them.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 3 and 8 to 12: the offline game (tutorial, time and battle modes, catching, game over, the special event).
+// The offline game (tutorial, time and battle modes, catching, game over, the special event).
 using System;
 using System.Linq;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// Scene "Online" (jobs 21-25), reached from the menu's online button and played over the Photon stand-in.
+// Scene "Online", reached from the menu's online button and played over the Photon stand-in.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 14, 15 and 16: the rewarded video prize roll, the daily login bonus and the promotion window.
+// The rewarded video prize roll, the daily login bonus and the promotion window.
 using System;
 using System.Linq;
 using System.Net.Http;

@@ -1,4 +1,4 @@
-// Jobs 1, 2 and 19: the start in the system language, the player's name, the trial lock.
+// The start in the system language, the player's name, the trial lock.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 5, 6, 11, 16, 17, 18 and 25: what the game asks its web servers (the stand-in in its own process).
+// What the game asks its web servers (the stand-in in its own process).
 using System;
 using System.Linq;
 using System.Net.Http;
