@@ -191,8 +191,8 @@ public class ScrMenu : MonoBehaviour
         orderBy();
         CancelInvoke("aOnRollList");
         scrSaveLoad.LoadLastKite();
-        Button overEightyLevelsBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_SelectConfirm").GetComponent<Button>();
-        overEightyLevelsBt.interactable = false;
+        Button selectBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_SelectConfirm").GetComponent<Button>();
+        selectBt.interactable = false;
         myAudioSource = this.gameObject.transform.GetComponent<AudioSource>();
         unlockedKite = false;
         tempKiteAtributes = new float[3];
@@ -272,21 +272,21 @@ public class ScrMenu : MonoBehaviour
                 tipText.text = translate.tutorialStep1;
                 tipObj.SetActive(true);
                 GameObject.Find("/Canvas").transform.Find("HandTutorial").gameObject.SetActive(true);
-                handTutorial = (GameObject.Find("/Canvas/HandTutorial").GetComponent<Image>()) as Image;
+                handTutorial = GameObject.Find("/Canvas/HandTutorial").GetComponent<Image>();
                 handTutorial.rectTransform.anchoredPosition = new Vector2(260, -60);
                 handTutorial.transform.Find("touching").gameObject.SetActive(true);
                 break;
             case 3:
                 tipText.text = translate.tutorialStep2;
                 tipObj.SetActive(true);
-                handTutorial = (GameObject.Find("/Canvas/HandTutorial").GetComponent<Image>()) as Image;
+                handTutorial = GameObject.Find("/Canvas/HandTutorial").GetComponent<Image>();
                 handTutorial.rectTransform.anchoredPosition = new Vector2(-260, -60);
                 handTutorial.transform.Find("touching").gameObject.SetActive(true);
                 break;
             case 4:
                 tipText.text = translate.tutorialStep3;
                 tipObj.SetActive(true);
-                handTutorial = (GameObject.Find("/Canvas/HandTutorial").GetComponent<Image>()) as Image;
+                handTutorial = GameObject.Find("/Canvas/HandTutorial").GetComponent<Image>();
                 handTutorial.rectTransform.anchoredPosition = new Vector2(260, -60);
                 handTutorial.transform.Find("touching").gameObject.SetActive(false);
                 handTutorial.transform.Find("slideUp").gameObject.SetActive(true);
@@ -294,7 +294,7 @@ public class ScrMenu : MonoBehaviour
             case 5:
                 tipText.text = translate.tutorialStep4;
                 tipObj.SetActive(true);
-                handTutorial = (GameObject.Find("/Canvas/HandTutorial").GetComponent<Image>()) as Image;
+                handTutorial = GameObject.Find("/Canvas/HandTutorial").GetComponent<Image>();
                 handTutorial.rectTransform.anchoredPosition = new Vector2(260, -60);
                 handTutorial.transform.Find("slideUp").gameObject.SetActive(false);
                 handTutorial.transform.Find("slideDown").gameObject.SetActive(true);
@@ -303,7 +303,7 @@ public class ScrMenu : MonoBehaviour
                 newPlayer();
                 tipText.text = translate.tutorialStep5;
                 tipObj.SetActive(true);
-                handTutorial = (GameObject.Find("/Canvas/HandTutorial").GetComponent<Image>()) as Image;
+                handTutorial = GameObject.Find("/Canvas/HandTutorial").GetComponent<Image>();
                 handTutorial.transform.Find("slideDown").gameObject.SetActive(false);
                 GameObject.Find("/Canvas/HandTutorial").SetActive(false);
                 Invoke("newBot", 1);
@@ -332,7 +332,7 @@ public class ScrMenu : MonoBehaviour
                 newPlayer();
                 tipText.text = translate.tutorialGotCut;
                 tipObj.SetActive(true);
-                handTutorial = (GameObject.Find("/Canvas/HandTutorial").GetComponent<Image>()) as Image;
+                handTutorial = GameObject.Find("/Canvas/HandTutorial").GetComponent<Image>();
                 handTutorial.transform.Find("slideDown").gameObject.SetActive(false);
                 Invoke("newBot", 1);
                 break;
@@ -416,8 +416,8 @@ public class ScrMenu : MonoBehaviour
         Text txtInputName = GameObject.Find("/Canvas/Options/InputName/Placeholder").GetComponent<Text>();
         txtInputName.text = translate.txtInputHold;
         GameObject mainCanvas = GameObject.Find("/Canvas/MainMenu");
-        Text txtInputName2 = ((Text) mainCanvas.transform.Find("EnterName/playerName/Placeholder").GetComponent<Text>()) as Text;
-        Text txtInputName3 = ((Text) mainCanvas.transform.Find("EnterName/playerName/Text").GetComponent<Text>()) as Text;
+        Text txtInputName2 = mainCanvas.transform.Find("EnterName/playerName/Placeholder").GetComponent<Text>();
+        Text txtInputName3 = mainCanvas.transform.Find("EnterName/playerName/Text").GetComponent<Text>();
         txtInputName2.text = translate.txtInputHold;
         txtInputName3.text = translate.playerName;
         btSelectTxt.text = translate.btSelect;
@@ -476,48 +476,48 @@ public class ScrMenu : MonoBehaviour
         Text txt_Error = GameObject.Find("LevelScreen/Ranking/txt_Error").GetComponent<Text>();
         txt_Error.text = translate.txtFailRankingConnection;
         txt_Error.gameObject.SetActive(false);
-        Text txtMensage = ((Text) quitGameWindow.transform.Find("Text").GetComponent<Text>()) as Text;
+        Text txtMensage = quitGameWindow.transform.Find("Text").GetComponent<Text>();
         txtMensage.text = translate.quitMensage;
-        Text txt_Quit = ((Text) quitGameWindow.transform.Find("Quit/Text").GetComponent<Text>()) as Text;
+        Text txt_Quit = quitGameWindow.transform.Find("Quit/Text").GetComponent<Text>();
         txt_Quit.text = translate.txtQuit;
-        Text txt_Cancel = ((Text) quitGameWindow.transform.Find("Cancel/Text").GetComponent<Text>()) as Text;
+        Text txt_Cancel = quitGameWindow.transform.Find("Cancel/Text").GetComponent<Text>();
         txt_Cancel.text = translate.txtCancel;
         btTutorial.SetActive(true);
         btYoutube.SetActive(false);
-        Text title = ((Text) tutorialWindow.transform.FindChild("Title").GetComponent<Text>()) as Text;
+        Text title = tutorialWindow.transform.FindChild("Title").GetComponent<Text>();
         title.text = translate.tutorialTitle;
         Transform screens = tutorialWindow.transform.FindChild("Screens");
-        Text fase1 = ((Text) screens.Find("1/Text").GetComponent<Text>()) as Text;
+        Text fase1 = screens.Find("1/Text").GetComponent<Text>();
         fase1.text = translate.tutorialScreen1;
-        Text fase2 = ((Text) screens.Find("2/Text").GetComponent<Text>()) as Text;
+        Text fase2 = screens.Find("2/Text").GetComponent<Text>();
         fase2.text = translate.tutorialScreen2;
-        Text fase3 = ((Text) screens.Find("3/Text").GetComponent<Text>()) as Text;
+        Text fase3 = screens.Find("3/Text").GetComponent<Text>();
         fase3.text = translate.tutorialScreen3;
-        Text fase4 = ((Text) screens.Find("4/Text").GetComponent<Text>()) as Text;
+        Text fase4 = screens.Find("4/Text").GetComponent<Text>();
         fase4.text = translate.tutorialScreen4;
-        Text fase5 = ((Text) screens.Find("5/Text").GetComponent<Text>()) as Text;
+        Text fase5 = screens.Find("5/Text").GetComponent<Text>();
         fase5.text = translate.tutorialScreen5;
-        Text fase6 = ((Text) screens.Find("6/Text").GetComponent<Text>()) as Text;
+        Text fase6 = screens.Find("6/Text").GetComponent<Text>();
         fase6.text = translate.tutorialScreen6;
         CutBonusText[0] = translate.txtCut;
         CutBonusText[1] = translate.txtDoubleCut;
         CutBonusText[2] = translate.txtTripleCut;
         CutBonusText[3] = translate.txtMultiCut;
-        Text txtNoKites = ((Text) GameObject.Find("LevelScreen/EventPopup/doNotHaveKites/descr").transform.GetComponent<Text>()) as Text;
+        Text txtNoKites = GameObject.Find("LevelScreen/EventPopup/doNotHaveKites/descr").transform.GetComponent<Text>();
         txtNoKites.text = translate.txtHaveNoKiteToPlay;
-        Text txtTitle = ((Text) eventContinue.transform.Find("GameOver/txtGameOver").GetComponent<Text>()) as Text;
+        Text txtTitle = eventContinue.transform.Find("GameOver/txtGameOver").GetComponent<Text>();
         txtTitle.text = translate.txtEventLostAllKitesTitle;
-        Text txtDescr = ((Text) eventContinue.transform.Find("GameOver/txtDescr").GetComponent<Text>()) as Text;
+        Text txtDescr = eventContinue.transform.Find("GameOver/txtDescr").GetComponent<Text>();
         txtDescr.text = translate.txtEventLostAllKitesDescr;
-        Text txtContinue = ((Text) eventContinue.transform.Find("Continue/txtContinue").GetComponent<Text>()) as Text;
+        Text txtContinue = eventContinue.transform.Find("Continue/txtContinue").GetComponent<Text>();
         txtContinue.text = translate.txtDoYouWantToContinue;
-        Text txtYes = ((Text) eventContinue.transform.Find("Continue/bt_Yes/Text").GetComponent<Text>()) as Text;
+        Text txtYes = eventContinue.transform.Find("Continue/bt_Yes/Text").GetComponent<Text>();
         txtYes.text = translate.btYes;
-        Text txtNo = ((Text) eventContinue.transform.Find("Continue/bt_No/Text").GetComponent<Text>()) as Text;
+        Text txtNo = eventContinue.transform.Find("Continue/bt_No/Text").GetComponent<Text>();
         txtNo.text = translate.btNo;
-        Text txtPrizesName = ((Text) screenEventOver.transform.Find("PopupPrizes/PrizesPanel/txt_Prizes").GetComponent<Text>()) as Text;
+        Text txtPrizesName = screenEventOver.transform.Find("PopupPrizes/PrizesPanel/txt_Prizes").GetComponent<Text>();
         txtPrizesName.text = translate.prizesTitle;
-        Text txtPromo = ((Text) mainScr.promoVersion.transform.Find("Panel/Txt").GetComponent<Text>()) as Text;
+        Text txtPromo = mainScr.promoVersion.transform.Find("Panel/Txt").GetComponent<Text>();
         txtPromo.text = translate.txtPromo;
         Text txtNoKitesOnline = (noKiteForOnline.Find("doNotHaveKites/descr").GetComponent<Text>());
         txtNoKitesOnline.text = translate.txtHaveNoKiteToPlayOnline;
@@ -611,7 +611,7 @@ public class ScrMenu : MonoBehaviour
         {
             for (i = 0; i < currentLevel.transform.childCount; i++)
             {
-                birdSkin = ((Renderer)currentLevel.transform.GetChild(i).transform.Find("Model/Pivot").GetComponent<Renderer>()) as Renderer;
+                birdSkin = currentLevel.transform.GetChild(i).transform.Find("Model/Pivot").GetComponent<Renderer>();
                 birdSkin.material.mainTexture = birdTexture[0];
             }
         }
@@ -619,7 +619,7 @@ public class ScrMenu : MonoBehaviour
         {
             for (i = 0; i < currentLevel.transform.childCount; i++)
             {
-                birdSkin = ((Renderer)currentLevel.transform.GetChild(i).transform.Find("Model/Pivot").GetComponent<Renderer>()) as Renderer;
+                birdSkin = currentLevel.transform.GetChild(i).transform.Find("Model/Pivot").GetComponent<Renderer>();
                 birdSkin.material.mainTexture = birdTexture[1];
             }
         }
@@ -627,7 +627,7 @@ public class ScrMenu : MonoBehaviour
         {
             for (i = 0; i < currentLevel.transform.childCount; i++)
             {
-                birdSkin = ((Renderer)currentLevel.transform.GetChild(i).transform.Find("Model/Pivot").GetComponent<Renderer>()) as Renderer;
+                birdSkin = currentLevel.transform.GetChild(i).transform.Find("Model/Pivot").GetComponent<Renderer>();
                 birdSkin.material.mainTexture = birdTexture[2];
             }
         }
@@ -635,7 +635,7 @@ public class ScrMenu : MonoBehaviour
         {
             for (i = 0; i < currentLevel.transform.childCount; i++)
             {
-                birdSkin = ((Renderer)currentLevel.transform.GetChild(i).transform.Find("Model/Pivot").GetComponent<Renderer>()) as Renderer;
+                birdSkin = currentLevel.transform.GetChild(i).transform.Find("Model/Pivot").GetComponent<Renderer>();
                 birdSkin.material.mainTexture = birdTexture[3];
             }
         }
@@ -643,7 +643,7 @@ public class ScrMenu : MonoBehaviour
         {
             for (i = 0; i < currentLevel.transform.childCount; i++)
             {
-                birdSkin = ((Renderer)currentLevel.transform.GetChild(i).transform.Find("Model/Pivot").GetComponent<Renderer>()) as Renderer;
+                birdSkin = currentLevel.transform.GetChild(i).transform.Find("Model/Pivot").GetComponent<Renderer>();
                 birdSkin.material.mainTexture = birdTexture[3];
             }
         }
@@ -674,7 +674,7 @@ public class ScrMenu : MonoBehaviour
     {
         mainScr.LoadEvent();
         DayEvent theEvent = mainScr.dayEvent;
-        Text eventTimer = (newLevelSelect.transform.Find("ScrollMap/txt_EventTimer").GetComponent<Text>()) as Text;
+        Text eventTimer = newLevelSelect.transform.Find("ScrollMap/txt_EventTimer").GetComponent<Text>();
         if (!ReferenceEquals(theEvent, null))
         {
             eventLoader.SetActive(false);
@@ -683,18 +683,18 @@ public class ScrMenu : MonoBehaviour
             else
             {
                 eventTimer.text = translate.txtNextevent + "\n" + theEvent.timeToNextEvent();
-                anim = ((newLevelSelect.transform.Find("ScrollMap/LevelButtons/" + theEvent.getLevel()).gameObject.GetComponent<Animator>()) as Animator);
+                anim = newLevelSelect.transform.Find("ScrollMap/LevelButtons/" + theEvent.getLevel()).gameObject.GetComponent<Animator>();
                 if (anim.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.eventMarker")) theEvent.setStatusChanged(true);
             }
             if (theEvent.getstatusChanged())
             {
                 theEvent.setStatusChanged(false);
                 int levelNumber = theEvent.getLevel();
-                Transform spots = newLevelSelect.transform.Find("ScrollMap/LevelButtons") as Transform;
+                Transform spots = newLevelSelect.transform.Find("ScrollMap/LevelButtons");
                 bool hasEvent = false;
                 for (int i = 0; i < spots.childCount; i++)
                 {
-                    Transform spot = spots.GetChild(i) as Transform;
+                    Transform spot = spots.GetChild(i);
                     Animator spotAnim = spot.GetComponent<Animator>();
                     if ((i + 1) == levelNumber && theEvent.isEventOn())
                     {
@@ -720,15 +720,15 @@ public class ScrMenu : MonoBehaviour
         indexLevelSelected = int.Parse(bt.name);
         RenderSettings.skybox = skyboxLevel[indexLevelSelected - 1];
         LevelData level = scrSaveLoad.levelArray[indexLevelSelected - 1] as LevelData;
-        Image bkg = ((Image) GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/levelImage/background").GetComponent<Image>()) as Image;
+        Image bkg = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/levelImage/background").GetComponent<Image>();
         bkg.sprite = levelImages[indexLevelSelected - 1];
-        Image uncolorBkg = ((Image) GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/levelImage/uncolorBackground").GetComponent<Image>()) as Image;
+        Image uncolorBkg = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/levelImage/uncolorBackground").GetComponent<Image>();
         uncolorBkg.sprite = levelImages[indexLevelSelected - 1];
-        Image BkgBig = ((Image) GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/BkgBig").GetComponent<Image>()) as Image;
+        Image BkgBig = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/BkgBig").GetComponent<Image>();
         BkgBig.sprite = bkg.sprite;
-        Text bestTime = ((Text) GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/levelImage/txt_Time").GetComponent<Text>()) as Text;
+        Text bestTime = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/levelImage/txt_Time").GetComponent<Text>();
         bestTime.text = level.getBestTime();
-        Text bestScore = ((Text) GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/levelImage/txt_Score").GetComponent<Text>()) as Text;
+        Text bestScore = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/levelImage/txt_Score").GetComponent<Text>();
         bestScore.text = level.getBestScore();
         levelScreen.SetActive(true);
         btBackFromMapScreen.SetActive(false);
@@ -830,15 +830,15 @@ public class ScrMenu : MonoBehaviour
             {
                 popup.Find("doNotHaveKites").gameObject.SetActive(false);
                 popup.Find("payment").gameObject.SetActive(true);
-                Button ticketBt = ((Button) popup.Find("payment/bt_Ticket").GetComponent<Button>()) as Button;
-                Button cashBt = ((Button) popup.Find("payment/bt_Cash").GetComponent<Button>()) as Button;
+                Button ticketBt = popup.Find("payment/bt_Ticket").GetComponent<Button>();
+                Button cashBt = popup.Find("payment/bt_Cash").GetComponent<Button>();
                 if (scrSaveLoad.LoadTickets() < 1) ticketBt.interactable = false;
                 else ticketBt.interactable = true;
                 if (scrSaveLoad.getMoney() < 40) cashBt.interactable = false;
                 else cashBt.interactable = true;
-                Text cashTxt = ((Text) cashBt.transform.Find("Bkg/Text").GetComponent<Text>()) as Text;
+                Text cashTxt = cashBt.transform.Find("Bkg/Text").GetComponent<Text>();
                 cashTxt.text = scrSaveLoad.getMoney().ToString();
-                Text ticketTxt = ((Text) ticketBt.transform.Find("Bkg/Text").GetComponent<Text>()) as Text;
+                Text ticketTxt = ticketBt.transform.Find("Bkg/Text").GetComponent<Text>();
                 ticketTxt.text = scrSaveLoad.LoadTickets().ToString();
             }
             else
@@ -870,7 +870,7 @@ public class ScrMenu : MonoBehaviour
         {
             if (i != (indexLevelSelected - 1))
             {
-                lockBt = ((Image) levelButtons.transform.Find((i + 1) + "/lockImage").GetComponent<Image>()) as Image;
+                lockBt = levelButtons.transform.Find((i + 1) + "/lockImage").GetComponent<Image>();
                 lockBt.enabled = true;
             }
         }
@@ -896,9 +896,9 @@ public class ScrMenu : MonoBehaviour
         RenderSettings.skybox = skyboxLevel[indexLevelSelected - 1];
         GameObject gameMode = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/GameMode");
         gameMode.SetActive(true);
-        Image lockBt = ((Image) GameObject.Find(String.Concat("/Canvas/MainMenu/newLevelSelect/ScrollMap/LevelButtons/", indexLevelSelected)).GetComponent<Image>()) as Image;
+        Image lockBt = GameObject.Find(String.Concat("/Canvas/MainMenu/newLevelSelect/ScrollMap/LevelButtons/", indexLevelSelected)).GetComponent<Image>();
         lockBt.enabled = true;
-        Image firstBkg = ((Image) lockBt.transform.GetChild(0).GetComponent<Image>()) as Image;
+        Image firstBkg = lockBt.transform.GetChild(0).GetComponent<Image>();
         firstBkg.enabled = false;
         DayEvent theEvent = mainScr.dayEvent;
         Transform popupLevel = GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen").transform;
@@ -1044,9 +1044,9 @@ public class ScrMenu : MonoBehaviour
             }
         }
         New_BtKite(this.transform);
-        Button zeroBt = ((Button) kiteSelectMenu.transform.Find("SelectMask/KiteScroll/0/clickBt").GetComponent<Button>()) as Button;
+        Button zeroBt = kiteSelectMenu.transform.Find("SelectMask/KiteScroll/0/clickBt").GetComponent<Button>();
         zeroBt.interactable = false;
-        Image masksTop = ((Image) kiteSelectMenu.transform.Find("SelectMask/KiteScroll/0/maskTop").GetComponent<Image>()) as Image;
+        Image masksTop = kiteSelectMenu.transform.Find("SelectMask/KiteScroll/0/maskTop").GetComponent<Image>();
         masksTop.color = Color.red;
     }
     
@@ -1109,8 +1109,8 @@ public class ScrMenu : MonoBehaviour
         }
         int playerMoney = PlayerPrefs.GetInt("PlayerMoney");
         tempKitePrice = (int) kiteSel.price;
-        Text txtPrice = (GameObject.Find("/Canvas/MainMenu/KiteSelect/kitePrice/bkg/money").GetComponent<Text>()) as Text;
-        Text sellPrice = (GameObject.Find("/Canvas/MainMenu/KiteSelect/kitePrice/bkgSell/moneySell").GetComponent<Text>()) as Text;
+        Text txtPrice = GameObject.Find("/Canvas/MainMenu/KiteSelect/kitePrice/bkg/money").GetComponent<Text>();
+        Text sellPrice = GameObject.Find("/Canvas/MainMenu/KiteSelect/kitePrice/bkgSell/moneySell").GetComponent<Text>();
         float sellQuant = Mathf.Ceil(tempKitePrice * lostOnSell / 100f);
         float actualPrice = tempKitePrice - sellQuant;
         if (kiteSel.rarity == 9 || kiteSel.rarity == 0)
@@ -1354,9 +1354,9 @@ public class ScrMenu : MonoBehaviour
             buttonMask.rectTransform.anchoredPosition = slotPosition;
             buttonMask.rectTransform.localScale = new Vector3(1, 1, 1);
             kiteSel = scrAtributes.kiteArray[factor] as Kite;
-            buttonMask2 = ((Image) modelKiteInstantiate.transform.Find("maskTop").GetComponent<Image>()) as Image;
+            buttonMask2 = modelKiteInstantiate.transform.Find("maskTop").GetComponent<Image>();
             buttonMask2.sprite = this.buttonMask[kiteSel.modelIndex];
-            btImage = ((RawImage) modelKiteInstantiate.transform.Find("imgKite").GetComponent<RawImage>()) as RawImage;
+            btImage = modelKiteInstantiate.transform.Find("imgKite").GetComponent<RawImage>();
             kiteNumberType = kiteSel.modelIndex;
             switch (kiteNumberType)
             {
@@ -1380,7 +1380,7 @@ public class ScrMenu : MonoBehaviour
                     break;
             }
             btImage.texture = mainScr.allKitePatterns[kiteSel.textureIndex];
-            kiteQuant = ((Text) kiteScroll.transform.GetChild(factor).transform.Find("Panel/Text").GetComponent<Text>()) as Text;
+            kiteQuant = kiteScroll.transform.GetChild(factor).transform.Find("Panel/Text").GetComponent<Text>();
             actualKiteSlot = scrSaveLoad.kiteInventory[factor] as kiteSlot;
             if (actualKiteSlot.hasKite)
                 if (modelKiteInstantiate.name == "0")
@@ -1467,7 +1467,7 @@ public class ScrMenu : MonoBehaviour
                 }
                 else j += x_factor;
             }
-            slotQuant = ((Text) kiteScroll.transform.Find(factor + "/Panel/Text").GetComponent<Text>()) as Text;
+            slotQuant = kiteScroll.transform.Find(factor + "/Panel/Text").GetComponent<Text>();
             if (kiteSlot.hasKite)
             {
                 Transform modelKiteInstantiate = kiteScroll.transform.GetChild(factor).transform;
@@ -1496,9 +1496,9 @@ public class ScrMenu : MonoBehaviour
         buttonMask.rectTransform.anchoredPosition = slotPosition;
         buttonMask.rectTransform.localScale = new Vector3(1, 1, 1);
         Kite kiteSel = scrAtributes.kiteArray[kiteCount] as Kite;
-        Image buttonMask2 = ((Image) modelKiteInstantiate.transform.Find("maskTop").GetComponent<Image>()) as Image;
+        Image buttonMask2 = modelKiteInstantiate.transform.Find("maskTop").GetComponent<Image>();
         buttonMask2.sprite = this.buttonMask[kiteSel.modelIndex];
-        btImage = ((RawImage) modelKiteInstantiate.transform.Find("mask/button").GetComponent<RawImage>()) as RawImage;
+        btImage = modelKiteInstantiate.transform.Find("mask/button").GetComponent<RawImage>();
         int kiteNumberType = kiteSel.modelIndex;
         switch (kiteNumberType)
         {
@@ -1535,7 +1535,7 @@ public class ScrMenu : MonoBehaviour
         btImage.texture = mainScr.allKitePatterns[kiteSel.textureIndex];
         if (!PlayerPrefs.HasKey(kiteCount.ToString()))
         {
-            Image active = ((Image) modelKiteInstantiate.transform.Find("Panel/Quad").GetComponent<Image>()) as Image;
+            Image active = modelKiteInstantiate.transform.Find("Panel/Quad").GetComponent<Image>();
             if (bkgDefaultColor2 == new Color(0, 0, 0, 0)) bkgDefaultColor2 = active.color;
             active.color = new Color32(3, 124, 209, 255);
         }
@@ -1630,7 +1630,7 @@ public class ScrMenu : MonoBehaviour
                 }
                 else j += x_factor;
             }
-            quantText = ((Text) kiteScroll.transform.Find(factor + "/Panel/Text").GetComponent<Text>()) as Text;
+            quantText = kiteScroll.transform.Find(factor + "/Panel/Text").GetComponent<Text>();
             if (kiteSlot.hasKite)
             {
                 from = defaultButtonArray[factor];
@@ -1786,7 +1786,7 @@ public class ScrMenu : MonoBehaviour
         gamePlay.SetActive(false);
         inGameOver = true;
         gameOverMenu.SetActive(true);
-        Text txtScore = ((Text) gameOverMenu.transform.Find("txt_Score").GetComponent<Text>()) as Text;
+        Text txtScore = gameOverMenu.transform.Find("txt_Score").GetComponent<Text>();
         if (mainScr.gameMode == "TimeMode") txtScore.text = String.Empty;
         else if (mainScr.gameMode == "SurvivorMode") txtScore.text = translate.txtKitesCutted + "\n" + mainScr.score.ToString();
         int lastKite = PlayerPrefs.GetInt("lastKite");
@@ -1900,7 +1900,7 @@ public class ScrMenu : MonoBehaviour
         inGame = false;
         gamePlay.SetActive(false);
         screenEventOver.SetActive(true);
-        Text yourPosition = ((Text) popupEventPrizes.transform.Find("PrizesPanel/txt_Position").GetComponent<Text>()) as Text;
+        Text yourPosition = popupEventPrizes.transform.Find("PrizesPanel/txt_Position").GetComponent<Text>();
         yourPosition.text = "#" + playerPosition;
         switch (playerPosition)
         {
@@ -1971,7 +1971,7 @@ public class ScrMenu : MonoBehaviour
         kitePattern = myKite.textureIndex;
         GameObject activePrizeKite = kitePrizeBkg.Find("mask" + (myKite.modelIndex + 1)).gameObject;
         activePrizeKite.SetActive(true);
-        RawImage btImage = ((RawImage) kitePrizeBkg.Find("imgKite").GetComponent<RawImage>()) as RawImage;
+        RawImage btImage = kitePrizeBkg.Find("imgKite").GetComponent<RawImage>();
         btImage.texture = mainScr.allKitePatterns[kitePattern];
         int kiteNumberType = myKite.modelIndex;
         switch (kiteNumberType)
@@ -2014,9 +2014,9 @@ public class ScrMenu : MonoBehaviour
         txtTickets.text = scrSaveLoad.LoadTickets().ToString();
         orderBy();
         New_BtKite(this.transform);
-        Button zeroBt = ((Button) kiteSelectMenu.transform.Find("SelectMask/KiteScroll/0/clickBt").GetComponent<Button>()) as Button;
+        Button zeroBt = kiteSelectMenu.transform.Find("SelectMask/KiteScroll/0/clickBt").GetComponent<Button>();
         zeroBt.interactable = false;
-        Image masksTop = ((Image) kiteSelectMenu.transform.Find("SelectMask/KiteScroll/0/maskTop").GetComponent<Image>()) as Image;
+        Image masksTop = kiteSelectMenu.transform.Find("SelectMask/KiteScroll/0/maskTop").GetComponent<Image>();
         masksTop.color = Color.red;
     }
     
@@ -2110,7 +2110,7 @@ public class ScrMenu : MonoBehaviour
     public virtual void  bt_EnterNameOk()
     {
         myAudioSource.PlayOneShot(acButton, 1);
-        Text optName = ((Text) GameObject.Find("/Canvas/MainMenu/EnterName/playerName/Text").GetComponent<Text>()) as Text;
+        Text optName = GameObject.Find("/Canvas/MainMenu/EnterName/playerName/Text").GetComponent<Text>();
         if (optName.text != string.Empty)
         {
             bool tempMute = myAudioSource.mute;
@@ -2249,7 +2249,7 @@ public class ScrMenu : MonoBehaviour
     {
         if (inKiteSelect || inGameOverKiteSelect)
         {
-            Image scrollMask = ((Image) GameObject.Find(String.Concat("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll/", tempKiteIndex, "/maskTop")).GetComponent<Image>()) as Image;
+            Image scrollMask = GameObject.Find(String.Concat("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll/", tempKiteIndex, "/maskTop")).GetComponent<Image>();
             scrollMask.color = bkgDefaultColor;
             if (confirmAudio) confirmAudio = false;
             else myAudioSource.PlayOneShot(acButton, 1);
