@@ -56,7 +56,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void Job21_SavedServerReconnectsAtStartAndTheServerCanBeChanged()
+    public void SavedServerReconnectsAtStartAndTheServerCanBeChanged()
     {
         GoOnline(lastServer: "4");
         Assert.Equal("Online", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
@@ -74,7 +74,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void Job22_StageLobbyShowsItsImageAndSceneryAndCloses()
+    public void StageLobbyShowsItsImageAndSceneryAndCloses()
     {
         GoOnline();
         Assert.False(TestGame.Get<Button>(NM + "/LevelSelect/buttonsBackground/3").interactable); // locked offline
@@ -94,7 +94,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void Job23_QuickMatchWithNoRoomCreatesAPublicRoomWithTheStageTheme()
+    public void QuickMatchWithNoRoomCreatesAPublicRoomWithTheStageTheme()
     {
         InRoom();
         Assert.Equal("publicRoomFavela0", PhotonNetwork.room.name);
@@ -138,7 +138,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void Job24_InARoomKitesSpawnACutScoresAndALeaversSlotIsFreed()
+    public void InARoomKitesSpawnACutScoresAndALeaversSlotIsFreed()
     {
         InRoom();
         var net = TestGame.Get<NetworkManager>(NM);
@@ -209,7 +209,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void Job25_InterstitialOnlineSkyboxAndLostConnection()
+    public void InterstitialOnlineSkyboxAndLostConnection()
     {
         using (new WebServer())
         {
