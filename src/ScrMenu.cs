@@ -189,7 +189,7 @@ public class ScrMenu : MonoBehaviour
         panelKiteScroll = GameObject.Find("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll").GetComponent<Image>();
         AddKiteSlots();
         orderBy();
-        CancelInvoke("aOnRollList");
+        CancelInvoke("OnRollList");
         scrSaveLoad.LoadLastKite();
         Button selectBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_SelectConfirm").GetComponent<Button>();
         selectBt.interactable = false;
@@ -255,7 +255,7 @@ public class ScrMenu : MonoBehaviour
         tutorialStep++;
         Image handTutorial = null;
         Transform mainCanvas = GameObject.Find("/Canvas").transform;
-        Text tipText = ((Text) mainCanvas.Find("Tips/Text").GetComponent("Text")) as Text;
+        Text tipText = (Text) mainCanvas.Find("Tips/Text").GetComponent("Text");
         tipObj = tipText.transform.parent.gameObject;
         tipObj.SetActive(false);
         switch (tutorialStep)
@@ -553,8 +553,7 @@ public class ScrMenu : MonoBehaviour
             }
         }
         GameObject.Find("/Canvas/MainMenu/newLevelSelect/LevelScreen/Ranking/txt_Error").SetActive(false);
-        string j = buttonName;
-        if (j == "bt_Time")
+        if (buttonName == "bt_Time")
         {
             gameMode = "TimeMode";
             inLevelSelect = false;
@@ -564,7 +563,7 @@ public class ScrMenu : MonoBehaviour
             gamePlay.transform.Find("GameTime").gameObject.SetActive(true);
             gamePlay.transform.Find("EventScoreboard").gameObject.SetActive(false);
         }
-        else if (j == "bt_Battle")
+        else if (buttonName == "bt_Battle")
         {
             gameMode = "SurvivorMode";
             inLevelSelect = false;
@@ -574,7 +573,7 @@ public class ScrMenu : MonoBehaviour
             gamePlay.transform.Find("GameTime").gameObject.SetActive(false);
             gamePlay.transform.Find("EventScoreboard").gameObject.SetActive(false);
         }
-        else if (j == "Event")
+        else if (buttonName == "Event")
         {
             gameMode = "EventMode";
             inEventSelectKite = false;
@@ -691,14 +690,12 @@ public class ScrMenu : MonoBehaviour
                 theEvent.setStatusChanged(false);
                 int levelNumber = theEvent.getLevel();
                 Transform spots = newLevelSelect.transform.Find("ScrollMap/LevelButtons");
-                bool hasEvent = false;
                 for (int i = 0; i < spots.childCount; i++)
                 {
                     Transform spot = spots.GetChild(i);
                     Animator spotAnim = spot.GetComponent<Animator>();
                     if ((i + 1) == levelNumber && theEvent.isEventOn())
                     {
-                        hasEvent = true;
                         spot.FindChild("event").gameObject.SetActive(true);
                         spotAnim.SetBool("eventAnim", true);
                     }
@@ -750,7 +747,6 @@ public class ScrMenu : MonoBehaviour
             lockImage.SetActive(true);
             gameMode.SetActive(false);
             btFirstLevel.SetActive(false);
-            int firstLevelMarker = PlayerPrefs.GetInt(String.Concat(indexLevelSelected - 1, "fase"));
             if (level.unlocked)
             {
                 gameMode.SetActive(true);
@@ -975,7 +971,7 @@ public class ScrMenu : MonoBehaviour
         else
         {
             Transform mainCanvas = GameObject.Find("/Canvas").transform;
-            Text tipText = ((Text) mainCanvas.Find("Tips/Text").GetComponent("Text")) as Text;
+            Text tipText = (Text) mainCanvas.Find("Tips/Text").GetComponent("Text");
             tipText.text = translate.txtHaveNoKiteToPlayOnline;
             tipObj = tipText.transform.parent.gameObject;
             tipObj.SetActive(true);
@@ -1002,7 +998,7 @@ public class ScrMenu : MonoBehaviour
             scrSaveLoad.LoadMoney();
             Text txtTickets = GameObject.Find("Canvas/MainMenu/KiteSelect/totalTicketsIcon/txt_QuantTickets").GetComponent<Text>();
             txtTickets.text = scrSaveLoad.LoadTickets().ToString();
-            Image kiteMask = ((Image) kiteSelectMenu.transform.Find("SelectMask/KiteScroll").GetComponent("Image")) as Image;
+            Image kiteMask = (Image) kiteSelectMenu.transform.Find("SelectMask/KiteScroll").GetComponent("Image");
             Vector2 pointMask = kiteMask.rectTransform.anchoredPosition;
             pointMask.y = -kiteMask.rectTransform.sizeDelta.y / 2;
             kiteMask.rectTransform.anchoredPosition = pointMask;
@@ -1026,7 +1022,7 @@ public class ScrMenu : MonoBehaviour
         kiteSelectMenu.SetActive(true);
         kiteViewScr.gameObject.SetActive(true);
         scrSaveLoad.LoadMoney();
-        Image kiteMask = ((Image) kiteSelectMenu.transform.Find("SelectMask/KiteScroll").GetComponent("Image")) as Image;
+        Image kiteMask = (Image) kiteSelectMenu.transform.Find("SelectMask/KiteScroll").GetComponent("Image");
         Vector2 pointMask = kiteMask.rectTransform.anchoredPosition;
         pointMask.y = -kiteMask.rectTransform.sizeDelta.y / 2;
         kiteMask.rectTransform.anchoredPosition = pointMask;
@@ -1062,7 +1058,7 @@ public class ScrMenu : MonoBehaviour
         kiteViewScr.ChangeModel(kiteSel.modelIndex);
         kiteViewScr.PaintKite(kiteSel.textureIndex, kiteSel.matOffset, kiteSel.matTiling);
         StartCoroutine(kiteViewScr.PaintTail(kiteSel.textureIndex));
-        Texture2D kiteMask = mainScr.allKitePatterns[kiteSel.textureIndex];
+        Texture2D kitePattern = mainScr.allKitePatterns[kiteSel.textureIndex];
         Image scrollMask = null;
         String btNameRefreshed;
         if (button.name != "_MainScript")
@@ -1088,7 +1084,7 @@ public class ScrMenu : MonoBehaviour
             scrollMask.color = new Color32(92, 169, 30, 255);
         }
         float uiSpeed = (kiteSel.velocity / 10) + 0.5f;
-        tempKitePattern = kiteMask;
+        tempKitePattern = kitePattern;
         tempKiteAtributes[0] = uiSpeed;
         tempKiteAtributes[1] = kiteSel.cutPower;
         tempKiteAtributes[2] = kiteSel.resistence;
@@ -1161,7 +1157,7 @@ public class ScrMenu : MonoBehaviour
     
     public virtual void  bt_Sell()
     {
-        bool hasTwoKitesOrMore = false;
+        bool sellBlocked = false;
         if (inEventSelectNewKite || inEventSelectKite)
         {
             int totalonKites = 0;
@@ -1178,10 +1174,10 @@ public class ScrMenu : MonoBehaviour
                     }
                 }
             }
-            if (totalonKites > 1) hasTwoKitesOrMore = false;
-            else hasTwoKitesOrMore = true;
+            if (totalonKites > 1) sellBlocked = false;
+            else sellBlocked = true;
         }
-        if (!hasTwoKitesOrMore)
+        if (!sellBlocked)
         {
             myAudioSource.PlayOneShot(acCoin, 1);
             int sellQuant = (int) Mathf.Ceil(tempKitePrice * lostOnSell / 100f);
@@ -1191,14 +1187,14 @@ public class ScrMenu : MonoBehaviour
             scrSaveLoad.SaveKite();
             scrSaveLoad.NewLoadKite();
             int money = PlayerPrefs.GetInt("PlayerMoney");
-            Button txtPrice = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Buy").GetComponent<Button>();
-            if (money >= tempKitePrice) txtPrice.interactable = true;
-            Button sellPrice = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Sell").GetComponent<Button>();
+            Button buyBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Buy").GetComponent<Button>();
+            if (money >= tempKitePrice) buyBt.interactable = true;
+            Button sellBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_Sell").GetComponent<Button>();
             Button selectKiteBt = GameObject.Find("/Canvas/MainMenu/KiteSelect/bt_SelectConfirm").GetComponent<Button>();
             kiteSlot testKiteSlot = scrSaveLoad.kiteInventory[tempKiteIndex] as kiteSlot;
             if (testKiteSlot.quant == 0)
             {
-                sellPrice.interactable = false;
+                sellBt.interactable = false;
                 selectKiteBt.interactable = false;
                 tempKitePattern = null;
                 if (PlayerPrefs.GetInt("lastKite") == tempKiteIndex) PlayerPrefs.SetInt("lastKite", 0);
@@ -1304,15 +1300,13 @@ public class ScrMenu : MonoBehaviour
     public virtual void  AddKiteSlots()
     {
         kiteScroll = GameObject.Find("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll");
-        Image kiteMask = ((Image) kiteScroll.transform.GetComponent("Image")) as Image;
+        Image kiteMask = (Image) kiteScroll.transform.GetComponent("Image");
         float i;
         float j;
         float x_factor;
         float y_factor;
         float line_factor;
         int factor;
-        Texture2D[] patterns;
-        String[] kitesName;
         GameObject modelKiteInstantiate;
         Button button;
         Image buttonMask;
@@ -1336,8 +1330,6 @@ public class ScrMenu : MonoBehaviour
         y_factor = ((kiteMask.rectTransform.sizeDelta.y / 2) - 80);
         line_factor = 120;
         factor = 0;
-        patterns = null;
-        kitesName = null;
         defaultButtonArray = new Transform[scrSaveLoad.kiteInventory.length];
         for (factor = 0; factor < scrSaveLoad.kiteInventory.length; factor++)
         {
@@ -1347,7 +1339,7 @@ public class ScrMenu : MonoBehaviour
             modelKiteInstantiate.name = factor.ToString();
             button = modelKiteInstantiate.transform.Find("clickBt").GetComponent<Button>();
             button.onClick.AddListener(delegate{OnKiteSlotClick();});
-            buttonMask = ((Image) modelKiteInstantiate.transform.GetComponent("Image")) as Image;
+            buttonMask = (Image) modelKiteInstantiate.transform.GetComponent("Image");
             slotPosition = buttonMask.rectTransform.anchoredPosition;
             slotPosition.x = j;
             slotPosition.y = y_factor;
@@ -1408,19 +1400,16 @@ public class ScrMenu : MonoBehaviour
     public virtual void  filterKiteType()
     {
         kiteScroll = GameObject.Find("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll");
-        Image kiteMask = ((Image) kiteScroll.transform.GetComponent("Image")) as Image;
+        Image kiteMask = (Image) kiteScroll.transform.GetComponent("Image");
         float i;
         float j;
         float x_factor;
         float y_factor;
         float line_factor;
         int factor;
-        Texture2D[] patterns;
-        String[] kitesName;
         kiteSlot kiteSlot;
         int factor2;
         Text slotQuant;
-        Transform kiteFromSlot;
         float maskQuant = ((120 * Mathf.Floor(totalKites / 4))) + 40;
         Vector2 maskSize = kiteMask.rectTransform.sizeDelta;
         maskSize.y = maskQuant;
@@ -1434,8 +1423,6 @@ public class ScrMenu : MonoBehaviour
         y_factor = ((kiteMask.rectTransform.sizeDelta.y / 2) - 80);
         line_factor = 120;
         factor = 0;
-        patterns = null;
-        kitesName = null;
         kiteSlot = null;
         factor2 = 0;
         for (factor = 0; factor < scrSaveLoad.kiteInventory.length; factor++)
@@ -1489,7 +1476,7 @@ public class ScrMenu : MonoBehaviour
         modelKiteInstantiate.name = kiteCount.ToString();
         Button button = modelKiteInstantiate.transform.Find("clickBt").GetComponent<Button>();
         button.onClick.AddListener(delegate{OnFilteredKiteSlotClick();});
-        Image buttonMask = ((Image) modelKiteInstantiate.transform.GetComponent("Image")) as Image;
+        Image buttonMask = (Image) modelKiteInstantiate.transform.GetComponent("Image");
         Vector2 slotPosition = buttonMask.rectTransform.anchoredPosition;
         slotPosition.x = colun;
         slotPosition.y = line;
@@ -1544,7 +1531,7 @@ public class ScrMenu : MonoBehaviour
     public virtual void  orderBy()
     {
         kiteScroll = GameObject.Find("/Canvas/MainMenu/KiteSelect/SelectMask/KiteScroll");
-        Image kiteMask = ((Image) kiteScroll.transform.GetComponent("Image")) as Image;
+        Image kiteMask = (Image) kiteScroll.transform.GetComponent("Image");
         float i;
         float j;
         float x_factor;
@@ -1576,7 +1563,7 @@ public class ScrMenu : MonoBehaviour
             kiteSlot = scrSaveLoad.kiteInventory[factor] as kiteSlot;
             if (kiteSlot.hasKite && kiteSlot.quant >= 1)
             {
-                onKiteMask = ((Image) defaultButtonArray[factor].transform.GetComponent("Image")) as Image;
+                onKiteMask = (Image) defaultButtonArray[factor].transform.GetComponent("Image");
                 slotPosition = onKiteMask.rectTransform.anchoredPosition;
                 slotPosition.x = j;
                 slotPosition.y = y_factor;
@@ -1596,7 +1583,7 @@ public class ScrMenu : MonoBehaviour
             kiteSlot = scrSaveLoad.kiteInventory[factor] as kiteSlot;
             if (kiteSlot.hasKite && kiteSlot.quant < 1)
             {
-                zeroQuantMask = ((Image) defaultButtonArray[factor].transform.GetComponent("Image")) as Image;
+                zeroQuantMask = (Image) defaultButtonArray[factor].transform.GetComponent("Image");
                 slotPosition = zeroQuantMask.rectTransform.anchoredPosition;
                 slotPosition.x = j;
                 slotPosition.y = y_factor;
@@ -1616,7 +1603,7 @@ public class ScrMenu : MonoBehaviour
             kiteSlot = scrSaveLoad.kiteInventory[factor] as kiteSlot;
             if (!kiteSlot.hasKite)
             {
-                noKiteMask = ((Image) defaultButtonArray[factor].transform.GetComponent("Image")) as Image;
+                noKiteMask = (Image) defaultButtonArray[factor].transform.GetComponent("Image");
                 slotPosition = noKiteMask.rectTransform.anchoredPosition;
                 slotPosition.x = j;
                 slotPosition.y = y_factor;
@@ -1656,7 +1643,7 @@ public class ScrMenu : MonoBehaviour
             kiteSlot mySlot = scrSaveLoad.kiteInventory[actualIndex] as kiteSlot;
             if (mySlot.hasKite)
             {
-                RawImage btImage = (RawImage) defaultButtonArray[i].Find("imgKite").GetComponent<RawImage>();
+                RawImage btImage = defaultButtonArray[i].Find("imgKite").GetComponent<RawImage>();
                 int alp = 1;
                 Color tempColor1 = btImage.color;
                 tempColor1.a = alp;
@@ -1690,7 +1677,7 @@ public class ScrMenu : MonoBehaviour
         totalLines = (int) Mathf.Floor(totalKites / 4);
     }
     
-    public virtual void  aOnRollList()
+    public virtual void  OnRollList()
     {
         int i;
         i = 0;
@@ -1853,7 +1840,7 @@ public class ScrMenu : MonoBehaviour
         kiteViewScr.gameObject.SetActive(true);
         scrSaveLoad.LoadMoney();
         scrSaveLoad.NewLoadKite();
-        Image kiteMask = ((Image) kiteSelectMenu.transform.Find("SelectMask/KiteScroll").GetComponent("Image")) as Image;
+        Image kiteMask = (Image) kiteSelectMenu.transform.Find("SelectMask/KiteScroll").GetComponent("Image");
         Vector2 pointMask = kiteMask.rectTransform.anchoredPosition;
         pointMask.y = -kiteMask.rectTransform.sizeDelta.y / 2;
         kiteMask.rectTransform.anchoredPosition = pointMask;
@@ -1895,7 +1882,6 @@ public class ScrMenu : MonoBehaviour
     
     public virtual void  EnableEventOver(int playerPosition)
     {
-        mainScript theMainBall = (this.transform.GetComponent("mainScript")) as mainScript;
         SaveLoad mySavedData = (this.transform.GetComponent("SaveLoad")) as SaveLoad;
         inGame = false;
         gamePlay.SetActive(false);
@@ -2006,7 +1992,7 @@ public class ScrMenu : MonoBehaviour
         kiteSelectMenu.SetActive(true);
         kiteViewScr.gameObject.SetActive(true);
         scrSaveLoad.LoadMoney();
-        Image kiteMask = ((Image) kiteSelectMenu.transform.Find("SelectMask/KiteScroll").GetComponent("Image")) as Image;
+        Image kiteMask = (Image) kiteSelectMenu.transform.Find("SelectMask/KiteScroll").GetComponent("Image");
         Vector2 pointMask = kiteMask.rectTransform.anchoredPosition;
         pointMask.y = -kiteMask.rectTransform.sizeDelta.y / 2;
         kiteMask.rectTransform.anchoredPosition = pointMask;
@@ -2074,7 +2060,7 @@ public class ScrMenu : MonoBehaviour
         {
             string[] tipsList = scrSaveLoad.tipOnline.Split(new string[]{"||"}, StringSplitOptions.RemoveEmptyEntries);
             tipOnlineShowed = true;
-            String tipString = tipsList[languageNumber] as string;
+            String tipString = tipsList[languageNumber];
             tipText.text = tipString;
         }
         else
@@ -2206,8 +2192,8 @@ public class ScrMenu : MonoBehaviour
     
     public virtual void  bt_Mute()
     {
-        Image muteImagePause = ((Image) GameObject.Find("/Canvas").transform.Find("Pause/bt_Mute").GetComponent("Image")) as Image;
-        Image muteImageOptions = ((Image) GameObject.Find("/Canvas").transform.Find("Options/bt_Mute").GetComponent("Image")) as Image;
+        Image muteImagePause = (Image) GameObject.Find("/Canvas").transform.Find("Pause/bt_Mute").GetComponent("Image");
+        Image muteImageOptions = (Image) GameObject.Find("/Canvas").transform.Find("Options/bt_Mute").GetComponent("Image");
         if (!myAudioSource.mute)
         {
             myAudioSource.mute = true;
@@ -2276,7 +2262,7 @@ public class ScrMenu : MonoBehaviour
             mainButtons.SetActive(true);
             scrSaveLoad.SaveKite();
             scrSaveLoad.LoadLastKite();
-            CancelInvoke("aOnRollList");
+            CancelInvoke("OnRollList");
         }
         if (inEventSelectKite)
         {
@@ -2287,7 +2273,7 @@ public class ScrMenu : MonoBehaviour
             kiteViewScr.gameObject.SetActive(false);
             if (paymentType == "Cash") scrSaveLoad.SavePlayerMoney(40);
             else if (paymentType == "Ticket") scrSaveLoad.SaveTickets(1);
-            CancelInvoke("aOnRollList");
+            CancelInvoke("OnRollList");
         }
         if (inGameOver)
         {
@@ -2336,7 +2322,7 @@ public class ScrMenu : MonoBehaviour
             kiteViewScr.gameObject.SetActive(false);
             scrSaveLoad.SaveKite();
             scrSaveLoad.LoadLastKite();
-            CancelInvoke("aOnRollList");
+            CancelInvoke("OnRollList");
         }
         if (inTutorial)
         {
